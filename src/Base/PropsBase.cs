@@ -65,7 +65,7 @@ namespace Calvetix.XB.Epma.Base
 			{
 				string name = this.NameOf(item);
 				Type type = this.itemTypes[name];
-				if (value == null ? type.IsValueType : !type.IsInstanceOfType(value))
+				if (!Accepts(type, value))
 				{
 					throw new ArgumentException(string.Format("{0}.{1} takes a {2}, not {3}.", this.GetType().Name, name, type.Name, value == null ? "null" : value.GetType().Name));
 				}
@@ -170,7 +170,7 @@ namespace Calvetix.XB.Epma.Base
 						destItems.Add(Clone(entry));
 					}
 				}
-				else if (pair.Value == null || destType.IsInstanceOfType(pair.Value))
+				else if (Accepts(destType, pair.Value))
 				{
 					dest.values[pair.Key] = props != null ? Clone(props) : CopyValue(pair.Value);
 				}
@@ -223,6 +223,12 @@ namespace Calvetix.XB.Epma.Base
 		public string SaveXml()
 		{
 			return this.ToDocument().OuterXml;
+		}
+
+		private static bool Accepts(Type type, object value)
+		{
+			Type nullable = Nullable.GetUnderlyingType(type);
+			return value == null ? !type.IsValueType || nullable != null : (nullable ?? type).IsInstanceOfType(value);
 		}
 
 		private static object StartValue(Type type)
@@ -358,6 +364,7 @@ namespace Calvetix.XB.Epma.Base
 			}
 
 			string text = element.InnerText;
+			type = Nullable.GetUnderlyingType(type) ?? type;
 			if (typeof(PropsBase).IsAssignableFrom(type))
 			{
 				PropsBase props = (current as PropsBase) ?? (PropsBase)Activator.CreateInstance(type, true);
