@@ -6,4 +6,3 @@ namespace Calvetix.XB.Epma.ResourcesMessage { }
 namespace Calvetix.XB.Epma.Graph.Property { }
 namespace Calvetix.XB.Epma.Foundation { }
 namespace Calvetix.XB.Epma.Component.EpmaControl { }
-namespace Calvetix.XB.Epma.Condition { }

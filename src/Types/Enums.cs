@@ -90,24 +90,26 @@ namespace Calvetix.XB.Epma.Types
 	/// </summary>
 	public enum WavelengthUnit
 	{
+		// The order of the spellings makes ToString() give Å, nm and keV under Mono.
+
 		/// <summary>Ångström.</summary>
-		Å = 0,
-		A = Å,
-		Angstrom = Å,
-		ANGSTROM = Å,
-		WAVELENGTH = Å,
+		Angstrom = 0,
+		WAVELENGTH = Angstrom,
+		ANGSTROM = Angstrom,
+		Å = Angstrom,
+		A = Angstrom,
 		/// <summary>Nanometre.</summary>
-		nm = 1,
-		NM = nm,
-		Nanometer = nm,
-		NANOMETER = nm,
-		/// <summary>Energy, E = 12.398 / λ(Å).</summary>
-		eV = 2,
-		ENERGY = eV,
-		ENERGY_IN_EV = eV,
-		keV = eV,
-		KeV = eV,
-		KEV = eV,
+		Nanometer = 1,
+		NM = Nanometer,
+		NANOMETER = Nanometer,
+		nm = Nanometer,
+		/// <summary>Energy in keV, E = 12.398 / λ(Å).</summary>
+		ENERGY_IN_EV = 2,
+		KEV = ENERGY_IN_EV,
+		eV = ENERGY_IN_EV,
+		ENERGY = ENERGY_IN_EV,
+		keV = ENERGY_IN_EV,
+		KeV = ENERGY_IN_EV,
 		/// <summary>Angle axis; its values are kept as they are in Å.</summary>
 		THETA_ENERGY = 3,
 		/// <summary>Micrometre.</summary>
