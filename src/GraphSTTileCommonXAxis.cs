@@ -1,0 +1,305 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Calvetix.XB.Epma.Data.STProps;
+using Calvetix.XB.Epma.DrawLib;
+using Calvetix.XB.Epma.Props;
+using Calvetix.XB.Epma.Types;
+
+namespace Calvetix.XB.Epma.Data
+{
+    /// <summary>
+    /// Tile view with a common X axis: each spectrum of the display list has a row of its own,
+    /// with its own intensity scale and legend, and all rows share one wavelength range whose
+    /// values are shown once, under the bottom row.
+    /// </summary>
+    internal class GraphSTTileCommonXAxis : GraphSTOverlap
+    {
+        // Gap between rows, so the top value of one row's intensity scale stays clear of the
+        // bottom value of the row above.
+        private int rowGap = 0;
+
+        public GraphSTTileCommonXAxis( ) : base( )
+        {
+            drawLabel = new DrawLabel( );
+            dictLabel = new List<string>( );
+            dictLabelColor = new List<Color>( );
+        }
+
+        /// <summary>
+        /// Entry 0 of the display list is the top row. Each row clips to its own frame, so a
+        /// spectrum above its full scale does not run into the next row.
+        /// </summary>
+        protected void DrawMultiGraph( Graphics g , int width , int height )
+        {
+            if( this.dataList.Count == 0 )
+                return;
+
+            for( int m = 0 ; m < multiProp.SpectrumDisp.Count ; m++ )
+            {
+                SpectrumDispProp disp = multiProp.SpectrumDisp[ m ];
+                // dataIndex maps the display entry to its spectrum in dataList.
+                if( disp.dataIndex < 0 || disp.dataIndex >= this.dataList.Count )
+                    continue;
+                DataST data = ( DataST )this.dataList[ disp.dataIndex ];
+                STDataProcProp dataProp = ( STDataProcProp )data.DataProp;
+
+                PointF [ ] pnts = RowPolygon( m );
+                grhPath.Reset( );
+                grhPath.AddPolygon( pnts );
+
+                drawParams = new DrawParams( );
+                drawParams.Coord.X = ( int )( origin.X + marginLeft );
+                drawParams.Coord.Y = RowTop( m );
+                drawParams.Coord.Width = nWidth;
+                drawParams.Coord.Height = nHeight;
+                drawParams.GraphicsPath = new GraphicsPathProp( );
+                drawParams.GraphicsPath.SetPoint( pnts );
+
+                drawParams.AxisColor = multiProp.GraphDisplay.AxisColor;
+                drawParams.LineColor = disp.SpectrumLineColor;
+                drawParams.LineStyle = disp.SpectrumLineStyle;
+                drawParams.PeakColor = disp.PeakLabelColor;
+                drawParams.PeakFontSize = ( float )disp.PeakLabelFontSize;
+                drawParams.Xray = multiProp.CommonSetting.PeakName;
+                drawParams.PeakVertical = multiProp.CommonSetting.Vertical;
+
+                // One wavelength range for every row, so the rows line up under one axis.
+                drawParams.XMax = multiProp.MaxWL;
+                drawParams.XMin = multiProp.MinWL;
+                this.AdjustXMinMax( drawParams );
+
+                drawParams.YMax = disp.IntensityFS;
+                drawParams.YMin = disp.IntensityBG;
+                this.AdjustYMinMax( disp.dataIndex , drawParams );
+
+                drawParams.IntUnit = multiProp.CommonSetting.UnitY.ToString( );
+                drawParams.WLUnit = multiProp.CommonSetting.UnitX.ToString( );
+                drawParams.WaveFormType = multiProp.CommonSetting.WaveformType;
+                if( multiProp.CommonSetting.Log == true )
+                    drawParams.ScaleType = IntensityScaleTypes.LOG;
+                drawParams.PeakDisplay = multiProp.CommonSetting.ElementName;
+
+                GraphicsUtility.DrawData( g , width , height , data , drawParams );
+
+                if( multiProp.AnalysisParamProp.AnalysisPoint == true )
+                {
+                    GraphSTViewST graphST = new GraphSTViewST( );
+                    drawParams.TotalDwellTime = data.DwellTime( );
+                    graphST.SetDrawParams( drawParams );
+                    graphST.SetXValues( data.GetWavelengthArray( drawParams ) );
+                    double [ ] yValueArray = data.GetIntensityArray( drawParams );
+                    graphST.SetYValues( yValueArray );
+                    this.SetClips( g );
+                    graphST.DrawAnaliticalLine( g , width , height , dataProp.STProcess.PeakInfo , yValueArray );
+                    g.ResetClip( );
+                }
+
+                // Every row gets the ticks and grid of the common axis on its bottom edge; only the
+                // bottom row shows the values.
+                if( m != multiProp.SpectrumDisp.Count - 1 )
+                    drawParams.XValueDisplay = Required.NO;
+                this.DrawHorizontalScale( g , width , height , drawParams );
+                this.DrawVerticleScale( g , width , height , drawParams );
+
+                dataProp.STProcess.DrawNoteLablePos.GraphLocX = drawParams.Coord.X;
+                dataProp.STProcess.DrawNoteLablePos.GraphLocY = drawParams.Coord.Y;
+                dataProp.STProcess.DrawNoteLablePos.Width = drawParams.Coord.Width;
+                dataProp.STProcess.DrawNoteLablePos.Height = drawParams.Coord.Height;
+
+                this.DrawNote( g , width , height , disp , dataProp.STProcess.DrawNoteLablePos , drawParams );
+            }
+        }
+
+        /// <summary>
+        /// Top edge of a row. Rows are counted from the bottom space upwards like the overlap
+        /// views, so a remainder of the division in CalcGraphSize goes to the title space.
+        /// </summary>
+        private int RowTop( int row )
+        {
+            return ( int )( origin.Y + this.height - graphBottomspace - nHeight
+                - ( multiProp.SpectrumDisp.Count - 1 - row ) * shiftHeight );
+        }
+
+        private PointF [ ] RowPolygon( int row )
+        {
+            float left = origin.X + marginLeft;
+            float top = RowTop( row );
+            return new PointF [ ] { new PointF( left , top + nHeight ) , new PointF( left , top ) ,
+                new PointF( left + nWidth , top ) , new PointF( left + nWidth , top + nHeight ) ,
+                new PointF( left , top + nHeight ) };
+        }
+
+        /// <summary>
+        /// One legend per row with the spectrum's note (its name when the note is empty) in its
+        /// line colour. The measured place is kept relative to the row, and the stored user offset
+        /// of that spectrum (RPSx, RPSy) moves it.
+        /// </summary>
+        private void DrawNote( Graphics g , int width , int height , SpectrumDispProp disp , PeakPosProp pos , DrawParams param )
+        {
+            dictLabel.Clear( );
+            dictLabelColor.Clear( );
+            dictLabel.Add( string.IsNullOrEmpty( disp.Note ) ? disp.DataName : disp.Note );
+            dictLabelColor.Add( disp.SpectrumLineColor );
+
+            PointF org = new PointF( param.Coord.X , param.Coord.Y );
+            drawLabel.SetOrigin( org , param.Coord.Width - ( int )defaultFont.Size , param.Coord.Height );
+            drawLabel.SetLabel( dictLabel , dictLabelColor , Alignment.NorthEast , DrawLib.Direction.HORIZONTAL );
+            drawLabel.SetLineRequest( Required.NO );
+            drawLabel.SetBorderRequest( Required.NO );
+
+            float locX = 0 , locY = 0;
+            int w = 0;
+            int h = 0;
+            drawLabel.GetLoc( g , ref locX , ref locY , ref w , ref h );
+            pos.RPx = ( locX - 2 ) / Math.Max( param.Coord.Width , 1 );
+            pos.RPy = ( locY - 2 ) / Math.Max( param.Coord.Height , 1 );
+            pos.LabelWidth = w;
+            pos.LabelHeight = h;
+
+            org.X += ( int )Math.Round( pos.RPSx * pos.Width );
+            org.Y += ( int )Math.Round( pos.RPSy * pos.Height );
+            drawLabel.SetOrigin( org , param.Coord.Width - ( int )defaultFont.Size , param.Coord.Height );
+            drawLabel.Draw( g , width , height );
+        }
+
+        private void DrawVerticleScale( Graphics g , int width , int height , DrawParams param )
+        {
+            DrawLib.DrawVerticalScale scale = new DrawLib.DrawVerticalScale( );
+
+            scale.SetColor( multiProp.GraphDisplay.AxisColor );
+            scale.SetOriginWidthHeight( new PointF( param.Coord.X , param.Coord.Y ) , param.Coord.Width , param.Coord.Height );
+            scale.SetBottomPoint( new PointF( param.Coord.X , param.Coord.Y + param.Coord.Height ) );
+            scale.SetTopPoint( new PointF( param.Coord.X , param.Coord.Y ) );
+            scale.SetBottomValue( param.YMin );
+            scale.SetTopValue( param.YMax );
+            scale.SetGridColor( multiProp.GraphDisplay.GridColor );
+            if( multiProp.CommonSetting.Log == true )
+                scale.SetScaleType( IntensityScaleTypes.LOG );
+
+            // Grid lines follow the YAxis flag as DataST and the 3D view read it; DataSTList
+            // clears the flag where it wants no grid.
+            scale.SetGridLines( multiProp.GraphDisplay.YAxis ? Required.YES : Required.NO );
+            scale.SetFontName( multiProp.FontName );
+            scale.SetFontSize( multiProp.DefaultFontHeight );
+
+            scale.Draw( g , width , height );
+        }
+
+        private void DrawHorizontalScale( Graphics g , int width , int height , DrawParams param )
+        {
+            DrawLib.DrawHorizontalScale scale = new DrawLib.DrawHorizontalScale( );
+
+            scale.SetXValueDisplay( param.XValueDisplay );
+            scale.SetColor( multiProp.GraphDisplay.AxisColor );
+            scale.SetOriginWidthHeight( new PointF( param.Coord.X , param.Coord.Y ) , param.Coord.Width , param.Coord.Height );
+            if( multiProp.CommonSetting.UnitX == WavelengthUnit.KEV )
+                scale.SetDirection( DrawDirection.INV_HORIZONTAL );
+            else
+                scale.SetDirection( DrawDirection.HORIZONTAL );
+            scale.SetGridColor( multiProp.GraphDisplay.GridColor );
+            scale.SetGridLines( multiProp.GraphDisplay.XAxis ? Required.YES : Required.NO );
+
+            scale.SetLeftPoint( new PointF( param.Coord.X , param.Coord.Y + param.Coord.Height ) );
+            scale.SetRightPoint( new PointF( param.Coord.X + param.Coord.Width , param.Coord.Y + param.Coord.Height ) );
+            scale.SetLeftValue( param.XMin );
+            scale.SetRightValue( param.XMax );
+            scale.SetFontName( multiProp.FontName );
+            scale.SetFontSize( multiProp.DefaultFontHeight );
+
+            scale.Draw( g , width , height );
+        }
+
+        /// <summary>
+        /// Call this before SetDrawprops, because the row sizes are derived from these values.
+        /// </summary>
+        public void SetOriginWidthHeight( PointF origin , int width , int height )
+        {
+            this.origin = origin;
+            this.width = width;
+            this.height = height;
+        }
+
+        /// <summary>
+        /// Backgrounds and frames first, so the spectra and scales are drawn over them.
+        /// </summary>
+        public void Draw( Graphics g , int width , int height )
+        {
+            this.DrawTitle( g , width , height );
+            this.DrawIntensityUnitLabel( g );
+            this.DrawWavelengthUnitLabel( g );
+            this.FillGraphInsideColor( g );
+            Draw3DBorder( g );
+            this.DrawMultiGraph( g , width , height );
+        }
+
+        protected void FillGraphInsideColor( Graphics g )
+        {
+            myBrush.Color = multiProp.GraphDisplay.GraphInBkgColor;
+            for( int m = 0 ; m < multiProp.SpectrumDisp.Count ; m++ )
+            {
+                g.FillRectangle( myBrush , new Rectangle( ( int )origin.X + marginLeft , RowTop( m ) , nWidth , nHeight ) );
+            }
+        }
+
+        /// <summary>
+        /// Top and right edge of every row; the left and bottom edges come from the row's scales.
+        /// </summary>
+        protected void Draw3DBorder( Graphics g )
+        {
+            myPen.Color = multiProp.GraphDisplay.AxisColor;
+            System.Drawing.Drawing2D.SmoothingMode savedMode = g.SmoothingMode;
+            g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
+            for( int m = 0 ; m < multiProp.SpectrumDisp.Count ; m++ )
+            {
+                int left = ( int )origin.X + marginLeft;
+                int top = RowTop( m );
+                g.DrawLine( myPen , left , top , left + nWidth , top );
+                g.DrawLine( myPen , left + nWidth , top , left + nWidth , top + nHeight );
+            }
+            g.SmoothingMode = savedMode;
+        }
+
+        /// <summary>
+        /// Same order as the overlap views: font, title, bottom space and margins first, as the row
+        /// size is computed from them.
+        /// </summary>
+        public void SetDrawprops( DrawParams param , MultiDisplaySettingsProp drawProp )
+        {
+            drawParams = param;
+            this.SetDefaultFont( param.FontSize );
+            multiProp = drawProp;
+            this.PrepareGraphTitle( );
+            this.PrepareBottomSpace( );
+            CalcRightLeftMargins( );
+            CalcShiftValues( );
+            CalcGraphSize( );
+            this.PrepareLabels( );
+            this.Calc3DBoundryPoints( );
+        }
+
+        /// <summary>
+        /// No stagger between rows; CalcGraphSize sets the row pitch.
+        /// </summary>
+        protected override void CalcShiftValues( )
+        {
+            shiftWidth = 0;
+            rowGap = defaultFont.Height;
+        }
+
+        /// <summary>
+        /// N rows share the height between title and bottom space, with rowGap between them. For
+        /// example, 400 px, 3 rows and rowGap 15 give rows of 123 px 138 px apart. shiftHeight is
+        /// the row pitch, which also centres the inherited intensity label.
+        /// </summary>
+        protected void CalcGraphSize( )
+        {
+            int count = Math.Max( multiProp.SpectrumDisp.Count , 1 );
+            int tmpHeight = height - graphTitleSpace - graphBottomspace;
+
+            nWidth = width - marginLeft - marginRight;
+            nHeight = Math.Max( ( tmpHeight - rowGap * ( count - 1 ) ) / count , 1 );
+            shiftHeight = nHeight + rowGap;
+        }
+    }
+}
