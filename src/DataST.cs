@@ -447,6 +447,7 @@ namespace Calvetix.XB.Epma.Data
 			this.rawdata.Intensity = new double[srcIntensity.Length];
 			this.rawdata.Intensity.Initialize();
 			srcIntensity.CopyTo(this.rawdata.Intensity, 0);
+			this.dirty = true;
 		}
 
 		public override bool Dirty

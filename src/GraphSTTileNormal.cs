@@ -14,8 +14,8 @@ namespace Calvetix.XB.Epma.Data
     /// </summary>
     internal class GraphSTTileNormal : GraphSTOverlap
     {
-        // Room under every row but the last for that row's wavelength values. The last row uses
-        // the bottom space, like the overlap views.
+        // Room under every row but the last for its wavelength values; the last row uses the
+        // bottom space, like the overlap views.
         private int axisSpace = 0;
 
         public GraphSTTileNormal( ) : base( )
@@ -26,8 +26,7 @@ namespace Calvetix.XB.Epma.Data
         }
 
         /// <summary>
-        /// Entry 0 of the display list is the top row. Each row clips to its own frame, so a
-        /// spectrum above its full scale does not run into the next row.
+        /// Entry 0 of the display list is the top row. Each row clips to its own frame.
         /// </summary>
         protected void DrawMultiGraph( Graphics g , int width , int height )
         {
@@ -37,7 +36,6 @@ namespace Calvetix.XB.Epma.Data
             for( int m = 0 ; m < multiProp.SpectrumDisp.Count ; m++ )
             {
                 SpectrumDispProp disp = multiProp.SpectrumDisp[ m ];
-                // dataIndex maps the display entry to its spectrum in dataList.
                 if( disp.dataIndex < 0 || disp.dataIndex >= this.dataList.Count )
                     continue;
                 DataST data = ( DataST )this.dataList[ disp.dataIndex ];
@@ -99,20 +97,11 @@ namespace Calvetix.XB.Epma.Data
 
                 this.DrawHorizontalScale( g , width , height , drawParams );
                 this.DrawVerticleScale( g , width , height , drawParams );
-
-                dataProp.STProcess.DrawNoteLablePos.GraphLocX = drawParams.Coord.X;
-                dataProp.STProcess.DrawNoteLablePos.GraphLocY = drawParams.Coord.Y;
-                dataProp.STProcess.DrawNoteLablePos.Width = drawParams.Coord.Width;
-                dataProp.STProcess.DrawNoteLablePos.Height = drawParams.Coord.Height;
-
                 this.DrawNote( g , width , height , disp , dataProp.STProcess.DrawNoteLablePos , drawParams );
             }
         }
 
-        /// <summary>
-        /// Top edge of a row. Rows are counted from the bottom space upwards like the overlap
-        /// views, so a remainder of the division in CalcGraphSize goes to the title space.
-        /// </summary>
+        // Counted up from the bottom space like the overlap views; a remainder goes to the title.
         private int RowTop( int row )
         {
             return ( int )( origin.Y + this.height - graphBottomspace - nHeight
@@ -129,9 +118,8 @@ namespace Calvetix.XB.Epma.Data
         }
 
         /// <summary>
-        /// One legend per row with the spectrum's note (its name when the note is empty) in its
-        /// line colour. The measured place is kept relative to the row, and the stored user offset
-        /// of that spectrum (RPSx, RPSy) moves it.
+        /// The row's legend: the note (else the name) in the line colour, at the row's top right,
+        /// moved by the spectrum's stored offset (RPSx, RPSy).
         /// </summary>
         private void DrawNote( Graphics g , int width , int height , SpectrumDispProp disp , PeakPosProp pos , DrawParams param )
         {
@@ -150,8 +138,14 @@ namespace Calvetix.XB.Epma.Data
             int w = 0;
             int h = 0;
             drawLabel.GetLoc( g , ref locX , ref locY , ref w , ref h );
-            pos.RPx = ( locX - 2 ) / Math.Max( param.Coord.Width , 1 );
-            pos.RPy = ( locY - 2 ) / Math.Max( param.Coord.Height , 1 );
+
+            // Stored as the overlap views store it, but per row.
+            pos.GraphLocX = param.Coord.X;
+            pos.GraphLocY = param.Coord.Y;
+            pos.Width = param.Coord.Width;
+            pos.Height = param.Coord.Height;
+            pos.RPx = ( locX - 2 ) / param.Coord.Width;
+            pos.RPy = ( locY - 2 ) / param.Coord.Height;
             pos.LabelWidth = w;
             pos.LabelHeight = h;
 
@@ -175,8 +169,14 @@ namespace Calvetix.XB.Epma.Data
             if( multiProp.CommonSetting.Log == true )
                 scale.SetScaleType( IntensityScaleTypes.LOG );
 
-            // Grid lines follow the YAxis flag as DataST and the 3D view read it; DataSTList
-            // clears the flag where it wants no grid.
+            // A low row has room for few round values, so it shows its ends (and middle) instead.
+            if( param.Coord.Height < defaultFont.Height * 6 )
+            {
+                scale.SetMinMaxScale( MinMaxScaleOnly.Linear );
+                scale.SetYMiddleValue( param.Coord.Height < defaultFont.Height * 3 ? Required.NO : Required.YES );
+            }
+
+            // Grid lines when the YAxis flag is set, as DataST and the 3D view read it.
             scale.SetGridLines( multiProp.GraphDisplay.YAxis ? Required.YES : Required.NO );
             scale.SetFontName( multiProp.FontName );
             scale.SetFontSize( multiProp.DefaultFontHeight );
@@ -191,6 +191,7 @@ namespace Calvetix.XB.Epma.Data
             scale.SetXValueDisplay( param.XValueDisplay );
             scale.SetColor( multiProp.GraphDisplay.AxisColor );
             scale.SetOriginWidthHeight( new PointF( param.Coord.X , param.Coord.Y ) , param.Coord.Width , param.Coord.Height );
+            // Energy runs the other way, as DataST.Draw draws the curve.
             if( multiProp.CommonSetting.UnitX == WavelengthUnit.KEV )
                 scale.SetDirection( DrawDirection.INV_HORIZONTAL );
             else
@@ -208,9 +209,6 @@ namespace Calvetix.XB.Epma.Data
             scale.Draw( g , width , height );
         }
 
-        /// <summary>
-        /// Call this before SetDrawprops, because the row sizes are derived from these values.
-        /// </summary>
         public void SetOriginWidthHeight( PointF origin , int width , int height )
         {
             this.origin = origin;
@@ -218,13 +216,14 @@ namespace Calvetix.XB.Epma.Data
             this.height = height;
         }
 
-        /// <summary>
-        /// Backgrounds and frames first, so the spectra and scales are drawn over them.
-        /// </summary>
         public void Draw( Graphics g , int width , int height )
         {
             this.DrawTitle( g , width , height );
             this.DrawIntensityUnitLabel( g );
+            // Mono's Graphics.Restore, used by DrawIntensityUnitLabel, leaves the visible clip
+            // bounds turned until the transform is set again; DrawLabel keeps legends inside them.
+            using( System.Drawing.Drawing2D.Matrix matrix = g.Transform )
+                g.Transform = matrix;
             this.DrawWavelengthUnitLabel( g );
             this.FillGraphInsideColor( g );
             Draw3DBorder( g );
@@ -235,22 +234,18 @@ namespace Calvetix.XB.Epma.Data
         {
             myBrush.Color = multiProp.GraphDisplay.GraphInBkgColor;
             for( int m = 0 ; m < multiProp.SpectrumDisp.Count ; m++ )
-            {
-                g.FillRectangle( myBrush , new Rectangle( ( int )origin.X + marginLeft , RowTop( m ) , nWidth , nHeight ) );
-            }
+                g.FillRectangle( myBrush , ( int )origin.X + marginLeft , RowTop( m ) , nWidth , nHeight );
         }
 
-        /// <summary>
-        /// Top and right edge of every row; the left and bottom edges come from the row's scales.
-        /// </summary>
+        // Top and right edge of every row; the left and bottom edges come from the row's scales.
         protected void Draw3DBorder( Graphics g )
         {
             myPen.Color = multiProp.GraphDisplay.AxisColor;
             System.Drawing.Drawing2D.SmoothingMode savedMode = g.SmoothingMode;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
+            int left = ( int )origin.X + marginLeft;
             for( int m = 0 ; m < multiProp.SpectrumDisp.Count ; m++ )
             {
-                int left = ( int )origin.X + marginLeft;
                 int top = RowTop( m );
                 g.DrawLine( myPen , left , top , left + nWidth , top );
                 g.DrawLine( myPen , left + nWidth , top , left + nWidth , top + nHeight );
@@ -258,10 +253,6 @@ namespace Calvetix.XB.Epma.Data
             g.SmoothingMode = savedMode;
         }
 
-        /// <summary>
-        /// Same order as the overlap views: font, title, bottom space and margins first, as the row
-        /// size is computed from them.
-        /// </summary>
         public void SetDrawprops( DrawParams param , MultiDisplaySettingsProp drawProp )
         {
             drawParams = param;
@@ -276,9 +267,6 @@ namespace Calvetix.XB.Epma.Data
             this.Calc3DBoundryPoints( );
         }
 
-        /// <summary>
-        /// No stagger between rows; CalcGraphSize sets the row pitch.
-        /// </summary>
         protected override void CalcShiftValues( )
         {
             shiftWidth = 0;
@@ -286,16 +274,16 @@ namespace Calvetix.XB.Epma.Data
         }
 
         /// <summary>
-        /// N rows share the height between title and bottom space, with axisSpace under each of
-        /// the first N-1. For example, 400 px, 3 rows and axisSpace 30 give rows of 113 px 143 px
-        /// apart. shiftHeight is the row pitch, which also centres the inherited intensity label.
+        /// N rows share the height between title and bottom space, axisSpace under each of the
+        /// first N-1: 400 px, 3 rows, axisSpace 30 give rows of 113 px, 143 px apart. shiftHeight
+        /// is that pitch; it also centres the inherited intensity label.
         /// </summary>
         protected void CalcGraphSize( )
         {
             int count = Math.Max( multiProp.SpectrumDisp.Count , 1 );
             int tmpHeight = height - graphTitleSpace - graphBottomspace;
 
-            nWidth = width - marginLeft - marginRight;
+            nWidth = Math.Max( width - marginLeft - marginRight , 1 );
             nHeight = Math.Max( ( tmpHeight - axisSpace * ( count - 1 ) ) / count , 1 );
             shiftHeight = nHeight + axisSpace;
         }

@@ -73,9 +73,22 @@ namespace SpectrumExample
 
 			DataFile[] files = DataST.GetDataFiles(new[] { created.FilePath });
 			DataST spectrum = DataST.OpenDataFiles(files)[0];
-			STProcessProp process = ((STDataProcProp)spectrum.DataProp).STProcess;
+			STProcessProp process = new STProcessProp();
+			((STDataProcProp)spectrum.DataProp).STProcess.CopyTo(process);
+			process.WaveFormProcess.Smoothing = true;
+			process.WaveFormProcess.Mode = SmoothingMethod.Moving;
+			process.WaveFormProcess.Points = 5;
+			process.WaveFormProcess.Counts = 1;
+			process.PeakSearch.PeakSearchRange = true;
+			process.PeakSearch.PeakSearchSensitivity = 80;
 			spectrum.ProcessWaveform(process);
 			PropsList<PeakInfoProp> peaks = spectrum.PeakSearch(process);
+			foreach (PeakInfoProp peak in peaks)
+			{
+				process.PeakInfo.Add(peak);
+				process.Peakpos.Add(new PeakPosProp());
+			}
+
 			spectrum.SetSTProcessProp(process);
 
 			Console.WriteLine("Peaks:");
@@ -88,7 +101,18 @@ namespace SpectrumExample
 			Console.Write(string.Concat(spectrum.ExportRawData("Wavelength(Å)", "Intensity(counts)")));
 
 			DrawParams draw = new DrawParams();
-			draw.ViewType = ViewType.Spectrum;
+			draw.ViewType = ViewType.GraphSTViewST;
+			draw.WaveFormType = WaveformType.Presentation;
+			draw.Coord.X = 80;
+			draw.Coord.Y = 40;
+			draw.Coord.Width = 680;
+			draw.Coord.Height = 400;
+			draw.XMax = wavelengths[0];
+			draw.XMin = wavelengths[wavelengths.Count - 1];
+			draw.YMin = 0;
+			draw.YMax = spectrum.GetMaxIntensity(draw.XMax, draw.XMin) * 1.1;
+			draw.FontSize = 9;
+			draw.DefaultFontName = Constants.DEFAULTFONT;
 			using (MemoryStream image = spectrum.MakeSpecificImage(800, 500, draw, process))
 			{
 				File.WriteAllBytes(picture, image.ToArray());

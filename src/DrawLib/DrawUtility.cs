@@ -124,7 +124,8 @@ namespace Calvetix.XB.Epma.DrawLib
 		}
 
 		/// <summary>
-		/// Writes an axis value with as many decimals as its step needs (0.5 → "2.5", 100 → "300").
+		/// Writes an axis value with as many decimals as its step needs (2.5 on a step of 0.5 gives
+		/// "2.5", 300 on a step of 100 gives "300").
 		/// </summary>
 		/// <param name="value">The value.</param>
 		/// <param name="step">The step of the axis values.</param>
