@@ -61,12 +61,7 @@ namespace Calvetix.XB.Epma.Data
                 drawParams.Xray = multiProp.CommonSetting.PeakName;
                 drawParams.PeakVertical = multiProp.CommonSetting.Vertical;
 
-                // A row has an axis of its own, so it shows its own spectrum's range (DataST.Draw
-                // applies the wavelength shift to the curve). An entry without a range falls back
-                // to the common one.
-                bool ownRange = disp.WavelengthStart != disp.WavelengthEnd;
-                drawParams.XMax = ownRange ? disp.WavelengthStart : multiProp.MaxWL;
-                drawParams.XMin = ownRange ? disp.WavelengthEnd : multiProp.MinWL;
+                this.SetRowRange( drawParams , disp , m );
                 this.AdjustXMinMax( drawParams );
 
                 drawParams.YMax = disp.IntensityFS;
@@ -99,6 +94,17 @@ namespace Calvetix.XB.Epma.Data
                 this.DrawVerticleScale( g , width , height , drawParams );
                 this.DrawNote( g , width , height , disp , dataProp.STProcess.DrawNoteLablePos , drawParams );
             }
+        }
+
+        /// <summary>
+        /// A row has an axis of its own, so it shows its own spectrum's range (DataST.Draw applies
+        /// the wavelength shift to the curve). An entry without a range falls back to the common one.
+        /// </summary>
+        protected virtual void SetRowRange( DrawParams param , SpectrumDispProp disp , int row )
+        {
+            bool ownRange = disp.WavelengthStart != disp.WavelengthEnd;
+            param.XMax = ownRange ? disp.WavelengthStart : multiProp.MaxWL;
+            param.XMin = ownRange ? disp.WavelengthEnd : multiProp.MinWL;
         }
 
         // Counted up from the bottom space like the overlap views; a remainder goes to the title.
@@ -270,7 +276,13 @@ namespace Calvetix.XB.Epma.Data
         protected override void CalcShiftValues( )
         {
             shiftWidth = 0;
-            axisSpace = defaultFont.Height * 2;
+            axisSpace = this.RowSpace( );
+        }
+
+        /// <summary>Room under every row but the last: two lines for its wavelength values.</summary>
+        protected virtual int RowSpace( )
+        {
+            return defaultFont.Height * 2;
         }
 
         /// <summary>
