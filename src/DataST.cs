@@ -729,8 +729,8 @@ namespace Calvetix.XB.Epma.Data
 
 			if (index == -1)
 			{
-				// An unknown crystal returns the stored array itself, not a copy.
-				return this.rawdata.Intensity;
+				// An unknown crystal returns a copy of the raw counts, so callers cannot change them.
+				return (double[])this.rawdata.Intensity.Clone();
 			}
 
 			switch (type)
@@ -1325,8 +1325,8 @@ namespace Calvetix.XB.Epma.Data
 			using (Pen penFrame = new Pen(this.AppSTUserProp.GraphDispSettings.AxisColor))
 			using (Brush brushFrame = new SolidBrush(this.AppSTUserProp.GraphDispSettings.GraphInBkgColor))
 			{
-				graphics.DrawRectangle(penFrame, frame);
 				graphics.FillRectangle(brushFrame, frame);
+				graphics.DrawRectangle(penFrame, frame);
 			}
 		}
 
@@ -1671,7 +1671,7 @@ namespace Calvetix.XB.Epma.Data
 				if (path.PointCount > 0)
 				{
 					RectangleF frame = path.GetBounds();
-					this.peakStrings.SetOriginName(new PointF(frame.Y, frame.Y));
+					this.peakStrings.SetOriginName(new PointF(frame.X, frame.Y));
 					this.peakStrings.SetOriginWidthHeightName(frame.Width, frame.Height);
 				}
 
@@ -1704,10 +1704,11 @@ namespace Calvetix.XB.Epma.Data
 					{
 						if (peakPositions[i].RPSx != 0)
 						{
-							// Converts the offset label position from Å to energy with 12.398173 /
-							// λ, taken at peak plus offset. For example, peak 2.0 Å with offset
-							// 0.5 Å gives 12.398 / 2.5 ≈ 4.96 eV. A zero offset stays 0.
-							pkOffsX[i] = 12.398173f / (peakPositions[i].RPSx + peakPositions[i].RPx);
+							// Converts the offset from Å to energy with 12.398173 / λ: the energy at
+							// peak plus offset less the energy at the peak. For example, peak 2.0 Å
+							// with offset 0.5 Å gives 12.398 / 2.5 - 12.398 / 2.0 ≈ -1.24 keV. A
+							// zero offset stays 0.
+							pkOffsX[i] = 12.398173f / (peakPositions[i].RPSx + peakPositions[i].RPx) - 12.398173f / peakPositions[i].RPx;
 						}
 						else
 						{
@@ -1840,7 +1841,7 @@ namespace Calvetix.XB.Epma.Data
 			condSTProp.XRays[0].PKSearchWLMin = new Wavelength(processProp.SpectralMinWL / divideVal, Wavelength.EnvironmentUnit);
 			// The pitch comes from the first two samples, so at least two points are required. It
 			// is positive because wavelength falls with index.
-			condSTProp.XRays[0].PKSearchUDefPitch = new Wavelength(this.wavelengthSpec[0] - this.wavelengthSpec[1], Wavelength.EnvironmentUnit);
+			condSTProp.XRays[0].PKSearchUDefPitch = new Wavelength((this.wavelengthSpec[0] - this.wavelengthSpec[1]) / divideVal, Wavelength.EnvironmentUnit);
 		}
 
 		public void GetExtractedSpectralData(STProps.STProcessProp processProp, ref double[] wavelength, ref double[] intensity, ref double max, ref double min)
@@ -2509,7 +2510,7 @@ namespace Calvetix.XB.Epma.Data
 
 			for (int i = 0; i < dataST.AppPropsBase.ApplicationSTDispSettings.DrawingSettingsST.Count; i++)
 			{
-				if (dataST.XRay.Element.ToString().Equals(dataST.AppPropsBase.ApplicationSTDispSettings.DrawingSettingsST[i]))
+				if (dataST.XRay.Element.ToString().Equals(dataST.AppPropsBase.ApplicationSTDispSettings.DrawingSettingsST[i].Element))
 				{
 					graph.SetDataLineColor(dataST.AppPropsBase.ApplicationSTDispSettings.DrawingSettingsST[i].LineColorST);
 					graph.SetLineStyle(dataST.AppPropsBase.ApplicationSTDispSettings.DrawingSettingsST[i].LineStyleST);
@@ -2715,7 +2716,7 @@ namespace Calvetix.XB.Epma.Data
 
 			XRayProp prop = this.XRay;
 
-			if (ServiceBase<ConfigService>.Provider.ChannelCrystals.ContainsKey(prop.Channel) && ServiceBase<ConfigService>.Provider.ChannelCrystals[this.Channel].ContainsKey(prop.CrystalDir))
+			if (ServiceBase<ConfigService>.Provider.ChannelCrystals.ContainsKey(prop.Channel) && ServiceBase<ConfigService>.Provider.ChannelCrystals[prop.Channel].ContainsKey(prop.CrystalDir))
 			{
 				double searchPitch = prop.PeakSearchPitch.GetValue(WavelengthUnit.Å);
 				double basePKRange = ServiceBase<ConfigService>.Provider.ChannelCrystals[prop.Channel][prop.CrystalDir].Parameter.BasePKRange.GetValue(WavelengthUnit.Å);

@@ -141,11 +141,11 @@ namespace Calvetix.XB.Epma.Data
             STProcessProp prop = stprops;
             //波長換算係数
             int rate = 1;
-            //波長単位がÅならば10倍
-            if(Wavelength.EnvironmentUnit == WavelengthUnit.A)
+            //波長単位がnmならば1/10
+            if(Wavelength.EnvironmentUnit == WavelengthUnit.nm)
             {
-                // The stored background wavelengths are divided by 10 when the environment unit is
-                // Å, so they sit on the same axis as XValues.
+                // The stored background wavelengths are in Å; they are divided by 10 when the
+                // environment unit is nm, so they sit on the same axis as XValues.
                 rate = 10;
             }
 
@@ -196,8 +196,9 @@ namespace Calvetix.XB.Epma.Data
             if (prop.PeakInfoCalc.AnalyticalLine)
             {
                 int rate = 1;
-                // The unit is compared by its string form because WLUnit is held as text.
-                if (drawParams.WLUnit.ToString() == WavelengthUnit.A.ToString())
+                // The unit is compared by its string form because WLUnit is held as text. The
+                // stored wavelengths are in Å, so an nm axis divides them by 10.
+                if (drawParams.WLUnit.ToString() == WavelengthUnit.nm.ToString())
                 {
                     rate = 10;
                 }

@@ -12,18 +12,18 @@ namespace Calvetix.XB.Epma.MathLib
 		/// <summary>
 		/// Finds the characteristic position of the peak at <paramref name="peakPos"/> and its
 		/// background. With <paramref name="searchBG"/> the background points are the lowest points
-		/// between the peak and each end of the range; otherwise the given positions are kept. The
+		/// between the peak and each end of the range; otherwise they are the ends of the range. The
 		/// characteristic position is the midpoint of the two crossings of <paramref name="height"/>
 		/// times the net peak height (see the other overload).
 		/// </summary>
-		/// <param name="searchBG">True to search the background points, false to use the given ones.</param>
+		/// <param name="searchBG">True to search the background points, false to use the ends of the range.</param>
 		/// <param name="intensity">The intensities.</param>
 		/// <param name="from">The first index of the range (clamped to the array).</param>
 		/// <param name="to">The last index of the range (clamped to the array).</param>
 		/// <param name="peakPos">The index of the peak top (clamped to the range).</param>
 		/// <param name="height">The fraction of the net height, for example 0.5.</param>
-		/// <param name="bgMinusPos">The background index on the higher-index side (BG−): searched or given.</param>
-		/// <param name="bgPlusPos">The background index on the lower-index side (BG+): searched or given.</param>
+		/// <param name="bgMinusPos">The background index on the higher-index side (BG−): receives the searched point or the range end.</param>
+		/// <param name="bgPlusPos">The background index on the lower-index side (BG+): receives the searched point or the range start.</param>
 		/// <param name="wl">Receives the characteristic position, as a fractional index.</param>
 		/// <param name="bgMinus">Receives the intensity at <paramref name="bgMinusPos"/>.</param>
 		/// <param name="bgPlus">Receives the intensity at <paramref name="bgPlusPos"/>.</param>
@@ -48,8 +48,8 @@ namespace Calvetix.XB.Epma.MathLib
 			}
 			else
 			{
-				bgPlusPos = PeakAnalysis.Clamp(bgPlusPos, 0, intensity.Length - 1);
-				bgMinusPos = PeakAnalysis.Clamp(bgMinusPos, 0, intensity.Length - 1);
+				bgPlusPos = from;
+				bgMinusPos = to;
 			}
 
 			bgPlus = intensity[bgPlusPos];

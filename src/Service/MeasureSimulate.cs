@@ -3,6 +3,7 @@ namespace Calvetix.XB.Epma.Service
 	using System;
 	using System.Collections.Generic;
 	using System.Globalization;
+	using System.IO;
 	using Calvetix.XB.Epma.Base;
 	using Calvetix.XB.Epma.Condition;
 	using Calvetix.XB.Epma.Data;
@@ -37,7 +38,7 @@ namespace Calvetix.XB.Epma.Service
 		}
 
 		/// <summary>
-		/// Writes a new ST data file holding one spectrum, and returns it open.
+		/// Writes a new ST data file holding one spectrum, replacing one of the same name, and returns it open.
 		/// </summary>
 		/// <param name="sample">The group, sample, subset and file names, the comment and the time-stamp rule.</param>
 		/// <param name="cond">The measurement condition; its first sequence names the channel of the spectrum.</param>
@@ -55,6 +56,12 @@ namespace Calvetix.XB.Epma.Service
 			}
 
 			DataFile file = new DataFile(root + "\\" + sample.GroupName + "\\" + sample.SampleName + "\\" + sample.SubsetName + "\\" + name + ".dat");
+			if (Directory.Exists(file.FilePath))
+			{
+				// A new data file replaces an old one of the same name whole.
+				Directory.Delete(file.FilePath, true);
+			}
+
 			file.Condition = PropsBase.Clone(cond);
 			file.Props.Comment = sample.SampleComment;
 			file.Props.Analyzer = AnalyzerType.ST;

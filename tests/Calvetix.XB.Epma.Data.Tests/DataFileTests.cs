@@ -80,5 +80,17 @@ namespace Calvetix.XB.Epma.Data.Tests
             file.Close();
             Assert.Equal(2000, File.GetLastWriteTimeUtc(raw).Year);
         }
+
+        [Fact]
+        public void CreatingAgainReplacesTheOldFile()
+        {
+            string root = Spectra.NewRoot();
+            DataFile first = Spectra.Create(root);
+            File.WriteAllText(first.FilePath + "\\condition.config", "stale");
+            DataFile again = Spectra.Create(root, "spec", new[] { 2.0, 1.9 }, new[] { 1.0, 2.0 });
+            again.Open();
+            Assert.Equal(Element.Fe, ((CondSTProp)again.Condition).XRays[0].Element);
+            Assert.Equal(new[] { 2.0, 1.9 }, ((DataST)again.DataList[0]).GetWavelengthArray());
+        }
     }
 }
