@@ -11,14 +11,8 @@ using Xunit;
 
 namespace Calvetix.XB.Epma.Data.Tests
 {
-    /// <summary>The nm test switches the environment unit, so these run alone.</summary>
-    [CollectionDefinition("Draw", DisableParallelization = true)]
-    public class DrawCollection
-    {
-    }
-
     /// <summary>Pictures read back by pixel: curve, names and overlays where their values are.</summary>
-    [Collection("Draw")]
+    [Collection(Spectra.SharedState)]
     public class DrawTests
     {
         private const double FeKa = 1.9373, Full = 2500;

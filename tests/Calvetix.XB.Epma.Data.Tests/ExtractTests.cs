@@ -10,13 +10,7 @@ using Xunit;
 
 namespace Calvetix.XB.Epma.Data.Tests
 {
-    /// <summary>The nm test changes the environment unit, so these run alone.</summary>
-    [CollectionDefinition("Extract", DisableParallelization = true)]
-    public class ExtractCollection
-    {
-    }
-
-    [Collection("Extract")]
+    [Collection(Spectra.SharedState)]
     public class ExtractTests
     {
         private const double Max = 2.001, Min = 1.899;

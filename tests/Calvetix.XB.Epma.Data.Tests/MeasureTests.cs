@@ -10,13 +10,7 @@ using Xunit;
 
 namespace Calvetix.XB.Epma.Data.Tests
 {
-    /// <summary>These tests set shared state (simulate mode, the instrument, the settings), so they run alone.</summary>
-    [CollectionDefinition("Measure", DisableParallelization = true)]
-    public class MeasureCollection
-    {
-    }
-
-    [Collection("Measure")]
+    [Collection(Spectra.SharedState)]
     public class MeasureTests
     {
         private static readonly double[] Wl = Spectra.Wavelengths();

@@ -5,12 +5,21 @@ using Calvetix.XB.Epma.Data;
 using Calvetix.XB.Epma.Props;
 using Calvetix.XB.Epma.Service;
 using Calvetix.XB.Epma.Types;
+using Xunit;
 
 namespace Calvetix.XB.Epma.Data.Tests
 {
+    /// <summary>Tests that set shared state (environment unit, simulate mode, the instrument stand-in) run alone.</summary>
+    [CollectionDefinition(Spectra.SharedState, DisableParallelization = true)]
+    public class SharedStateCollection
+    {
+    }
+
     /// <summary>Made spectra and the data files that hold them.</summary>
     internal static class Spectra
     {
+        public const string SharedState = "Shared state";
+
         /// <summary>Peaks of the made spectrum: wavelength (Å), height, sigma (Å).</summary>
         public static readonly double[,] Peaks = { { 2.1031, 600, 0.0045 }, { 1.9373, 2400, 0.005 }, { 1.6592, 900, 0.0046 } };
 
