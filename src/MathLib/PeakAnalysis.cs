@@ -43,8 +43,8 @@ namespace Calvetix.XB.Epma.MathLib
 			int peak = PeakAnalysis.Clamp(peakPos, from, to);
 			if (searchBG)
 			{
-				bgPlusPos = PeakAnalysis.LowestToward(intensity, peak, from);
-				bgMinusPos = PeakAnalysis.LowestToward(intensity, peak, to);
+				bgPlusPos = WaveformLib.LowestToward(intensity, peak, from);
+				bgMinusPos = WaveformLib.LowestToward(intensity, peak, to);
 			}
 			else
 			{
@@ -98,7 +98,7 @@ namespace Calvetix.XB.Epma.MathLib
 			double[] net = new double[intensity.Length];
 			for (int i = from; i <= to; i++)
 			{
-				net[i] = intensity[i] - PeakAnalysis.Line(intensity, bgp, bgm, i);
+				net[i] = intensity[i] - WaveformLib.Line(intensity, bgp, bgm, i);
 			}
 
 			if (net[peak] <= 0)
@@ -209,38 +209,6 @@ namespace Calvetix.XB.Epma.MathLib
 		private static int Clamp(int value, int min, int max)
 		{
 			return Math.Max(min, Math.Min(max, value));
-		}
-
-		/// <summary>
-		/// Gives the index of the lowest value from <paramref name="from"/> toward <paramref name="to"/>
-		/// (both included), the nearest to <paramref name="from"/> on a tie.
-		/// </summary>
-		private static int LowestToward(double[] s, int from, int to)
-		{
-			int step = (to >= from) ? 1 : -1;
-			int best = from;
-			for (int i = from; i != to + step; i += step)
-			{
-				if (s[i] < s[best])
-				{
-					best = i;
-				}
-			}
-
-			return best;
-		}
-
-		/// <summary>
-		/// Gives the value at <paramref name="x"/> of the line through the points at indexes a and b.
-		/// </summary>
-		private static double Line(double[] s, int a, int b, int x)
-		{
-			if (a == b)
-			{
-				return s[a];
-			}
-
-			return s[a] + ((s[b] - s[a]) * (x - a) / (b - a));
 		}
 	}
 }

@@ -368,7 +368,7 @@ namespace Calvetix.XB.Epma.MathLib
 		/// Gives the index of the lowest value from <paramref name="from"/> toward <paramref name="to"/>
 		/// (both included), the nearest to <paramref name="from"/> on a tie.
 		/// </summary>
-		private static int LowestToward(double[] s, int from, int to)
+		internal static int LowestToward(double[] s, int from, int to)
 		{
 			int step = (to >= from) ? 1 : -1;
 			int best = from;
@@ -386,7 +386,7 @@ namespace Calvetix.XB.Epma.MathLib
 		/// <summary>
 		/// Gives the value at <paramref name="x"/> of the line through the points at indexes a and b.
 		/// </summary>
-		private static double Line(double[] s, int a, int b, int x)
+		internal static double Line(double[] s, int a, int b, int x)
 		{
 			if (a == b)
 			{
