@@ -253,7 +253,7 @@ namespace Calvetix.XB.Epma.Data
         
 
         /// <summary>
-        /// Overload for peaks stored in nm and raw counts: each peak is copied and converted to the
+        /// Overload for peaks stored in Å and raw counts: each peak is copied and converted to the
         /// display unit, intensity type and scale before drawing, so the caller's list is never
         /// modified.
         /// </summary>
@@ -274,25 +274,25 @@ namespace Calvetix.XB.Epma.Data
                 if (drawParams.WLUnit.ToString() == WavelengthUnit.WAVELENGTH2D.ToString())
                 {
                     // In 2D units zero values are left as zero, so an unset wavelength is not
-                    // passed to the conversion; in Å all three are always converted.
+                    // passed to the conversion; in nm all three are always converted.
                     if (wkPeakInfo.BGPlusWL != 0)
                     {
-                        wkPeakInfo.BGPlusWL = Wavelength.ConvertTo(wkPeakInfo.BGPlusWL, WavelengthUnit.NM, WavelengthUnit.WAVELENGTH2D);
+                        wkPeakInfo.BGPlusWL = Wavelength.ConvertTo(wkPeakInfo.BGPlusWL, WavelengthUnit.A, WavelengthUnit.WAVELENGTH2D);
                     }
                     if (wkPeakInfo.BGMinusWL != 0)
                     {
-                        wkPeakInfo.BGMinusWL = Wavelength.ConvertTo(wkPeakInfo.BGMinusWL, WavelengthUnit.NM, WavelengthUnit.WAVELENGTH2D);
+                        wkPeakInfo.BGMinusWL = Wavelength.ConvertTo(wkPeakInfo.BGMinusWL, WavelengthUnit.A, WavelengthUnit.WAVELENGTH2D);
                     }
                     if (wkPeakInfo.PeakWL != 0)
                     {
-                        wkPeakInfo.PeakWL = Wavelength.ConvertTo(wkPeakInfo.PeakWL, WavelengthUnit.NM, WavelengthUnit.WAVELENGTH2D);
+                        wkPeakInfo.PeakWL = Wavelength.ConvertTo(wkPeakInfo.PeakWL, WavelengthUnit.A, WavelengthUnit.WAVELENGTH2D);
                     }
                 }
-                else if (drawParams.WLUnit.ToString() == WavelengthUnit.A.ToString())
+                else if (drawParams.WLUnit.ToString() == WavelengthUnit.NM.ToString())
                 {
-                    wkPeakInfo.BGPlusWL = Wavelength.ConvertTo(wkPeakInfo.BGPlusWL, WavelengthUnit.NM, WavelengthUnit.A);
-                    wkPeakInfo.BGMinusWL = Wavelength.ConvertTo(wkPeakInfo.BGMinusWL, WavelengthUnit.NM, WavelengthUnit.A);
-                    wkPeakInfo.PeakWL = Wavelength.ConvertTo(wkPeakInfo.PeakWL, WavelengthUnit.NM, WavelengthUnit.A);
+                    wkPeakInfo.BGPlusWL = Wavelength.ConvertTo(wkPeakInfo.BGPlusWL, WavelengthUnit.A, WavelengthUnit.NM);
+                    wkPeakInfo.BGMinusWL = Wavelength.ConvertTo(wkPeakInfo.BGMinusWL, WavelengthUnit.A, WavelengthUnit.NM);
+                    wkPeakInfo.PeakWL = Wavelength.ConvertTo(wkPeakInfo.PeakWL, WavelengthUnit.A, WavelengthUnit.NM);
                 }
 
                 //強度換算

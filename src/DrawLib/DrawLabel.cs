@@ -309,6 +309,8 @@ namespace Calvetix.XB.Epma.DrawLib
 					break;
 			}
 
+			// Mono's GDI+ keeps a turned clip after Graphics.Restore until the transform is set again.
+			g.Transform = g.Transform;
 			RectangleF visible = g.VisibleClipBounds;
 			if (!visible.IsEmpty && w <= visible.Width && h <= visible.Height)
 			{

@@ -180,13 +180,13 @@ namespace Calvetix.XB.Epma.DrawLib
 	/// </summary>
 	public enum ViewType
 	{
-		/// <summary>A spectrum in a report.</summary>
-		Spectrum = 0,
 		/// <summary>The spectrum list view.</summary>
-		GraphSTViewList = 1,
+		GraphSTViewList = 0,
+		/// <summary>A spectrum in a report: the list view, the one view drawn without processing settings.</summary>
+		Spectrum = GraphSTViewList,
 		/// <summary>The spectrum view.</summary>
-		GraphSTViewST = 2,
+		GraphSTViewST = 1,
 		/// <summary>The spectral extraction view.</summary>
-		GraphSTSpectalExtraction = 3
+		GraphSTSpectalExtraction = 2
 	}
 }

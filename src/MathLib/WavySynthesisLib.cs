@@ -122,20 +122,25 @@ namespace Calvetix.XB.Epma.MathLib
 		/// <summary>
 		/// Builds the synthesised profile <c>coef[0] + Σ coef[k]·standard_k</c> on the unknown's grid.
 		/// </summary>
-		/// <param name="coef">The coefficients, constant first; when null or of another length than
-		/// one plus the number of standards, those of the last calculation are used.</param>
+		/// <param name="coef">Receives the coefficients of the last calculation, constant first, when it
+		/// has their length (callers ask for the profile right after <see cref="Calculation"/>).</param>
 		/// <param name="wavelength">Receives a new array of the unknown's wavelengths; null when no coefficients are available.</param>
 		/// <param name="intensity">Receives a new array of the synthesised intensities; null when no coefficients are available.</param>
 		public void GetResultProfile(double[] coef, ref double[] wavelength, ref double[] intensity)
 		{
-			if (this.resampled == null)
+			if (this.resampled == null || this.coefficients == null)
 			{
 				wavelength = null;
 				intensity = null;
 				return;
 			}
 
-			double[] c = (coef != null && coef.Length == this.resampled.Length + 1) ? coef : this.coefficients;
+			double[] c = this.coefficients;
+			if (coef != null && coef.Length == c.Length)
+			{
+				c.CopyTo(coef, 0);
+			}
+
 			int m = this.unknownWavelength.Length;
 			wavelength = (double[])this.unknownWavelength.Clone();
 			intensity = new double[m];

@@ -73,8 +73,9 @@ namespace Calvetix.XB.Epma.Types
 		LowStd,
 		StdContin,
 		HighStd,
-		PeakLocationDefocus,
-		WDK
+		WDK,
+		/// <summary>The raw counts as peak composition reads them (another spelling of <see cref="Raw"/>).</summary>
+		PeakLocationDefocus = Raw
 	}
 
 	/// <summary>The processing stage of a spectrum's intensities.</summary>

@@ -183,12 +183,12 @@ namespace Calvetix.XB.Epma.Data.Tests
             return b;
         }
 
-        private static Bitmap Image(DataST st, Action<DrawParams> set, ViewType view = ViewType.Spectrum)
+        private static Bitmap Image(DataST st, Action<DrawParams> set, ViewType? view = null)
         {
             DrawParams p = Params();
             set(p);
-            p.ViewType = view;
-            MemoryStream png = view == ViewType.Spectrum ? st.MakeImage(800, 500, p) : st.MakeSpecificImage(800, 500, p, ((STDataProcProp)st.DataProp).STProcess);
+            p.ViewType = view ?? p.ViewType;
+            MemoryStream png = view == null ? st.MakeImage(800, 500, p) : st.MakeSpecificImage(800, 500, p, ((STDataProcProp)st.DataProp).STProcess);
             return new Bitmap(png);
         }
 
