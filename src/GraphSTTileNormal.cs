@@ -226,10 +226,6 @@ namespace Calvetix.XB.Epma.Data
         {
             this.DrawTitle( g , width , height );
             this.DrawIntensityUnitLabel( g );
-            // Mono's Graphics.Restore, used by DrawIntensityUnitLabel, leaves the visible clip
-            // bounds turned until the transform is set again; DrawLabel keeps legends inside them.
-            using( System.Drawing.Drawing2D.Matrix matrix = g.Transform )
-                g.Transform = matrix;
             this.DrawWavelengthUnitLabel( g );
             this.FillGraphInsideColor( g );
             Draw3DBorder( g );
