@@ -209,7 +209,7 @@ namespace Calvetix.XB.Epma.Data.Tests
             return new Point(-1, -1);
         }
 
-        private static int Count(Bitmap b, Func<Color, bool> match, int x0, int x1, int y0, int y1)
+        internal static int Count(Bitmap b, Func<Color, bool> match, int x0, int x1, int y0, int y1)
         {
             int n = 0;
             for (int y = y0; y <= y1; y++)
@@ -224,10 +224,10 @@ namespace Calvetix.XB.Epma.Data.Tests
 
         private static Func<Color, bool> Is(Color want) => c => c.ToArgb() == want.ToArgb();
 
-        private static bool Red(Color c) => c.A > 100 && c.R - c.G > 60 && c.R - c.B > 60;
+        internal static bool Red(Color c) => c.A > 100 && c.R - c.G > 60 && c.R - c.B > 60;
 
-        private static bool Blue(Color c) => c.A > 100 && c.B - c.R > 60 && c.B - c.G > 60;
+        internal static bool Blue(Color c) => c.A > 100 && c.B - c.R > 60 && c.B - c.G > 60;
 
-        private static bool Dark(Color c) => c.A > 100 && c.R < 90 && c.G < 90 && c.B < 90;
+        internal static bool Dark(Color c) => c.A > 100 && c.R < 90 && c.G < 90 && c.B < 90;
     }
 }

@@ -17,7 +17,7 @@ namespace Calvetix.XB.Epma.Data.Tests
         private static readonly double[] Counts = Spectra.Counts(Wl);
 
         /// <summary>Runs one position of two integrations; each feeds the spectrum in blocks of 100 and samples the beam current.</summary>
-        private static void Measure(DataST st, double[][] currents, Action<int> beforeIntegralEnd = null)
+        internal static void Measure(DataST st, double[][] currents, Action<int> beforeIntegralEnd = null)
         {
             st.OnMeasurePrepareData(Wl.Length);
             st.OnMeasureBegin();
