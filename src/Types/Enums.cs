@@ -104,15 +104,14 @@ namespace Calvetix.XB.Epma.Types
 		NM = Nanometer,
 		NANOMETER = Nanometer,
 		nm = Nanometer,
+		THETA_ENERGY = Nanometer,
 		/// <summary>Energy in keV, E = 12.398 / λ(Å).</summary>
 		ENERGY_IN_EV = 2,
 		KEV = ENERGY_IN_EV,
 		eV = ENERGY_IN_EV,
-		ENERGY = ENERGY_IN_EV,
 		keV = ENERGY_IN_EV,
+		ENERGY = ENERGY_IN_EV,
 		KeV = ENERGY_IN_EV,
-		/// <summary>Angle axis; its values are kept as they are in Å.</summary>
-		THETA_ENERGY = 3,
 		/// <summary>Micrometre.</summary>
 		um = 4,
 		/// <summary>2d axis; its values are kept as they are in nm.</summary>

@@ -69,6 +69,15 @@ namespace Calvetix.XB.Epma.Data.Tests
 
             left.MultiDisplay.Type = WaveDisplayType.Overlap;
             left.MultiDisplay.MultiScale = MultiDisplayScales.singleScale;
+            left.MultiDisplay.ThreeD = true;
+            left.CommonSetting.UnitX = WavelengthUnit.nm;
+            using (Bitmap b = new Bitmap(list.MakeImage(800, 500, set)))
+            {
+                Assert.True(DrawTests.Count(b, DrawTests.Red, 0, 799, 0, 499) > 300, "3D in nm");
+            }
+
+            left.MultiDisplay.ThreeD = false;
+            left.CommonSetting.UnitX = WavelengthUnit.Å;
             set.MultiDisplayPropRight.MultiDisplay.Type = WaveDisplayType.Tile;
             set.PaneMode = false;
             using (Bitmap b = new Bitmap(list.MakeImage(1000, 500, set)))
