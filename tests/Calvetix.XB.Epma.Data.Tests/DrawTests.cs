@@ -228,6 +228,8 @@ namespace Calvetix.XB.Epma.Data.Tests
 
         internal static bool Blue(Color c) => c.A > 100 && c.B - c.R > 60 && c.B - c.G > 60;
 
+        internal static bool Green(Color c) => c.A > 100 && c.G - c.R > 60 && c.G - c.B > 60;
+
         internal static bool Dark(Color c) => c.A > 100 && c.R < 90 && c.G < 90 && c.B < 90;
     }
 }

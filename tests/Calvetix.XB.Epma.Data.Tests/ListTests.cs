@@ -41,13 +41,17 @@ namespace Calvetix.XB.Epma.Data.Tests
                     entry.dataIndex = i;
                     entry.SpectrumLineColor = colours[i];
                     pane.SpectrumDisp.Add(entry);
-                    pane.FontName = "Arial";
-                    pane.DefaultFontHeight = 10;
-                    pane.MaxWL = 2.2;
-                    pane.MinWL = 1.5;
-                    pane.MaxIntensity = 2600;
-                    pane.GraphDisplay.AxisColor = Color.Black;
                 }
+            }
+
+            foreach (MultiDisplaySettingsProp pane in new[] { left, set.MultiDisplayPropRight })
+            {
+                pane.FontName = "Arial";
+                pane.DefaultFontHeight = 10;
+                pane.MaxWL = 2.2;
+                pane.MinWL = 1.5;
+                pane.MaxIntensity = 2600;
+                pane.GraphDisplay.AxisColor = Color.Black;
             }
 
             left.AnalysisParamProp.SinglePane = true;
@@ -63,7 +67,7 @@ namespace Calvetix.XB.Epma.Data.Tests
                     string view = type + " " + scale + (threeD ? " 3D" : string.Empty) + (commonX ? " common X" : string.Empty);
                     Assert.True(DrawTests.Count(b, DrawTests.Red, 0, 799, 0, 499) > 300, view);
                     // Standard scale lays the three scaled copies on one another, the first on top.
-                    Assert.True(scale == MultiDisplayScales.standardScale || (DrawTests.Count(b, DrawTests.Blue, 0, 799, 0, 499) > 300 && DrawTests.Count(b, Green, 0, 799, 0, 499) > 300), view);
+                    Assert.True(scale == MultiDisplayScales.standardScale || (DrawTests.Count(b, DrawTests.Blue, 0, 799, 0, 499) > 300 && DrawTests.Count(b, DrawTests.Green, 0, 799, 0, 499) > 300), view);
                 }
             }
 
@@ -211,7 +215,7 @@ namespace Calvetix.XB.Epma.Data.Tests
 
             using (Bitmap b = new Bitmap(list.MakeCalcImage(800, 700, calc)))
             {
-                Assert.True(DrawTests.Count(b, Green, 0, 799, 470, 699) > 200, "the result below the two spectra");
+                Assert.True(DrawTests.Count(b, DrawTests.Green, 0, 799, 470, 699) > 200, "the result below the two spectra");
             }
 
             calc.SepctrumPath = "calc.dat";
@@ -366,8 +370,6 @@ namespace Calvetix.XB.Epma.Data.Tests
             comp.SpectrumInfo[1].FilePath = feOnly.FilePath;
             Assert.False(list.IsExistCompProfile(comp));
         }
-
-        private static bool Green(Color c) => c.A > 100 && c.G - c.R > 60 && c.G - c.B > 60;
 
         /// <summary>A data file of one spectrum with the range and full scale that a measurement leaves.</summary>
         private static DataST Made(string root, string name, double[] counts, double[] wl, double full)
