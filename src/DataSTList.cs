@@ -2178,6 +2178,7 @@ namespace Calvetix.XB.Epma.Data
             _brush.Dispose();
             double _dataMinWaveLength = (dataList[0] as DataST).StartWL;
             double _dataMaxWaveLength = (dataList[0] as DataST).EndWL;
+            int _slot = 0;
             for (int i = 0; i < props.SpectrumData.Count; i++)
             {
                 if (_kind[i] >= 0)
@@ -2187,13 +2188,9 @@ namespace Calvetix.XB.Epma.Data
                     {
                         //Wavelengthリストが空でないとき
                         float _locx = 50;
-                        float _locy = defaultFont.Height * 2 + _graphhight * i;
-                        if (_kind[i] == 0)
-                        {
-                            // The result graph always takes the last slot, whatever its position
-                            // in SpectrumData.
-                            _locy = defaultFont.Height * 2 + _graphhight * (_count - 1);
-                        }
+                        // Each shown spectrum takes the next slot; the result graph always takes
+                        // the last one, whatever its position in SpectrumData.
+                        float _locy = defaultFont.Height * 2 + _graphhight * (_kind[i] == 0 ? _count - 1 : _slot++);
                         int _graphx = _graphwidth;
                         int _graphy = _graphhight - defaultFont.Height * 3;
                         _drawGraphST = new DrawGraphST();

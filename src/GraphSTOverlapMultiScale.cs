@@ -141,7 +141,7 @@ namespace Calvetix.XB.Epma.Data
 			}
 
 			// Builds fresh parameters spanning the whole stacked area for the single shared
-			// wavelength axis. XValueDisplay is turned off on it.
+			// wavelength axis, which shows its values.
 			drawParams = new DrawParams();
 
 			drawParams.Coord.X = (int)(origin.X + marginLeft);
@@ -155,7 +155,6 @@ namespace Calvetix.XB.Epma.Data
 
 			AdjustXMinMax(drawParams);
 
-			drawParams.XValueDisplay = Required.No;
 			DrawHorizontalScale(g, width, height, drawParams);
 
 			DrawNote(g, width, height, drawParams);

@@ -88,7 +88,8 @@ namespace Calvetix.XB.Epma.Data
 
                 drawParams.YMax = multiProp.MaxIntensity;
                 drawParams.YMin = multiProp.MinIntensity;
-                this.AdjustYMinMax( multiProp.SpectrumDisp[ m ].dataIndex , drawParams );
+                // One shared scale: every curve is drawn against entry 0's limits, the ones its axis shows.
+                this.AdjustYMinMax( multiProp.SpectrumDisp[ 0 ].dataIndex , drawParams );
 
                 drawParams.IntUnit = multiProp.CommonSetting.UnitY.ToString( );
                 drawParams.WLUnit = multiProp.CommonSetting.UnitX.ToString( );

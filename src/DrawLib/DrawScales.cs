@@ -273,7 +273,7 @@ namespace Calvetix.XB.Epma.DrawLib
 
 	/// <summary>
 	/// Draws the vertical (intensity) axis of a plot: the axis line, ticks at round values (or at
-	/// decades on a logarithmic axis), their texts left of the axis and, on request, horizontal
+	/// decades on a logarithmic axis), their texts left of the axis (smaller where they would not fit) and, on request, horizontal
 	/// grid lines.
 	/// </summary>
 	/// <remarks>
@@ -528,15 +528,26 @@ namespace Calvetix.XB.Epma.DrawLib
 						g.DrawLine(pen, bottom.X - MinorTickLength, y, bottom.X, y);
 					}
 
-					for (int i = 0; i < major.Count; i++)
+					// Values wider than the room left of the ticks are written smaller, so that they
+					// stay inside the surface.
+					float room = bottom.X - TickLength - 1, widest = 0;
+					foreach (string text in texts)
 					{
-						float y = this.ToPixel(major[i], top.Y, length);
-						g.DrawLine(pen, bottom.X - TickLength, y, bottom.X, y);
-						Required shown = i == 0 ? this.firstValue : (i == major.Count - 1 ? this.lastValue : this.middleValue);
-						if (shown == Required.On)
+						widest = Math.Max(widest, g.MeasureString(text, font).Width);
+					}
+
+					using (Font valueFont = (widest > room && room > 1) ? new Font(font.FontFamily, font.Size * room / widest) : (Font)font.Clone())
+					{
+						for (int i = 0; i < major.Count; i++)
 						{
-							SizeF size = g.MeasureString(texts[i], font);
-							g.DrawString(texts[i], font, brush, bottom.X - TickLength - 1 - size.Width, y - size.Height / 2);
+							float y = this.ToPixel(major[i], top.Y, length);
+							g.DrawLine(pen, bottom.X - TickLength, y, bottom.X, y);
+							Required shown = i == 0 ? this.firstValue : (i == major.Count - 1 ? this.lastValue : this.middleValue);
+							if (shown == Required.On)
+							{
+								SizeF size = g.MeasureString(texts[i], valueFont);
+								g.DrawString(texts[i], valueFont, brush, Math.Max(0, bottom.X - TickLength - 1 - size.Width), y - size.Height / 2);
+							}
 						}
 					}
 				}

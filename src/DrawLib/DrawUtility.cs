@@ -159,7 +159,7 @@ namespace Calvetix.XB.Epma.DrawLib
 		}
 
 		/// <summary>
-		/// Makes a pen of a colour and line style.
+		/// Makes a pen of a colour and line style, with round joins so that a curve does not stand above its points.
 		/// </summary>
 		/// <param name="color">The colour.</param>
 		/// <param name="style">The line style.</param>
@@ -167,6 +167,7 @@ namespace Calvetix.XB.Epma.DrawLib
 		internal static Pen CreatePen(Color color, LineStyle style)
 		{
 			Pen pen = new Pen(color, 1f);
+			pen.LineJoin = LineJoin.Round;
 			switch (style)
 			{
 				case LineStyle.Dash:

@@ -385,7 +385,7 @@ namespace Calvetix.XB.Epma.MathLib
 		/// Levenberg–Marquardt with Marquardt's diagonal scaling and a central-difference Jacobian.
 		/// It has converged when the residual is orthogonal to every parameter's column (to 1e-8 in
 		/// cosine), when an accepted step changes the sum of squares by less than 1e-12 of it, or when
-		/// the fit is exact.
+		/// the remaining sum of squares is negligible (1e-14 of the data's).
 		/// </summary>
 		/// <returns>The fitted parameters, or null when the fit did not converge.</returns>
 		private double[] Minimize(double[] start, double[] typical, double[] x, double[] y, double minWidth)
@@ -409,7 +409,7 @@ namespace Calvetix.XB.Epma.MathLib
 			double[,] jacobian = new double[m, np];
 			for (int iteration = 0; iteration < CurveFittingLib.MaxIterations; iteration++)
 			{
-				if (chi2 <= 1e-28 * total)
+				if (chi2 <= 1e-14 * total)
 				{
 					return p;
 				}

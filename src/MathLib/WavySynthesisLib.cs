@@ -6,8 +6,8 @@ namespace Calvetix.XB.Epma.MathLib
 	/// <summary>
 	/// Waveform synthesis (peak composition): an unknown profile is expressed as a constant plus a
 	/// linear combination of standard profiles, <c>unknown ≈ c0 + c1·s1 + … + cn·sn</c>, by least
-	/// squares over the unknown's wavelength grid. The standards are interpolated onto that grid
-	/// (linearly, holding their end values outside their own range).
+	/// squares over the unknown's wavelength grid. The standards are resampled onto that grid by
+	/// <see cref="DataCalcLib.ProfileResamplingType.Step2"/>, as for the synthesis that is drawn and saved.
 	/// </summary>
 	public class WavySynthesisLib
 	{
@@ -20,7 +20,7 @@ namespace Calvetix.XB.Epma.MathLib
 		/// <summary>The unknown profile's intensities.</summary>
 		private double[] unknownIntensity;
 
-		/// <summary>The standards interpolated onto the unknown's grid, in the order of their numbers.</summary>
+		/// <summary>The standards resampled onto the unknown's grid, in the order of their numbers.</summary>
 		private double[][] resampled;
 
 		/// <summary>The coefficients of the last calculation, constant first; null when there are none.</summary>
@@ -82,7 +82,7 @@ namespace Calvetix.XB.Epma.MathLib
 
 				double[] outWavelength = null;
 				double[] outIntensity = null;
-				DataCalcLib.Resampling(DataCalcLib.ProfileResamplingType.x_value_table, this.unknownWavelength, standard[0], standard[1], ref outWavelength, ref outIntensity);
+				DataCalcLib.Resampling(DataCalcLib.ProfileResamplingType.Step2, this.unknownWavelength, standard[0], standard[1], ref outWavelength, ref outIntensity);
 				columns[s++] = outIntensity;
 			}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Calvetix.XB.Epma.Data.STProps;
 using Calvetix.XB.Epma.DrawLib;
@@ -46,7 +47,7 @@ namespace Calvetix.XB.Epma.Data.Tests
                 At(x, Row(f, Top), First(b, Red, f));
                 Assert.True(Count(b, Blue, x - 3, x + 3, Row(f, 1500), Row(f, 500)) > 50, "analytical line");
                 Assert.True(Count(b, Is(Color.Lime), x - 3, x + 3, Row(f, 1203), Row(f, 1197)) > 0, "fitted curve");
-                Assert.True(Count(b, Is(Color.Magenta), x - 3, x + 3, Row(f, 1553), Row(f, 1547)) > 0, "composite");
+                Assert.True(Count(b, Is(Color.Magenta), x - 3, x + 3, Row(f, 53 + 1.5 * std[150]), Row(f, 47 + 1.5 * std[150])) > 0, "composite");
                 Assert.True(Count(b, Dark, kb - 12, kb + 12, Row(f, 1000) - 20, Row(f, 1000)) > 5, "name above Fe Kb");
             }
         }
@@ -112,6 +113,28 @@ namespace Calvetix.XB.Epma.Data.Tests
             x = Col(Plot, Wavelength.ConvertTo(moved.RPx + 0.05, WavelengthUnit.Å, WavelengthUnit.eV), e1, e0);
             using (Bitmap b = Image(st, p => { p.WLUnit = WavelengthUnit.eV.ToString(); p.XMin = e0; p.XMax = e1; }))
                 Assert.True(Count(b, Dark, x - 10, x + 10, Plot.Top, Plot.Top + 25) > 5, "moved name");
+        }
+
+        [Fact]
+        public void ThumbnailKeepsItsValuesInsideAndItsCurveOnItsData()
+        {
+            DataST st = Spectra.Open(Spectra.NewRoot());
+            double[] counts = Spectra.Counts(Wl);
+            Bitmap bmp = new Bitmap(200, 150);
+            DataST.GetImage(ref bmp, st, Wl, counts, 3000, 0, 2.2, 1.5);
+            // The values, 0 to 3000, stand whole between the left edge and the ticks at x = 16 to 19:
+            // only the seven ticks cross x = 17 to 19.
+            Func<Color, bool> ink = c => c.R < 200;
+            Assert.Equal(0, Count(bmp, ink, 0, 0, 10, 140));
+            Assert.True(Count(bmp, ink, 1, 15, 10, 140) > 100, "values");
+            Assert.Equal(7 * 3, Count(bmp, ink, 17, 19, 10, 140));
+            // The plot is 160 x 110 at (20, 20): no column of the curve stands above the highest sample drawn in it.
+            for (int x = 22; x < 178; x++)
+            {
+                double high = Enumerable.Range(0, Wl.Length).Where(i => Math.Abs(20 + 160 * (Wl[i] - 1.5) / 0.7 - x - 0.5) <= 1.5).Max(i => counts[i]);
+                int top = Enumerable.Range(21, 108).FirstOrDefault(y => Dark(bmp.GetPixel(x, y)));
+                Assert.True(top == 0 || top >= 19 + 110 * (1 - high / 3000), "column " + x);
+            }
         }
 
         private static DataST Analysed(string root)

@@ -68,6 +68,8 @@ namespace Calvetix.XB.Epma.Data.Tests
                     Assert.True(DrawTests.Count(b, DrawTests.Red, 0, 799, 0, 499) > 300, view);
                     // Standard scale lays the three scaled copies on one another, the first on top.
                     Assert.True(scale == MultiDisplayScales.standardScale || (DrawTests.Count(b, DrawTests.Blue, 0, 799, 0, 499) > 300 && DrawTests.Count(b, DrawTests.Green, 0, 799, 0, 499) > 300), view);
+                    // The wavelength values under the axis, left of the unit label.
+                    Assert.True(DrawTests.Count(b, DrawTests.Dark, 20, 350, 440, 462) > 20, view + " wavelength values");
                 }
             }
 
@@ -104,6 +106,44 @@ namespace Calvetix.XB.Epma.Data.Tests
                 Assert.True(DrawTests.Count(b, DrawTests.Dark, 0, 899, 0, 20) > 20, "data name");
                 Assert.True(DrawTests.Count(b, DrawTests.Dark, 680, 860, 40, 200) > 50, "option information");
                 Assert.True(DrawTests.Count(b, DrawTests.Dark, 60, 300, 440, 560) > 800, "analysis parameters");
+            }
+        }
+
+        [Fact]
+        public void SingleScaleInCpsDrawsEveryCurveAgainstTheOneScale()
+        {
+            string root = Spectra.NewRoot();
+            DataST slow = FourSeconds(root, "slow");
+            DataST fast = Made(root, "fast", Spectra.Counts(Wl), Wl, 2600);
+            DataSTList list = new DataSTList();
+            STMultiDisplaySettingProp set = new STMultiDisplaySettingProp();
+            MultiDisplaySettingsProp pane = set.MultiDisplayPropLeft;
+            foreach (DataST st in new[] { fast, slow })
+            {
+                DataSTList own = (DataSTList)st.DataFile.DataList;
+                own.OnMeasureEnd(st.DataFile);
+                SpectrumDispProp entry = (SpectrumDispProp)PropsBase.Clone(((STDataListProp)own.DataListProp).MultiDispSettings.SpectrumDisp[0]);
+                entry.dataIndex = list.Count;
+                entry.SpectrumLineColor = st == fast ? Color.Blue : Color.Red;
+                pane.SpectrumDisp.Add(entry);
+                list.AddData(st);
+            }
+
+            pane.FontName = "Arial";
+            pane.DefaultFontHeight = 10;
+            pane.GraphDisplay.AxisColor = Color.Black;
+            pane.MaxWL = 2.2;
+            pane.MinWL = 1.5;
+            pane.MaxIntensity = 2600;
+            pane.AnalysisParamProp.SinglePane = true;
+            pane.MultiDisplay.MultiScale = MultiDisplayScales.singleScale;
+            pane.CommonSetting.UnitY = IntensityType.CPS;
+            using (Bitmap b = new Bitmap(list.MakeImage(800, 500, set)))
+            {
+                // On the 2600 cps scale the 1 s spectrum's Fe Ka (about 2475 cps) reaches the top third;
+                // the 4 s one, about 4950 counts, stands at about 1240 cps below it (the legend is right of x = 690).
+                Assert.True(DrawTests.Count(b, DrawTests.Blue, 0, 690, 0, 180) > 5, "1 s spectrum");
+                Assert.Equal(0, DrawTests.Count(b, DrawTests.Red, 0, 690, 0, 180));
             }
         }
 
@@ -174,6 +214,37 @@ namespace Calvetix.XB.Epma.Data.Tests
         }
 
         [Fact]
+        public void CurveFittingConvergesOnANoiseFreeProfile()
+        {
+            // Mn Ka and Cr Kb on a background of 40 (1.6 Å) to 90 counts (2.4 Å), which the fit removes exactly.
+            double[] wl = Spectra.Wavelengths(401, 2.4, 1.6);
+            Func<double, double> background = x => 40 + 50 * (x - 1.6) / 0.8;
+            double[,] made = { { 2.1018, 1500, 0.0118 }, { 2.0848, 600, 0.0115 }, { 1.7566, 400, 0.0112 } };
+            double[] counts = wl.Select(x => background(x) + Enumerable.Range(0, 3).Sum(p => made[p, 1] * Math.Exp(-4 * Math.Log(2) * Math.Pow((x - made[p, 0]) / made[p, 2], 2)))).ToArray();
+            DataSTList list = new DataSTList();
+            list.AddData(Made(Spectra.NewRoot(), "clean", counts, wl, 1700));
+            CurveProp fit = Fit("Gauss");
+            fit.CurvWaveFormProcess.WaveLenBGPlus = 2.135;
+            fit.CurvWaveFormProcess.WaveLenBGMinus = 2.05;
+            fit.CurvWaveFormProcess.IntensityBGPlus = background(2.135);
+            fit.CurvWaveFormProcess.IntensityBGMinus = background(2.05);
+            for (int p = 0; p < 2; p++)
+            {
+                SeperationPeakProp start = fit.SeperationPk[p];
+                (start.CurveCentre, start.CurveHigh, start.CurveHM) = (made[p, 0] + 0.002, made[p, 1] * 0.75, made[p, 2] * 1.25);
+                start.CurveLHM = start.CurveRHM = start.CurveHM / 2;
+            }
+
+            list.CalcWaveForm(fit);
+            Assert.True(list.CalcCurveFit(fit));
+            for (int p = 0; p < 2; p++)
+            {
+                SeperationPeakProp peak = list.GetCurveInfo()[p];
+                Assert.Equal((made[p, 0], made[p, 1], made[p, 2]), (Math.Round(peak.CurveCentre, 4), Math.Round(peak.CurveHigh, 1), Math.Round(peak.CurveHM, 4)));
+            }
+        }
+
+        [Fact]
         public void HiddenPeaksLeaveTheAreaPercentagesAndNoPeaksNoFit()
         {
             DataSTList list = new DataSTList();
@@ -193,9 +264,7 @@ namespace Calvetix.XB.Epma.Data.Tests
         public void SpectrumCalculationCombinesSpectraInCountsAndCps()
         {
             string root = Spectra.NewRoot();
-            DataST p1 = Spectra.Open(root, "p1");
-            ((CondSTProp)p1.DataFile.Condition).XRays[0].PKSearchUDefDwell = 2;
-            MeasureTests.Measure(p1, new[] { new[] { 0.01, 0.03 }, new[] { 0.01, 0.03 } });
+            DataST p1 = FourSeconds(root, "p1");
             DataST p2 = Made(root, "p2", Spectra.Counts(Wl), Wl, 2600);
             Assert.Equal(4, p1.DwellTime());
             DataSTList list = new DataSTList();
@@ -227,6 +296,24 @@ namespace Calvetix.XB.Epma.Data.Tests
             Assert.Equal(list.CalcIntensity, p2.GetIntensityArray(WaveformType.Raw, ""));
             Assert.Equal((4.0, 2.2, 1.5), (p2.DwellTime(), p2.StartWL, p2.EndWL));
             Assert.True(p2.MaxIntensity >= list.CalcIntensity.Max());
+        }
+
+        [Fact]
+        public void SpectrumCalculationPictureGivesEachShownGraphTheNextBand()
+        {
+            string root = Spectra.NewRoot();
+            DataSTList list = new DataSTList();
+            list.AddData(Made(root, "p1", Spectra.Counts(Wl), Wl, 2600));
+            list.AddData(Made(root, "p2", Spectra.Counts(Wl), Wl, 2600));
+            SpectralCalcProp calc = Calc(CalculationTypes.Plus);
+            calc.SpectrumData[0].DisplayItem = false;
+            Assert.True(list.SpectralCalculation(calc));
+            using (Bitmap b = new Bitmap(list.MakeCalcImage(800, 700, calc)))
+            {
+                // P1 hidden: P2 takes the upper band and the result the lower one.
+                Assert.True(DrawTests.Count(b, DrawTests.Blue, 0, 799, 0, 340) > 200, "P2 in the upper band");
+                Assert.Equal(0, DrawTests.Count(b, DrawTests.Blue, 0, 799, 360, 699));
+            }
         }
 
         [Fact]
@@ -369,6 +456,39 @@ namespace Calvetix.XB.Epma.Data.Tests
             Assert.All(saved.GetIntensityArray(WaveformType.Raw, "").Select((v, i) => v - counts[i]), d => Assert.Equal(0, d, 6));
             comp.SpectrumInfo[1].FilePath = feOnly.FilePath;
             Assert.False(list.IsExistCompProfile(comp));
+        }
+
+        [Fact]
+        public void PeakCompositionDrawsAndSavesTheSynthesisItFitted()
+        {
+            // A standard on a finer grid than the unknown's is resampled before the fit.
+            string root = Spectra.NewRoot();
+            double[] fine = Spectra.Wavelengths(501, 2.201, 1.499);
+            DataST unknown = Made(root, "unknown", Spectra.Counts(Wl).Select((c, i) => 12 + 0.6 * Fe(Wl[i]) + 0.3 * c).ToArray(), Wl, 2600);
+            PeakCompProp comp = new PeakCompProp();
+            DataFile[] files = { unknown.DataFile, null, Spectra.Create(root, "fe", fine, fine.Select(Fe).ToArray()), Spectra.Create(root, "all", Wl) };
+            foreach (DataFile file in files)
+                comp.SpectrumInfo.Add(new SpectrumInfoProp { Open = true, FileName = "s", FilePath = file == null ? string.Empty : file.FilePath, Coeff = "1" });
+            DataSTListPeakComp list = new DataSTListPeakComp();
+            list.AddData(unknown);
+            list.PeakGouseiMake(comp);
+            List<double> coeff = list.PeakGouseiCals();
+            comp.SavePath = "fitted.dat";
+            list.PeakGouseiSave(comp);
+            list.SetResultProfile(coeff.ToArray());
+            comp.SavePath = "drawn.dat";
+            list.PeakGouseiSave(comp);
+            double[][] saved = new[] { "fitted", "drawn" }.Select(name => DataST.OpenDataFiles(DataST.GetDataFiles(new[] { root + "\\Group\\Sample\\Subset\\" + name + ".dat" }))[0].GetIntensityArray(WaveformType.Raw, "")).ToArray();
+            Assert.All(saved[1].Select((v, i) => v - saved[0][i]), d => Assert.Equal(0, d, 6));
+        }
+
+        /// <summary>A spectrum measured in two integrations of 2 s: twice the made counts, dwell 4 s.</summary>
+        private static DataST FourSeconds(string root, string name)
+        {
+            DataST st = Spectra.Open(root, name);
+            ((CondSTProp)st.DataFile.Condition).XRays[0].PKSearchUDefDwell = 2;
+            MeasureTests.Measure(st, new[] { new[] { 0.01, 0.03 }, new[] { 0.01, 0.03 } });
+            return st;
         }
 
         /// <summary>A data file of one spectrum with the range and full scale that a measurement leaves.</summary>

@@ -181,7 +181,7 @@ namespace Calvetix.XB.Epma.Data.Tests
         [Fact]
         public void WavySynthesisRecoversCoefficientsOnTheUnknownGrid()
         {
-            double[] stdWl = Make(401, i => 2.0 + (i * 0.001));
+            double[] stdWl = Make(151, i => 2.0 + (i * 0.004));
             double[] s1 = stdWl.Select(x => G(x, 2.15, 200, 0.02)).ToArray();
             double[] s2 = stdWl.Select(x => G(x, 2.25, 100, 0.03)).ToArray();
             double[] wl = Make(101, i => 2.4 - (i * 0.004));
@@ -198,7 +198,7 @@ namespace Calvetix.XB.Epma.Data.Tests
             Assert.Equal(wl, rw);
             for (int i = 0; i < wl.Length; i++)
             {
-                Assert.Equal(unknown[i], ri[i], 6);
+                Assert.Equal(0, ri[i] - unknown[i], 6);
             }
         }
 
