@@ -273,8 +273,8 @@ namespace Calvetix.XB.Epma.DrawLib
 
 	/// <summary>
 	/// Draws the vertical (intensity) axis of a plot: the axis line, ticks at round values (or at
-	/// decades on a logarithmic axis), their texts left of the axis (smaller where they would not fit) and, on request, horizontal
-	/// grid lines.
+	/// decades on a logarithmic axis), their texts left of the axis (smaller where they would not
+	/// fit) and, on request, horizontal grid lines.
 	/// </summary>
 	/// <remarks>
 	/// On a logarithmic axis the bottom and top values are log10 values, as the callers pass them;

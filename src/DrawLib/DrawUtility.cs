@@ -159,7 +159,8 @@ namespace Calvetix.XB.Epma.DrawLib
 		}
 
 		/// <summary>
-		/// Makes a pen of a colour and line style, with round joins so that a curve does not stand above its points.
+		/// Makes a pen of a colour and line style, with round joins so that a curve does not stand
+		/// above its points.
 		/// </summary>
 		/// <param name="color">The colour.</param>
 		/// <param name="style">The line style.</param>
