@@ -517,6 +517,15 @@ namespace Calvetix.XB.Epma.Data
 						(this.DataProp as STProps.STDataProcProp).STProcess.PeakInfo == null ||
 						(this.DataProp as STProps.STDataProcProp).STProcess.PeakInfo.Count != (this.DataProp as STProps.STDataProcProp).STProcess.Peakpos.Count)
 					{
+						// A list saved as null is read back as an empty one.
+						if ((this.DataProp as STProps.STDataProcProp).STProcess.Peakpos == null)
+						{
+							(this.DataProp as STProps.STDataProcProp).STProcess[STProps.STProcessProp.Item.Peakpos] = new PropsList<STProps.PeakPosProp>();
+						}
+						if ((this.DataProp as STProps.STDataProcProp).STProcess.PeakInfo == null)
+						{
+							(this.DataProp as STProps.STDataProcProp).STProcess[STProps.STProcessProp.Item.PeakInfo] = new PropsList<STProps.PeakInfoProp>();
+						}
 						(this.DataProp as STProps.STDataProcProp).STProcess.Peakpos.Clear();
 						foreach (STProps.PeakInfoProp item in (this.DataProp as STProps.STDataProcProp).STProcess.PeakInfo)
 						{
@@ -902,6 +911,7 @@ namespace Calvetix.XB.Epma.Data
 				GraphicsPath path = new GraphicsPath();
 				path.AddPolygon(points);
 				g.SetClip(path);
+				path.Dispose();
 			}
 			else
 			{
@@ -1319,7 +1329,10 @@ namespace Calvetix.XB.Epma.Data
 
 		private void DrawBackground(Graphics graphics, int width, int height, DrawParams param)
 		{
-			graphics.FillRectangle(new SolidBrush(this.AppSTUserProp.GraphDispSettings.GraphOutBkgColor), new Rectangle(0, 0, width, height));
+			using (Brush brushBack = new SolidBrush(this.AppSTUserProp.GraphDispSettings.GraphOutBkgColor))
+			{
+				graphics.FillRectangle(brushBack, new Rectangle(0, 0, width, height));
+			}
 			Rectangle frame = new Rectangle(param.Coord.X, param.Coord.Y,
 										param.Coord.Width, param.Coord.Height);
 			using (Pen penFrame = new Pen(this.AppSTUserProp.GraphDispSettings.AxisColor))
@@ -1674,6 +1687,7 @@ namespace Calvetix.XB.Epma.Data
 					this.peakStrings.SetOriginName(new PointF(frame.X, frame.Y));
 					this.peakStrings.SetOriginWidthHeightName(frame.Width, frame.Height);
 				}
+				path.Dispose();
 
 				this.peakStrings.SetPeaks(peakNames);
 				this.peakStrings.SetPKColor(pkColor);
@@ -2506,7 +2520,10 @@ namespace Calvetix.XB.Epma.Data
 		{
 			Graphics g = Graphics.FromImage(bmp);
 			GraphST graph = new GraphST();
-			g.FillRectangle(new SolidBrush(dataST.AppSTUserProp.GraphDispSettings.GraphOutBkgColor), new Rectangle(Point.Empty, bmp.Size));
+			using (Brush brushBack = new SolidBrush(dataST.AppSTUserProp.GraphDispSettings.GraphOutBkgColor))
+			{
+				g.FillRectangle(brushBack, new Rectangle(Point.Empty, bmp.Size));
+			}
 
 			for (int i = 0; i < dataST.AppPropsBase.ApplicationSTDispSettings.DrawingSettingsST.Count; i++)
 			{
@@ -2528,6 +2545,7 @@ namespace Calvetix.XB.Epma.Data
 			graph.SetYValuesYminYmax(intensity, min, max);
 
 			graph.Draw(g, 200, 150);
+			g.Dispose();
 		}
 
 		private bool _onlineMarker = false;

@@ -197,8 +197,9 @@ namespace Calvetix.XB.Epma.Data
                     PeakCompProp peakComp = dataProp.PeakComp;
                     if (peakComp == null)
                         return false;
-                    // Peak info is appended to the synthesis settings on every report draw; the
-                    // list is not cleared first.
+                    // The synthesis settings take a fresh copy of the peak info on every report
+                    // draw.
+                    peakComp.PkPeakInfo.Clear();
                     if (dataProp.STProcess.PeakInfo != null)
                     {
                         for (int i = 0; i < dataProp.STProcess.PeakInfo.Count; i++)
@@ -268,6 +269,7 @@ namespace Calvetix.XB.Epma.Data
                     DataSTList curveList = new DataSTList();
                     curveList.ClearData();
                     curveList.AddData(data);
+                    curveProp.CurvePeakInfo.Clear();
                     if (dataProp.STProcess.PeakInfo != null)
                     {
                         for (int i = 0; i < dataProp.STProcess.PeakInfo.Count; i++)
@@ -368,6 +370,7 @@ namespace Calvetix.XB.Epma.Data
                     Font font = new Font("Arial", (float)fontSize);
                     valueSize = g.MeasureString(sampleText, font);
                     unitSize = g.MeasureString("(" + ServiceBase<ConfigService>.Provider.SysEnv.Application.WLUnit.ToString() + ")", font);
+                    font.Dispose();
                     int marginLeft = fontSize * 3;
                     // The margins must fit a five-digit axis value and the unit label, so each
                     // grows past its font-based default when the text is wider.
@@ -842,7 +845,9 @@ namespace Calvetix.XB.Epma.Data
                     if (_type == true) graphBounds = DrawSinglePane(g, width, height, graphBounds);
                     break;
             }
+            // The pane's font is released and the default font restored for the other drawings.
             defaultFont.Dispose();
+            defaultFont = new Font(DEFAULTFONT, DEFAULTFONTSIZE);
         }
 
         /// <summary>
@@ -1153,6 +1158,7 @@ namespace Calvetix.XB.Epma.Data
                 _drawGraphST.SetBorderColor(_usrConfigProps.STGraphDisp.AxisColor);
                 SolidBrush _brush = new SolidBrush(_usrConfigProps.STGraphDisp.GraphOutBkgColor);
                 g.FillRectangle(_brush, 0, 0, width, height);
+                _brush.Dispose();
                 _drawGraphST.SetYGridColor(_usrConfigProps.STGraphDisp.GridColor);
                 _drawGraphST.SetAxisColor(_usrConfigProps.STGraphDisp.AxisColor);
                 _drawGraphST.SetXGridColor(_usrConfigProps.STGraphDisp.GridColor);

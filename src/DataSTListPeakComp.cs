@@ -124,6 +124,7 @@ namespace Calvetix.XB.Epma.Data
                 pDrawST.SetBorderColor(appProp.STGraphDisp.AxisColor);
                 SolidBrush brush = new SolidBrush(appProp.STGraphDisp.GraphOutBkgColor);
                 graphics.FillRectangle(brush, 0, 0, width, height);
+                brush.Dispose();
 
                 pDrawST.SetYGridColor(appProp.STGraphDisp.GridColor);
                 pDrawST.SetAxisColor(appProp.STGraphDisp.AxisColor);

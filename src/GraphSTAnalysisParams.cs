@@ -248,8 +248,14 @@ namespace Calvetix.XB.Epma.Data
 			WavelengthUnit unitX = multiProps.CommonSetting.UnitX;
 			Wavelength wavelength = new Wavelength();
 			// Loops by SpectrumDisp count but reads AnalysisParams, so AnalysisParams must hold at
-			// least as many entries.
-			for (int k = 0; k < multiProps.SpectrumDisp.Count; k++)
+			// least as many entries. In merge mode only the rows that SetProps made room for are
+			// drawn.
+			int rows = multiProps.SpectrumDisp.Count;
+			if (multiProps.MultiDisplay.Type == WaveDisplayType.Merge)
+			{
+				rows = Math.Min(rows, multiProps.MultiDisplay.Horz * multiProps.MultiDisplay.Vert);
+			}
+			for (int k = 0; k < rows; k++)
 			{
 				AnalysisProp analysisProp = multiProps.AnalysisParams[k];
 				if (displayItemsCount > 1)
@@ -296,11 +302,13 @@ namespace Calvetix.XB.Epma.Data
 				}
 				num3 += num2;
 			}
+			pen.Dispose();
 			brush.Dispose();
 		}
 
 		private void CalcDisplayItemsCount()
 		{
+			displayItemsCount = 1;
 			if (multiProps.AnalysisParamProp.PeakWidth)
 			{
 				displayItemsCount++;

@@ -24,6 +24,10 @@ namespace Calvetix.XB.Epma.Data
 
 		public void SetDefaultFont(string name, float size)
 		{
+			if (defaultFont != null)
+			{
+				defaultFont.Dispose();
+			}
 			defaultFont = new Font(name, size);
 		}
 
@@ -126,6 +130,7 @@ namespace Calvetix.XB.Epma.Data
 				graphics.DrawString(text, defaultFont, brush, new PointF(origin.X, origin.Y + (float)num2));
 				graphics.DrawString(text2, defaultFont, brush, new PointF(origin.X + (float)alignmentLength, origin.Y + (float)num2));
 			}
+			brush.Dispose();
 		}
 
 		/// <summary>

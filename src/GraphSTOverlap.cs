@@ -178,6 +178,7 @@ namespace Calvetix.XB.Epma.Data {
                                 graphBottomspace - 20);
             format.Alignment = StringAlignment.Center;
             g.DrawString(wavelenLable, defaultFont, myBrush, (RectangleF)wvLayout, format);
+            format.Dispose();
         }
 
         virtual protected void DrawIntensityUnitLabel(Graphics g) {

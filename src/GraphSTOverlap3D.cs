@@ -88,7 +88,7 @@ namespace Calvetix.XB.Epma.Data {
 
                 GraphicsUtility.DrawData(g, width, height, data, drawParams);
 
-                if (multiProp.AnalysisParamProp.AnalysisPoint) {
+                if (multiProp.AnalysisParamProp.AnalysisPoint && null != data) {
 					GraphSTViewST viewST = new GraphSTViewST();
 					drawParams.TotalDwellTime = data.DwellTime();
 
@@ -119,7 +119,9 @@ namespace Calvetix.XB.Epma.Data {
 			DrawNote(g, width, height);
 
 			if (_originPoints.Length > 1) {
-				g.DrawLines(new Pen(multiProp.GraphDisplay.AxisColor), _originPoints);
+				using (Pen axisPen = new Pen(multiProp.GraphDisplay.AxisColor)) {
+					g.DrawLines(axisPen, _originPoints);
+				}
 			}
 		}
 

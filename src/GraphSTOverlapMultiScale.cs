@@ -185,10 +185,10 @@ namespace Calvetix.XB.Epma.Data
 			// 基準位置からのメモラベル位置の保存
 			for (int i = multiProp.SpectrumDisp.Count - 1; i >= 0; i--)
 			{
-				((STDataProcProp)((DataST)dataList[i]).DataProp).STProcess.DrawNoteLablePos.RPx = (rclx - 2.0f) / param.Coord.Width;
-				((STDataProcProp)((DataST)dataList[i]).DataProp).STProcess.DrawNoteLablePos.RPy = (rcly - 2.0f) / param.Coord.Height;
-				((STDataProcProp)((DataST)dataList[i]).DataProp).STProcess.DrawNoteLablePos.LabelWidth = rclWidth;
-				((STDataProcProp)((DataST)dataList[i]).DataProp).STProcess.DrawNoteLablePos.LabelHeight = rclHeight;
+				((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.RPx = (rclx - 2.0f) / param.Coord.Width;
+				((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.RPy = (rcly - 2.0f) / param.Coord.Height;
+				((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.LabelWidth = rclWidth;
+				((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.LabelHeight = rclHeight;
 			}
 
 			// メモラベル位置の復元
@@ -196,8 +196,8 @@ namespace Calvetix.XB.Epma.Data
 			float toy = origin.Y;
 			for (int i = multiProp.SpectrumDisp.Count - 1; i >= 0; i--)
 			{
-				origin.X = tox + (int)Math.Round(((STDataProcProp)((DataST)dataList[i]).DataProp).STProcess.DrawNoteLablePos.RPSx * ((STDataProcProp)((DataST)dataList[i]).DataProp).STProcess.DrawNoteLablePos.Width);
-				origin.Y = toy + (int)Math.Round(((STDataProcProp)((DataST)dataList[i]).DataProp).STProcess.DrawNoteLablePos.RPSy * ((STDataProcProp)((DataST)dataList[i]).DataProp).STProcess.DrawNoteLablePos.Height);
+				origin.X = tox + (int)Math.Round(((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.RPSx * ((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.Width);
+				origin.Y = toy + (int)Math.Round(((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.RPSy * ((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.Height);
 			}
 
 			// スペクトルのメモ表示

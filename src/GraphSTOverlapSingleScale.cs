@@ -189,7 +189,7 @@ namespace Calvetix.XB.Epma.Data
             // through dataIndex. This assumes dataList holds at least SpectrumDisp.Count items.
             for( int i = multiProp.SpectrumDisp.Count - 1 ; i >= 0 ; i-- )
             {
-                data = ( DataST )this.dataList[ i ];
+                data = ( DataST )this.dataList[ multiProp.SpectrumDisp[ i ].dataIndex ];
                 dataProp = ( ( Calvetix.XB.Epma.Data.STProps.STDataProcProp )data.DataProp );
 
                 // Stores the legend position as a fraction of the plot size, less a 2-pixel inset.
@@ -206,7 +206,7 @@ namespace Calvetix.XB.Epma.Data
 
             for( int i = multiProp.SpectrumDisp.Count - 1 ; i >= 0 ; i-- )
             {
-                data = ( DataST )this.dataList[ i ];
+                data = ( DataST )this.dataList[ multiProp.SpectrumDisp[ i ].dataIndex ];
                 dataProp = ( ( Calvetix.XB.Epma.Data.STProps.STDataProcProp )data.DataProp );
                 // Each pass restarts from the saved tmpX and tmpY, so the offset that is applied
                 // is the one from the final pass, index 0. For example, RPSx 0.1 times a Width of

@@ -188,14 +188,13 @@ namespace Calvetix.XB.Epma.Data
             int width1 = 0;
             int height1 = 0;
             this.drawLabel.GetLoc(g, ref xx, ref yy, ref width1, ref height1);
-            // Indexes dataList by spectrum position, so dataList must hold at least as many
-            // entries as SpectrumDisp, in the same order.
+            // Each display entry's position is kept on the spectrum its dataIndex names.
             for (int i = multiProp.SpectrumDisp.Count - 1; i >= 0; i--)
             {
-                ((((dataList[i] as DataST).DataProp)) as STDataProcProp).STProcess.DrawNoteLablePos.RPx = (xx - 2) / param.Coord.Width;
-                (((dataList[i] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.RPy = (yy - 2) / param.Coord.Height;
-                (((dataList[i] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.LabelWidth = width1;
-                (((dataList[i] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.LabelHeight = height1;
+                ((((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp)) as STDataProcProp).STProcess.DrawNoteLablePos.RPx = (xx - 2) / param.Coord.Width;
+                (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.RPy = (yy - 2) / param.Coord.Height;
+                (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.LabelWidth = width1;
+                (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.LabelHeight = height1;
             }
 
             float buffX = noteLocation.X;
@@ -206,8 +205,8 @@ namespace Calvetix.XB.Epma.Data
             {
                 // Converts the stored fractional position back to pixels; for RPSx 0.25 and width
                 // 400 the legend moves 100 px right of the left margin.
-                noteLocation.X = buffX + (int)(Math.Round((((((dataList[i] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.RPSx) * (((dataList[i] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.Width)));
-                noteLocation.Y = buffY + (int)(Math.Round((((((dataList[i] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.RPSy) * (((dataList[i] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.Height)));
+                noteLocation.X = buffX + (int)(Math.Round((((((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.RPSx) * (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.Width)));
+                noteLocation.Y = buffY + (int)(Math.Round((((((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.RPSy) * (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.Height)));
             }
             this.drawLabel.SetOrigin(noteLocation, this.nWidth - (int)defaultFont.Size, this.nHeight);
             this.drawLabel.SetLabel(dictLabel, dictLabelColor, Alignment.INNER_TOP_RIGHT, Direction.HORIZONTAL);

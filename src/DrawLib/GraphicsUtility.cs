@@ -14,11 +14,14 @@ namespace Calvetix.XB.Epma.DrawLib
 		/// <param name="g">The surface.</param>
 		/// <param name="width">The width.</param>
 		/// <param name="height">The height.</param>
-		/// <param name="data">The data item.</param>
+		/// <param name="data">The data item; for none, nothing is drawn.</param>
 		/// <param name="param">The drawing settings (a <c>DrawParams</c>).</param>
 		public static void DrawData(Graphics g, int width, int height, Calvetix.XB.Epma.Data.Data data, PropsBase param)
 		{
-			data.Draw(g, width, height, param);
+			if (data != null)
+			{
+				data.Draw(g, width, height, param);
+			}
 		}
 	}
 }

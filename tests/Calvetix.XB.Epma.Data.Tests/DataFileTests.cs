@@ -42,6 +42,7 @@ namespace Calvetix.XB.Epma.Data.Tests
             item.CopyRawData(wl, counts);
             STProcessProp process = new STProcessProp();
             process.SpectrumDisp.ShiftWL = 0.25;
+            process[STProcessProp.Item.PeakInfo] = null;
             item.SetSTProcessProp(process);
             Assert.True(item.Dirty);
             item.DataFile.Close();
@@ -51,6 +52,7 @@ namespace Calvetix.XB.Epma.Data.Tests
             Assert.Equal(wl, reopened.GetWavelengthArray());
             Assert.Equal(counts, reopened.GetIntensityArray(WaveformType.Raw, "LIF"));
             Assert.Equal(0.25, ((STDataProcProp)reopened.DataProp).STProcess.SpectrumDisp.ShiftWL);
+            Assert.Empty(((STDataProcProp)reopened.DataProp).STProcess.PeakInfo);
             Assert.False(reopened.Dirty);
         }
 

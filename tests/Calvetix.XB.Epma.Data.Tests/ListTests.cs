@@ -107,6 +107,61 @@ namespace Calvetix.XB.Epma.Data.Tests
                 Assert.True(DrawTests.Count(b, DrawTests.Dark, 680, 860, 40, 200) > 50, "option information");
                 Assert.True(DrawTests.Count(b, DrawTests.Dark, 60, 300, 440, 560) > 800, "analysis parameters");
             }
+
+            // Merge mode has rows for one grid of spectra: the rows past it are not drawn.
+            left.MultiDisplay.Type = WaveDisplayType.Merge;
+            left.MultiDisplay.Horz = 1;
+            left.MultiDisplay.Vert = 1;
+            int[] ink = new int[2];
+            for (int shown = 3; shown > 0; shown -= 2)
+            {
+                while (left.SpectrumDisp.Count > shown)
+                    left.SpectrumDisp.Remove(left.SpectrumDisp[shown]);
+                using (Bitmap b = new Bitmap(list.MakeImage(900, 600, set)))
+                    ink[shown / 2] = DrawTests.Count(b, DrawTests.Dark, 0, 899, 0, 599);
+            }
+
+            Assert.Equal(ink[0], ink[1]);
+
+            // The calculation picture drawn after a multi-display picture has a font of its own.
+            SpectralCalcProp calc = Calc(CalculationTypes.Plus);
+            Assert.True(list.SpectralCalculation(calc));
+            using (Bitmap b = new Bitmap(list.MakeCalcImage(800, 700, calc)))
+            {
+                Assert.True(DrawTests.Count(b, DrawTests.Green, 0, 799, 0, 699) > 200, "calculation result");
+            }
+        }
+
+        [Fact]
+        public void OverlapLegendPositionIsKeptOnTheSpectrumShown()
+        {
+            string root = Spectra.NewRoot();
+            DataSTList list = new DataSTList();
+            DataST[] data = { Made(root, "s0", Spectra.Counts(Wl), Wl, 2600), Made(root, "s1", Spectra.Counts(Wl), Wl, 2600) };
+            STMultiDisplaySettingProp set = new STMultiDisplaySettingProp();
+            MultiDisplaySettingsProp pane = set.MultiDisplayPropLeft;
+            DataSTList own = (DataSTList)data[1].DataFile.DataList;
+            own.OnMeasureEnd(data[1].DataFile);
+            SpectrumDispProp entry = (SpectrumDispProp)PropsBase.Clone(((STDataListProp)own.DataListProp).MultiDispSettings.SpectrumDisp[0]);
+            entry.dataIndex = 1;
+            pane.SpectrumDisp.Add(entry);
+            list.AddData(data[0]);
+            list.AddData(data[1]);
+            pane.FontName = "Arial";
+            pane.DefaultFontHeight = 10;
+            pane.MaxWL = 2.2;
+            pane.MinWL = 1.5;
+            pane.MaxIntensity = 2600;
+            pane.AnalysisParamProp.SinglePane = true;
+            foreach (MultiDisplayScales scale in new[] { MultiDisplayScales.singleScale, MultiDisplayScales.multiScale, MultiDisplayScales.standardScale })
+            {
+                PeakPosProp[] legend = data.Select(st => ((STDataProcProp)st.DataProp).STProcess.DrawNoteLablePos).ToArray();
+                legend[1].LabelWidth = 0;
+                pane.MultiDisplay.MultiScale = scale;
+                list.MakeImage(800, 500, set).Dispose();
+                Assert.True(legend[1].LabelWidth > 0, scale.ToString());
+                Assert.Equal(0, legend[0].LabelWidth);
+            }
         }
 
         [Fact]
@@ -371,6 +426,7 @@ namespace Calvetix.XB.Epma.Data.Tests
                 fit.CurveInfo.Add(new SpectrumCurveInfoProp { CurveOpen = true, CurvePath = name, CurveColor = name == "Fe" ? Color.Blue : Color.Black });
             fit.SeperationPk.Add(new SeperationPeakProp { CurveTypeName = "Gauss", CurveCentre = 1.9373, CurveHigh = 2400, CurveHM = 0.01177, CurveName = "Fe" });
 
+            props.STProcess.PeakInfo.Add(new PeakInfoProp { PeakName = "Fe Ka", PeakWL = 1.9373, PkIntensity = 2400 });
             ReportDataTypeST graphic = Report(ReportDataType.Graphic);
             ReportDataTypeST type = (ReportDataTypeST)list.GetAvailableTypes(graphic).Single();
             Assert.Equal((ReportDataTypeST.FilterTypes.Element, Element.Fe, (XRayType?)XRayType.Ka, true, true), (type.Filter, type.FilterElement, type.FilterXRayType, type.GraphicDrawSeparation, type.GraphicDrawSynthesis));
@@ -380,11 +436,16 @@ namespace Calvetix.XB.Epma.Data.Tests
                 Assert.True(DrawTests.Count(b, DrawTests.Red, 0, 799, 0, 499) > 300, "synthesis shows the spectrum");
             }
 
+            list.MakeImage(type, 800, 500).Dispose();
+            Assert.Single(props.PeakComp.PkPeakInfo);
             type.GraphicDrawSynthesis = false;
             using (Bitmap b = new Bitmap(list.MakeImage(type, 800, 500)))
             {
                 Assert.True(DrawTests.Count(b, DrawTests.Blue, 0, 799, 0, 499) > 100, "separation shows the fitted peak");
             }
+
+            list.MakeImage(type, 800, 500).Dispose();
+            Assert.Single(fit.CurvePeakInfo);
 
             string[,] text;
             ReportGridCellFormat[,] format;
