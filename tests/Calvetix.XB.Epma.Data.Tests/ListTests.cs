@@ -112,16 +112,16 @@ namespace Calvetix.XB.Epma.Data.Tests
             left.MultiDisplay.Type = WaveDisplayType.Merge;
             left.MultiDisplay.Horz = 1;
             left.MultiDisplay.Vert = 1;
-            int[] ink = new int[2];
-            for (int shown = 3; shown > 0; shown -= 2)
+            List<int> ink = new List<int>();
+            foreach (int shown in new[] { 3, 1 })
             {
                 while (left.SpectrumDisp.Count > shown)
                     left.SpectrumDisp.Remove(left.SpectrumDisp[shown]);
                 using (Bitmap b = new Bitmap(list.MakeImage(900, 600, set)))
-                    ink[shown / 2] = DrawTests.Count(b, DrawTests.Dark, 0, 899, 0, 599);
+                    ink.Add(DrawTests.Count(b, DrawTests.Dark, 0, 899, 0, 599));
             }
 
-            Assert.Equal(ink[0], ink[1]);
+            Assert.Equal(ink[1], ink[0]);
 
             // The calculation picture drawn after a multi-display picture has a font of its own.
             SpectralCalcProp calc = Calc(CalculationTypes.Plus);
@@ -153,9 +153,9 @@ namespace Calvetix.XB.Epma.Data.Tests
             pane.MinWL = 1.5;
             pane.MaxIntensity = 2600;
             pane.AnalysisParamProp.SinglePane = true;
+            PeakPosProp[] legend = data.Select(st => ((STDataProcProp)st.DataProp).STProcess.DrawNoteLablePos).ToArray();
             foreach (MultiDisplayScales scale in new[] { MultiDisplayScales.singleScale, MultiDisplayScales.multiScale, MultiDisplayScales.standardScale })
             {
-                PeakPosProp[] legend = data.Select(st => ((STDataProcProp)st.DataProp).STProcess.DrawNoteLablePos).ToArray();
                 legend[1].LabelWidth = 0;
                 pane.MultiDisplay.MultiScale = scale;
                 list.MakeImage(800, 500, set).Dispose();
