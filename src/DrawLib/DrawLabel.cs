@@ -310,7 +310,10 @@ namespace Calvetix.XB.Epma.DrawLib
 			}
 
 			// Mono's GDI+ keeps a turned clip after Graphics.Restore until the transform is set again.
-			g.Transform = g.Transform;
+			using (System.Drawing.Drawing2D.Matrix matrix = g.Transform)
+			{
+				g.Transform = matrix;
+			}
 			RectangleF visible = g.VisibleClipBounds;
 			if (!visible.IsEmpty && w <= visible.Width && h <= visible.Height)
 			{
