@@ -167,7 +167,7 @@ namespace Calvetix.XB.Epma.Data
 		public List<string> ExportRawData(string wavelength, string Intensity)
 		{
 			List<string> sbList = new List<string>();
-			string member = "  ";
+			string indent = "  ";
 			TextTableMan man = new TextTableMan(TextTableDir.Left2RightWithoutBorder);
 			man.Gap = "\t";
 			man.BeginData();
@@ -175,8 +175,8 @@ namespace Calvetix.XB.Epma.Data
 			int maxWContsLength = GetArrayMaxLength(this.rawdata.Intensity);
 
 			//ヘッダ部
-			man.AddHeader(member + wavelength, maxWLength + 2);
-			man.AddHeader(member + Intensity, maxWContsLength + maxWContsLength);
+			man.AddHeader(indent + wavelength, maxWLength + 2);
+			man.AddHeader(indent + Intensity, maxWContsLength + maxWContsLength);
 
 			string[] listBuff = man.TitleRow.Split('\n');
 			// Split removes the newlines, so they are restored on every piece except the last.
@@ -207,8 +207,8 @@ namespace Calvetix.XB.Epma.Data
 				}
 
 				man.BeginData();
-				man.AddData(member + (this.rawdata.Wavelength[i] / divideVal).ToString(format, CultureInfo.InvariantCulture), TextTableAlign.Right);
-				man.AddData(member + this.rawdata.Intensity[i].ToString("F2", CultureInfo.InvariantCulture), TextTableAlign.Right);
+				man.AddData(indent + (this.rawdata.Wavelength[i] / divideVal).ToString(format, CultureInfo.InvariantCulture), TextTableAlign.Right);
+				man.AddData(indent + this.rawdata.Intensity[i].ToString("F2", CultureInfo.InvariantCulture), TextTableAlign.Right);
 				man.EndData();
 				sbList.Add(man.DataRow);
 			}
@@ -530,8 +530,8 @@ namespace Calvetix.XB.Epma.Data
 						foreach (STProps.PeakInfoProp item in (this.DataProp as STProps.STDataProcProp).STProcess.PeakInfo)
 						{
 							// ピーク位置プロパティの格納
-							STProps.PeakPosProp pospro = new STProps.PeakPosProp();
-							(this.DataProp as STProps.STDataProcProp).STProcess.Peakpos.Add(pospro);
+							STProps.PeakPosProp posProp = new STProps.PeakPosProp();
+							(this.DataProp as STProps.STDataProcProp).STProcess.Peakpos.Add(posProp);
 						}
 					}
 
@@ -722,7 +722,7 @@ namespace Calvetix.XB.Epma.Data
 			int index = -1;
 
 			int degree = 0;							//次数
-			int gradeGrade = 0;						//グレード
+			int grade = 0;						//グレード
 			int count = 0;							//スムージング回数
 
 			double[] value = new double[this.rawdata.Intensity.Length];				//Smoothingを掛けた強度
@@ -746,7 +746,7 @@ namespace Calvetix.XB.Epma.Data
 			{
 				case WaveformType.Raw:
 					degree = 0;							//次数
-					gradeGrade = 3;						//グレード
+					grade = 3;						//グレード
 					count = 1;							//スムージング回数
 					break;
 				case WaveformType.Presentation:
@@ -756,7 +756,7 @@ namespace Calvetix.XB.Epma.Data
 						// Moving average ignores the configured degree.
 						degree = 0;
 					}
-					gradeGrade = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].GradeMidST;
+					grade = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].GradeMidST;
 					count = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].NumberofTimesMidST;
 					break;
 
@@ -766,7 +766,7 @@ namespace Calvetix.XB.Epma.Data
 					{
 						degree = 0;
 					}
-					gradeGrade = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].GradeLowST;
+					grade = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].GradeLowST;
 					count = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].NumberofTimesLowST;
 					break;
 				case WaveformType.StdContin:
@@ -775,7 +775,7 @@ namespace Calvetix.XB.Epma.Data
 					{
 						degree = 0;
 					}
-					gradeGrade = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].GradeMidST;
+					grade = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].GradeMidST;
 					count = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].NumberofTimesMidST;
 					break;
 				case WaveformType.HighStd:
@@ -784,7 +784,7 @@ namespace Calvetix.XB.Epma.Data
 					{
 						degree = 0;
 					}
-					gradeGrade = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].GradeHighST;
+					grade = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].GradeHighST;
 					count = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].NumberofTimesHighST;
 					break;
 				default:
@@ -793,7 +793,7 @@ namespace Calvetix.XB.Epma.Data
 					{
 						degree = 0;
 					}
-					gradeGrade = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].GradeMidST;
+					grade = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].GradeMidST;
 					count = appSTConfigProp.ApplicationSTDispSettings.SmoothingsST[index].NumberofTimesMidST;
 					break;
 			} // switch
@@ -817,10 +817,10 @@ namespace Calvetix.XB.Epma.Data
 						// With no processed data, smoothing is redone using the saved process
 						// settings.
 						degree = ((STProps.STDataProcProp)this.DataProp).STProcess.WaveFormProcess.Degree;
-						gradeGrade = ((STProps.STDataProcProp)this.DataProp).STProcess.WaveFormProcess.Points;
+						grade = ((STProps.STDataProcProp)this.DataProp).STProcess.WaveFormProcess.Points;
 						count = ((STProps.STDataProcProp)this.DataProp).STProcess.WaveFormProcess.Counts;
 
-						value = WaveformLib.Smoothing(degree, gradeGrade, count, rawdata.Intensity);
+						value = WaveformLib.Smoothing(degree, grade, count, rawdata.Intensity);
 					}
 
 					break;
@@ -829,7 +829,7 @@ namespace Calvetix.XB.Epma.Data
 				case WaveformType.LowStd:
 				case WaveformType.StdContin:
 				case WaveformType.HighStd:
-					value = WaveformLib.Smoothing(degree, gradeGrade, count, this.rawdata.Intensity);
+					value = WaveformLib.Smoothing(degree, grade, count, this.rawdata.Intensity);
 					break;
 			}
 
@@ -953,7 +953,7 @@ namespace Calvetix.XB.Epma.Data
 
 			DrawBackground(g, width, height, param);
 
-			DrawHoriZontalScale(g, width, height, param);
+			DrawHorizontalScale(g, width, height, param);
 
 			DrawVerticalScale(g, width, height, param);
 
@@ -998,8 +998,8 @@ namespace Calvetix.XB.Epma.Data
 
 			// カーブフィッティング情報を取り出す
 			(this.DataProp as STProps.STDataProcProp).CurveFitting.CopyTo(this._curveProp);
-			int num = this._curveProp.SeperationPk.Count;
-			if (num > 0)
+			int peakCount = this._curveProp.SeperationPk.Count;
+			if (peakCount > 0)
 			{
 				if (this._curveProp.CurveInfo.Count > 0)
 				{
@@ -1008,11 +1008,11 @@ namespace Calvetix.XB.Epma.Data
 					cflib.SetProfileData(this.GetWavelengthArray().Length, this.GetWavelengthArray(), this.GetIntensityArray(WaveformType.Raw, ""));
 					cflib.SetCondition(this.GetWavelengthArray().Length, this.GetWaveLength(0), this.GetWaveLength(this.GetWavelengthArray().Length - 1));
 
-					CurveFittingLib.Curve[] curve = new CurveFittingLib.Curve[num];
+					CurveFittingLib.Curve[] curve = new CurveFittingLib.Curve[peakCount];
 					// 計算データをCurveFittingLib.Curveへ変換
 					curve = GetSeperationPkCurve((this.DataProp as STProps.STDataProcProp).CurveFitting);
 					//カーブフィッティング機能の初期化
-					cflib.SetPeakPoints(num, curve);
+					cflib.SetPeakPoints(peakCount, curve);
 
 					this.dFeedingInt = new double[this.GetIntensityArray(WaveformType.Raw, "").Length];
 
@@ -1022,7 +1022,7 @@ namespace Calvetix.XB.Epma.Data
 					}
 
 
-					for (int i = 0; i < num; i++)
+					for (int i = 0; i < peakCount; i++)
 					{
 						this._curveProp.SeperationPk[i].CurveAreaInt = 0;
 						wavelength[i] = new double[this.GetWavelengthArray().Length];
@@ -1080,10 +1080,10 @@ namespace Calvetix.XB.Epma.Data
 			STProps.CurveProp prop = new STProps.CurveProp();
 			props.CopyTo(prop);
 
-			int num = prop.SeperationPk.Count;
-			CurveFittingLib.Curve[] curve = new CurveFittingLib.Curve[num];
+			int peakCount = prop.SeperationPk.Count;
+			CurveFittingLib.Curve[] curve = new CurveFittingLib.Curve[peakCount];
 
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < peakCount; i++)
 			{
 				CurveFittingLib.Curve cur = new CurveFittingLib.Curve();
 				if ((CurveFittingLib.Curve.Type.Gauss).ToString() == prop.SeperationPk[i].CurveTypeName)
@@ -1144,9 +1144,9 @@ namespace Calvetix.XB.Epma.Data
 				for (int i = 1; i < this._pkprop.SpectrumInfo.Count; i++)
 				{
 					//成分比計算結果格納
-					double temp = 0;
-					double.TryParse(this._pkprop.SpectrumInfo[i].Coeff, out temp);
-					dComp[j] = temp;
+					double coeff = 0;
+					double.TryParse(this._pkprop.SpectrumInfo[i].Coeff, out coeff);
+					dComp[j] = coeff;
 					j++;
 				}
 
@@ -1208,7 +1208,7 @@ namespace Calvetix.XB.Epma.Data
 		{
 			double[] dCoeff = new double[dCompCoeff.Length];
 			dCompCoeff.CopyTo(dCoeff, 0);
-			int coeiff_length = dCompCoeff.Length - 1;
+			int standardCount = dCompCoeff.Length - 1;
 
 			this.gouseiWavelength = null;
 			this.gouseiIntensity = null;
@@ -1216,8 +1216,8 @@ namespace Calvetix.XB.Epma.Data
 			this.gouseiIntensity = new double[this.rawdata.Intensity.Length];
 			this.rawdata.Wavelength.CopyTo(this.gouseiWavelength, 0);
 
-			double[][] dDensity = new double[coeiff_length][];
-			double[][] dCurveInt = new double[coeiff_length][];
+			double[][] resampledWL = new double[standardCount][];
+			double[][] resampledInt = new double[standardCount][];
 			string[] stdCurvePath = new string[pkProps.SpectrumInfo.Count];
 			List<DataST> dataList = new List<DataST>();
 			// スタンダードデータの参照
@@ -1234,7 +1234,7 @@ namespace Calvetix.XB.Epma.Data
 			// they share an index x.
 			for (int i = 0; i < dataList.Count - 1; i++)
 			{
-				DataCalcLib.Resampling(DataCalcLib.ProfileResamplingType.x_value_table, dataList[0].GetWavelengthArray(), dataList[i + 1].GetWavelengthArray(), dataList[i + 1].GetIntensityArray(WaveformType.Raw, ""), ref dDensity[i], ref dCurveInt[i]);
+				DataCalcLib.Resampling(DataCalcLib.ProfileResamplingType.x_value_table, dataList[0].GetWavelengthArray(), dataList[i + 1].GetWavelengthArray(), dataList[i + 1].GetIntensityArray(WaveformType.Raw, ""), ref resampledWL[i], ref resampledInt[i]);
 			}
 
 
@@ -1243,9 +1243,9 @@ namespace Calvetix.XB.Epma.Data
 				// Composite = coef0 + Σ coef[i+1]·standard_i(x). For example, 10 + 0.5 × 200 =
 				// 110.
 				this.gouseiIntensity[x] = dCoeff[0];
-				for (int i = 0; i < coeiff_length; i++)
+				for (int i = 0; i < standardCount; i++)
 				{
-					this.gouseiIntensity[x] += dCurveInt[i][x] * dCoeff[i + 1];
+					this.gouseiIntensity[x] += resampledInt[i][x] * dCoeff[i + 1];
 				}
 			}
 		}
@@ -1343,7 +1343,7 @@ namespace Calvetix.XB.Epma.Data
 			}
 		}
 
-		private void DrawHoriZontalScale(Graphics g, int width, int height, DrawParams param)
+		private void DrawHorizontalScale(Graphics g, int width, int height, DrawParams param)
 		{
 			DrawHorizontalScale scaleX = new DrawHorizontalScale();
 			scaleX.SetColor(this.AppSTUserProp.GraphDispSettings.AxisColor);
@@ -1448,35 +1448,35 @@ namespace Calvetix.XB.Epma.Data
 			XRayProp xrayProp = this.XRay;
 			CondSTProp condSTProp = (CondSTProp)this.DataFile.Condition;
 			// グラフ下の指定線の表示
-			string channel = xrayProp.Element.ToString();
+			string element = xrayProp.Element.ToString();
 			string crystal = "(" + xrayProp.CrystalName + "/CH" + xrayProp.Channel.ToString(CultureInfo.InvariantCulture) + ")";
-			string Voltage = condSTProp.Beam.AccVoltage.ToString() + condSTProp.Beam.AccVoltage.ToUnitString() + " " + condSTProp.Beam.BeamCurrent.ToString() + condSTProp.Beam.BeamCurrent.ToUnitString() + " ";
-			string strWk = string.Empty;
+			string voltage = condSTProp.Beam.AccVoltage.ToString() + condSTProp.Beam.AccVoltage.ToUnitString() + " " + condSTProp.Beam.BeamCurrent.ToString() + condSTProp.Beam.BeamCurrent.ToUnitString() + " ";
+			string label = string.Empty;
 
-			SizeF channelSize = new SizeF();
+			SizeF elementSize = new SizeF();
 			SizeF crystalSize = new SizeF();
 			SizeF voltageSize = new SizeF();
 			SizeF countsSize = new SizeF();
 
 			Font strFont = new Font(param.DefaultFontName, (float)param.FontSize);
-			channelSize = graphics.MeasureString(channel, strFont);
+			elementSize = graphics.MeasureString(element, strFont);
 			crystalSize = graphics.MeasureString(crystal, strFont);
-			voltageSize = graphics.MeasureString(Voltage, strFont);
+			voltageSize = graphics.MeasureString(voltage, strFont);
 			countsSize = graphics.MeasureString("(counts)", strFont);
 			strFont.Dispose();
 
 			// The full label is used only when it fits beside the counts label; otherwise only the
 			// element is shown.
-			if (param.Coord.Width > channelSize.Width + crystalSize.Width + voltageSize.Width + countsSize.Width)
+			if (param.Coord.Width > elementSize.Width + crystalSize.Width + voltageSize.Width + countsSize.Width)
 			{
-				strWk = Voltage + channel + crystal;
+				label = voltage + element + crystal;
 			}
 			else
 			{
-				strWk = channel;
+				label = element;
 			}
 
-			return strWk;
+			return label;
 		}
 
 		/// <summary>
@@ -1552,29 +1552,29 @@ namespace Calvetix.XB.Epma.Data
 			this.peakStrings = new DrawPeakNames();
 
 			// ピークの場所、名前、配置方向を抽出してピーク記載クラスへ設定
-			double[] pkp = new double[peakList.Count];
-			double[] pki = new double[peakList.Count];
-			string[] pk = new string[peakList.Count];
+			double[] peakWL = new double[peakList.Count];
+			double[] peakInt = new double[peakList.Count];
+			string[] peakNames = new string[peakList.Count];
 			Direction direction;
 
 			for (int i = 0; i < peakList.Count; i++)
 			{
-				pk[i] = peakList[i].PeakName;
+				peakNames[i] = peakList[i].PeakName;
 				if (!param.Xray)
 				{
 					// Without the X-ray flag, the label keeps only the text before the first
 					// space, for example "Fe Ka" becomes "Fe".
-					int index = pk[i].IndexOf(" ");
+					int index = peakNames[i].IndexOf(" ");
 					if (index != -1)
 					{
-						pk[i] = pk[i].Substring(0, index);
+						peakNames[i] = peakNames[i].Substring(0, index);
 					}
 				}
 
 				// The display shift applies to wavelength only, never to intensity.
-				pkp[i] = this.xValues[peakList[i].PeakPos] + param.ShiftWL;			//WLだけにシフトを掛ける
+				peakWL[i] = this.xValues[peakList[i].PeakPos] + param.ShiftWL;			//WLだけにシフトを掛ける
 
-				pki[i] = this.yValues[peakList[i].PeakPos];
+				peakInt[i] = this.yValues[peakList[i].PeakPos];
 			}
 
 			direction = Direction.Normal;				// 水平方向 最初の表示は縦方向（Vertical）
@@ -1584,7 +1584,7 @@ namespace Calvetix.XB.Epma.Data
 				direction = Direction.Vertical;		// 垂直方向
 			}
 
-			this.SetPeaks(pk, pkp, pki, direction, param.PeakColor, (this.DataProp as STProps.STDataProcProp).STProcess.Peakpos, param);
+			this.SetPeaks(peakNames, peakWL, peakInt, direction, param.PeakColor, (this.DataProp as STProps.STDataProcProp).STProcess.Peakpos, param);
 		}
 
 		public void SetPeaks(string[] peakNames, double[] peakWL, double[] peakInt, Direction direction, System.Drawing.Color pkColor, DrawParams param)
@@ -1592,8 +1592,8 @@ namespace Calvetix.XB.Epma.Data
 			// ピークが検出したらピーク情報を表示する
 			if (this.peakStrings != null && peakNames != null && peakNames.Length != 0)
 			{
-				float[] wl = new float[peakNames.Length];
-				float[] inpos = new float[peakNames.Length];
+				float[] wlPos = new float[peakNames.Length];
+				float[] intPos = new float[peakNames.Length];
 				WavelengthUnit wavelengthUnit = WavelengthUnit.Å;
 				if (param.WLUnit == WavelengthUnit.nm.ToString())
 				{
@@ -1604,18 +1604,18 @@ namespace Calvetix.XB.Epma.Data
 					wavelengthUnit = WavelengthUnit.eV;
 				}
 
-				IntensityType int_type = IntensityType.Counts;
+				IntensityType intensityType = IntensityType.Counts;
 				if (param.IntUnit == IntensityType.CPS.ToString())
 				{
-					int_type = IntensityType.CPS;
+					intensityType = IntensityType.CPS;
 				}
 
 				for (int i = 0; i < peakNames.Length; i++)
 				{
 					STProps.STProcessProp stmeasProp = (this.DataProp as STProps.STDataProcProp).STProcess;
 
-					wl[i] = (float)peakWL[i];
-					inpos[i] = (float)peakInt[i];
+					wlPos[i] = (float)peakWL[i];
+					intPos[i] = (float)peakInt[i];
 
 					if (stmeasProp.Peakpos != null && i < stmeasProp.Peakpos.Count)
 					{
@@ -1648,7 +1648,7 @@ namespace Calvetix.XB.Epma.Data
 							inten = (float)Math.Pow(10, inten);	// 反対対数
 						}
 
-						if (int_type == IntensityType.CPS)
+						if (intensityType == IntensityType.CPS)
 						{
 							// In CPS mode the values are multiplied back by the dwell, so stored
 							// positions are always in counts.
@@ -1691,7 +1691,7 @@ namespace Calvetix.XB.Epma.Data
 
 				this.peakStrings.SetPeaks(peakNames);
 				this.peakStrings.SetPKColor(pkColor);
-				this.peakStrings.SetPeakPos(wl, inpos);
+				this.peakStrings.SetPeakPos(wlPos, intPos);
 				this.peakStrings.SetDirection(direction);
 				this.peakStrings.SetDrawDirection(param.DrawDirection);
 				this.peakStrings.SetFont(param.DefaultFontName, param.PeakFontSize);
@@ -1798,12 +1798,12 @@ namespace Calvetix.XB.Epma.Data
 			}
 
 			smplProp = new SampleProp();
-			string[] usefullpath = this.DataFile.FilePath.Split('\\');
+			string[] pathParts = this.DataFile.FilePath.Split('\\');
 
 			// The file path must have at least four segments, read as group\sample\subset\file.
-			smplProp.GroupName = usefullpath[usefullpath.Length - 4];
-			smplProp.SampleName = usefullpath[usefullpath.Length - 3];
-			smplProp.SubsetName = usefullpath[usefullpath.Length - 2];
+			smplProp.GroupName = pathParts[pathParts.Length - 4];
+			smplProp.SampleName = pathParts[pathParts.Length - 3];
+			smplProp.SubsetName = pathParts[pathParts.Length - 2];
 			smplProp.SampleComment = this.DataFile.Props.Comment;
 			smplProp.Analyzer = ServiceBase<UserService>.Provider.CurrentUser.Name;
 
@@ -1994,23 +1994,21 @@ namespace Calvetix.XB.Epma.Data
 
 		public int GetIndex(double range)
 		{
-			List<double> list1 = new List<double>();
-			List<double> list2 = new List<double>();
+			List<double> distances = new List<double>();
+			List<double> sortedDistances = new List<double>();
 
-			int count;
-
-			for (count = 0; count < this.rawdata.Wavelength.Length; count++)
+			for (int i = 0; i < this.rawdata.Wavelength.Length; i++)
 			{
 				//Absolute values are stored in the list.
-				list1.Add(Math.Abs(range - this.rawdata.Wavelength[count]));
-				list2.Add(Math.Abs(range - this.rawdata.Wavelength[count]));
+				distances.Add(Math.Abs(range - this.rawdata.Wavelength[i]));
+				sortedDistances.Add(Math.Abs(range - this.rawdata.Wavelength[i]));
 			}
 
 			//Sort order increasing.
-			list2.Sort();
+			sortedDistances.Sort();
 
 			//What position is the index in the default of couting?
-			return list1.IndexOf(list2[0]);
+			return distances.IndexOf(sortedDistances[0]);
 		}
 
 		public double GetNearestWavelength(double wavelength, bool dir)
@@ -2158,33 +2156,33 @@ namespace Calvetix.XB.Epma.Data
 
 		private static double[] GetNewWaveLengthUnit(double[] wavelength, WavelengthUnit wavelenUnit)
 		{
-			double[] doubleData = new double[wavelength.Length];
+			double[] converted = new double[wavelength.Length];
 			for (int i = 0; i < wavelength.Length; i++)
 			{
 				if (wavelenUnit == WavelengthUnit.Å)
 				{
-					doubleData.SetValue(wavelength[i], i);
+					converted.SetValue(wavelength[i], i);
 				}
 				else if (wavelenUnit == WavelengthUnit.eV)
 				{
 					if (wavelength[i] == 0)
 					{
-						doubleData.SetValue(0, i);
+						converted.SetValue(0, i);
 					}
 					else
 					{
 						// 12.398… is hc in eV·Å. For example, 2.0 Å gives 6.199 eV. A zero
 						// wavelength maps to 0 to avoid dividing by zero.
-						doubleData.SetValue(12.398173542694 / wavelength[i], i);
+						converted.SetValue(12.398173542694 / wavelength[i], i);
 					}
 				}
 				else if (wavelenUnit == WavelengthUnit.nm)
 				{
-					doubleData.SetValue(Wavelength.ConvertTo(wavelength[i], WavelengthUnit.Å, WavelengthUnit.nm), i);
+					converted.SetValue(Wavelength.ConvertTo(wavelength[i], WavelengthUnit.Å, WavelengthUnit.nm), i);
 				}
 			}
 
-			return doubleData;
+			return converted;
 		}
 
 		public double[] GetWavelengthArray()
@@ -2202,44 +2200,44 @@ namespace Calvetix.XB.Epma.Data
 		{
 			Props.AppSTApplicationDispSettingsProp prop = this.AppPropsBase.ApplicationSTDispSettings;
 			// チャンネルに対応する波長分散結晶のピークの色、線の種類の指定を行い表示させる
-			int whole = -1;
-			int noLineElement = -1;
+			int blankIndex = -1;
+			int elementOnlyIndex = -1;
 			bool found = false;
 
 			for (int i = 0; i < prop.DrawingSettingsST.Count; i++)
 			{
-				string[] tmp = prop.DrawingSettingsST[i].Element.Split(' ');
-				string wholeElement = string.Empty;
-				string noLineXray = string.Empty;
+				string[] parts = prop.DrawingSettingsST[i].Element.Split(' ');
+				string element = string.Empty;
+				string xrayLine = string.Empty;
 
-				if (tmp.Length > 0)
+				if (parts.Length > 0)
 				{
-					wholeElement = tmp[0];
+					element = parts[0];
 				}
 
-				if (tmp.Length > 1)
+				if (parts.Length > 1)
 				{
-					noLineXray = tmp[1];
+					xrayLine = parts[1];
 				}
 
-				if (string.IsNullOrEmpty(wholeElement))
+				if (string.IsNullOrEmpty(element))
 				{
-					if (whole == -1)
+					if (blankIndex == -1)
 					{
-						whole = i;
+						blankIndex = i;
 					}
 				}
 				else
 				{
 					// Match priority: element with a matching X-ray line, then element with no
 					// line given, then a blank entry, then black solid.
-					if (string.Compare(wholeElement, this.XRay.Element.ToString(), true, CultureInfo.InvariantCulture) == 0)
+					if (string.Compare(element, this.XRay.Element.ToString(), true, CultureInfo.InvariantCulture) == 0)
 					{
 						//波長分散結晶の設定が入っているかどうか
-						if (!string.IsNullOrEmpty(noLineXray))
+						if (!string.IsNullOrEmpty(xrayLine))
 						{
 							//波長分散線の設定がない場合は、次の設定要素へ
-							if (string.Compare(noLineXray, this.XRay.XRayName, true, CultureInfo.InvariantCulture) != 0)
+							if (string.Compare(xrayLine, this.XRay.XRayName, true, CultureInfo.InvariantCulture) != 0)
 							{
 								continue;
 							}
@@ -2251,9 +2249,9 @@ namespace Calvetix.XB.Epma.Data
 						}
 						else
 						{
-							if (noLineElement == -1)
+							if (elementOnlyIndex == -1)
 							{
-								noLineElement = i;
+								elementOnlyIndex = i;
 							}
 						}
 					}
@@ -2262,21 +2260,21 @@ namespace Calvetix.XB.Epma.Data
 
 			if (!found)
 			{
-				if (noLineElement != -1 && noLineElement < prop.DrawingSettingsST.Count)
+				if (elementOnlyIndex != -1 && elementOnlyIndex < prop.DrawingSettingsST.Count)
 				{
 					// 波長分散線指定あり元素マッチなし
-					lineColor = prop.DrawingSettingsST[noLineElement].LineColorST;
-					lineStyle = prop.DrawingSettingsST[noLineElement].LineStyleST;
+					lineColor = prop.DrawingSettingsST[elementOnlyIndex].LineColorST;
+					lineStyle = prop.DrawingSettingsST[elementOnlyIndex].LineStyleST;
 					return;
 				}
-				else if (whole != -1 && whole < prop.DrawingSettingsST.Count)
+				else if (blankIndex != -1 && blankIndex < prop.DrawingSettingsST.Count)
 				{
 					// 波長分散線指定なし
-					lineColor = prop.DrawingSettingsST[whole].LineColorST;
-					lineStyle = prop.DrawingSettingsST[whole].LineStyleST;
+					lineColor = prop.DrawingSettingsST[blankIndex].LineColorST;
+					lineStyle = prop.DrawingSettingsST[blankIndex].LineStyleST;
 					// "--" marks a blank entry as taken so that the next spectrum picks another.
 					// When all are taken, the loop below frees them and starts over.
-					prop.DrawingSettingsST[whole].Element = "--";
+					prop.DrawingSettingsST[blankIndex].Element = "--";
 					return;
 				}
 				else
@@ -2286,19 +2284,19 @@ namespace Calvetix.XB.Epma.Data
 						if (prop.DrawingSettingsST[i].Element == "--")
 						{
 							prop.DrawingSettingsST[i].Element = "";
-							if (whole == -1)
+							if (blankIndex == -1)
 							{
-								whole = i;
+								blankIndex = i;
 							}
 						}
 					}
 
-					if (whole != -1)
+					if (blankIndex != -1)
 					{
 						// 波長分散線指定なし
-						lineColor = prop.DrawingSettingsST[whole].LineColorST;
-						lineStyle = prop.DrawingSettingsST[whole].LineStyleST;
-						prop.DrawingSettingsST[whole].Element = "--";
+						lineColor = prop.DrawingSettingsST[blankIndex].LineColorST;
+						lineStyle = prop.DrawingSettingsST[blankIndex].LineStyleST;
+						prop.DrawingSettingsST[blankIndex].Element = "--";
 						return;
 					}
 					else
@@ -2580,7 +2578,7 @@ namespace Calvetix.XB.Epma.Data
 			int channel;
 			int sequence;
 			// Every data item in the file gets an entry, not just this one.
-			for (int i = this.DataFile.DataList.Count, j = 0; j < i; j++)
+			for (int itemCount = this.DataFile.DataList.Count, j = 0; j < itemCount; j++)
 			{
 				DataST dataItem = this.DataFile.DataList[j] as DataST;
 				channel = dataItem.Channel;
@@ -2643,9 +2641,9 @@ namespace Calvetix.XB.Epma.Data
 			string dataName = string.Empty;
 			string fullFilePath = this.DataFile.FilePath.ToString();
 			int start = fullFilePath.LastIndexOf("\\");
-			string tmpFilePath = fullFilePath.Substring(start + 1);
-			int end = tmpFilePath.IndexOf(".");
-			string bindName = tmpFilePath.Substring(0, end);
+			string fileName = fullFilePath.Substring(start + 1);
+			int end = fileName.IndexOf(".");
+			string baseName = fileName.Substring(0, end);
 
 			// 2010.09.30 -> GetMeasureSeqProp 内で CondSTProp.Channel(1-based)を CondSTProp.Sequences 配列のインデックスに使用しているため、
 			//               GetMeasureSeqProp から外で、0-based に戻して使用するよう修正
@@ -2653,7 +2651,7 @@ namespace Calvetix.XB.Epma.Data
 			GetMeasureSeqProp(ref element, ref xrayType, ref channel, ref crystalName, ref type, ref dataName, ref xrayName, condSTProp);
 
 			(this.DataProp as Calvetix.XB.Epma.Data.STProps.STDataProcProp).Spectrum.Sequence = this.Sequence;
-			(this.DataProp as Calvetix.XB.Epma.Data.STProps.STDataProcProp).Spectrum.DataName = element + " " + xrayName + " " + bindName;
+			(this.DataProp as Calvetix.XB.Epma.Data.STProps.STDataProcProp).Spectrum.DataName = element + " " + xrayName + " " + baseName;
 			(this.DataProp as Calvetix.XB.Epma.Data.STProps.STDataProcProp).Spectrum.Note = (this.DataProp as Calvetix.XB.Epma.Data.STProps.STDataProcProp).Spectrum.DataName;
 			(this.DataProp as Calvetix.XB.Epma.Data.STProps.STDataProcProp).Spectrum.PeakName = element + " " + xrayName;
 			(this.DataProp as Calvetix.XB.Epma.Data.STProps.STDataProcProp).Spectrum.Channel = channel;
@@ -2714,11 +2712,11 @@ namespace Calvetix.XB.Epma.Data
 		private double GetPeakDetectionSensitivity()
 		{
 			double peakDetectionSensitivity = 0;
-			string crystalType = this.XRay.CrystalName;
+			string crystalName = this.XRay.CrystalName;
 
 			foreach (Props.AppSTPeakDetectionCoeff item in appSTConfigProp.ApplicationSTDispSettings.PeakDetectionCoeff)
 			{
-				if (item.CrystalName == crystalType)
+				if (item.CrystalName == crystalName)
 				{
 					peakDetectionSensitivity = item.PeakDetectionSensitivity;
 					break;
@@ -2730,7 +2728,7 @@ namespace Calvetix.XB.Epma.Data
 
 		private int GetBGSearchRange()
 		{
-			int val = 10;
+			int searchRange = 10;
 
 			XRayProp prop = this.XRay;
 
@@ -2742,11 +2740,11 @@ namespace Calvetix.XB.Epma.Data
 				{
 					// The number of search steps in the base peak range, for example 0.5 Å / 0.01
 					// Å = 50. The default is 10 when the channel or crystal is unknown.
-					val = (int)(basePKRange / searchPitch);
+					searchRange = (int)(basePKRange / searchPitch);
 				}
 			}
 
-			return val;
+			return searchRange;
 		}
 
 #region "測定処理"
@@ -3029,16 +3027,16 @@ namespace Calvetix.XB.Epma.Data
 				}
 
 				// Lable項目のProp設定
-				STProps.PeakPosProp tmpProp = new STProps.PeakPosProp();	
-				tmpProp.GraphLocX = 0;		// X座標
-				tmpProp.GraphLocY = 0;		// Y座標
-				tmpProp.Width = 0;			// 幅
-				tmpProp.Height = 0;		// 高さ
-				tmpProp.RPx = 0;			// Peakの波長の位置
-				tmpProp.RPy = 0;			// Peakの波長の強度位置
-				tmpProp.RPSx = 0;			// Peakのオフセットの波長位置
-				tmpProp.RPSy = 0;			// Peakのオフセットの強度位置
-				tmpProp.CopyTo((this.DataProp as STProps.STDataProcProp).STProcess.DrawNoteLablePos);
+				STProps.PeakPosProp labelPos = new STProps.PeakPosProp();	
+				labelPos.GraphLocX = 0;		// X座標
+				labelPos.GraphLocY = 0;		// Y座標
+				labelPos.Width = 0;			// 幅
+				labelPos.Height = 0;		// 高さ
+				labelPos.RPx = 0;			// Peakの波長の位置
+				labelPos.RPy = 0;			// Peakの波長の強度位置
+				labelPos.RPSx = 0;			// Peakのオフセットの波長位置
+				labelPos.RPSy = 0;			// Peakのオフセットの強度位置
+				labelPos.CopyTo((this.DataProp as STProps.STDataProcProp).STProcess.DrawNoteLablePos);
 			}
 		}
 
@@ -3063,15 +3061,15 @@ namespace Calvetix.XB.Epma.Data
 				degree = 0;														// 移動平均の場合は「0」固定
 			}
 
-			int grades = processProp.WaveFormProcess.Counts;					// スムージング回数
-			int count = processProp.WaveFormProcess.Points;						// グレード
+			int repeatCount = processProp.WaveFormProcess.Counts;					// スムージング回数
+			int grade = processProp.WaveFormProcess.Points;						// グレード
 
 			// スムージング
 			if (processProp.WaveFormProcess.Smoothing)
 			{
 				// The argument order is degree, points, repetitions, matching the order
 				// GetIntensityArray passes to Smoothing.
-				this.rawdata.Smoothed = WaveformLib.Smoothing(degree, count, grades, this.rawdata.Intensity);
+				this.rawdata.Smoothed = WaveformLib.Smoothing(degree, grade, repeatCount, this.rawdata.Intensity);
 			} // if smoothing
 			else
 			{
@@ -3163,14 +3161,14 @@ namespace Calvetix.XB.Epma.Data
 				session.PeakSearch.BGSearchRange = this.GetBGSearchRange();
 			}
 
-			List<WaveformLib.PeakSearchData1600> peak_list = WaveformLib.PeakSearch(filterLength, sensitivity, session.PeakSearch.BGSearchRange, this.rawdata.Smoothed, this.rawdata.Smoothed);
+			List<WaveformLib.PeakSearchData1600> peakList = WaveformLib.PeakSearch(filterLength, sensitivity, session.PeakSearch.BGSearchRange, this.rawdata.Smoothed, this.rawdata.Smoothed);
 
 			bool isPeakSearchRange = session.PeakSearch.PeakSearchRange;
 			// 処理中の　開始～終了波長がずれているので、プロパティ側から取ってこないとだめ
 			double start = session.SpectrumDisp.StrtWL;
 			double end = session.SpectrumDisp.EndWL;
 			bool firstPeak = true;
-			int cnt = -1;
+			int insertIndex = -1;
 
 			// In a partial search, only peaks inside start..end are replaced and the others are
 			// kept. A full search starts from an empty list.
@@ -3187,49 +3185,49 @@ namespace Calvetix.XB.Epma.Data
 			}
 
 			// A null result returns the list as it stands after the clearing above.
-			if (peak_list == null)
+			if (peakList == null)
 			{
 				return session.PeakInfo;
 			}
 
-			for (int i = 0; i < peak_list.Count; i++)
+			for (int i = 0; i < peakList.Count; i++)
 			{
-				STProps.PeakInfoProp peak_info = new STProps.PeakInfoProp();
-				peak_info.Element = Element.Null;
-				peak_info.XRayType = XRayType.None;
-				peak_info.PeakName = "";
-				peak_info.PeakPos = peak_list[i].PeakPos;
-				peak_info.PeakWL = this.rawdata.Wavelength[peak_info.PeakPos];
+				STProps.PeakInfoProp peakInfo = new STProps.PeakInfoProp();
+				peakInfo.Element = Element.Null;
+				peakInfo.XRayType = XRayType.None;
+				peakInfo.PeakName = "";
+				peakInfo.PeakPos = peakList[i].PeakPos;
+				peakInfo.PeakWL = this.rawdata.Wavelength[peakInfo.PeakPos];
 				// Margins are stored as positive wavelength distances from the peak.
-				peak_info.LeftHalfMargin = Math.Abs(this.rawdata.Wavelength[peak_list[i].HWRPos] - this.rawdata.Wavelength[peak_list[i].PeakPos]);
-				peak_info.RtHalfMargin = Math.Abs(this.rawdata.Wavelength[peak_list[i].HWLPos] - this.rawdata.Wavelength[peak_list[i].PeakPos]);
-				peak_info.HalfMargin = peak_info.LeftHalfMargin + peak_info.RtHalfMargin;
+				peakInfo.LeftHalfMargin = Math.Abs(this.rawdata.Wavelength[peakList[i].HWRPos] - this.rawdata.Wavelength[peakList[i].PeakPos]);
+				peakInfo.RtHalfMargin = Math.Abs(this.rawdata.Wavelength[peakList[i].HWLPos] - this.rawdata.Wavelength[peakList[i].PeakPos]);
+				peakInfo.HalfMargin = peakInfo.LeftHalfMargin + peakInfo.RtHalfMargin;
 
-				int bgmPos = peak_list[i].BGMinusPos;
-				int bgpPos = peak_list[i].BGPlusPos;
-				peak_info.PkIntensity = this.rawdata.Smoothed[peak_info.PeakPos];
-				peak_info.BGIntensity = peak_list[i].dBgInt;
-				peak_info.BGMinusWL = this.rawdata.Wavelength[bgmPos];
-				peak_info.BGPlusWL = this.rawdata.Wavelength[bgpPos];
-				peak_info.NetIntensity = peak_info.PkIntensity - peak_info.BGIntensity;
+				int bgmPos = peakList[i].BGMinusPos;
+				int bgpPos = peakList[i].BGPlusPos;
+				peakInfo.PkIntensity = this.rawdata.Smoothed[peakInfo.PeakPos];
+				peakInfo.BGIntensity = peakList[i].dBgInt;
+				peakInfo.BGMinusWL = this.rawdata.Wavelength[bgmPos];
+				peakInfo.BGPlusWL = this.rawdata.Wavelength[bgpPos];
+				peakInfo.NetIntensity = peakInfo.PkIntensity - peakInfo.BGIntensity;
 				// A zero left margin makes this ratio Infinity or NaN, following double division.
-				peak_info.AsymmetricIndex = peak_info.RtHalfMargin / peak_info.LeftHalfMargin;
-				double tmpAreaIntensity = 0;
+				peakInfo.AsymmetricIndex = peakInfo.RtHalfMargin / peakInfo.LeftHalfMargin;
+				double areaIntensity = 0;
 
 				// Area is the sum of smoothed counts from the BG+ index to the BG- index
 				// inclusive. It is 0 when bgpPos > bgmPos.
 				for (int j = bgpPos; j <= bgmPos; j++)
 				{
-					tmpAreaIntensity += this.rawdata.Smoothed[j];
+					areaIntensity += this.rawdata.Smoothed[j];
 				}
 
-				peak_info.AreaIntensity = tmpAreaIntensity;
+				peakInfo.AreaIntensity = areaIntensity;
 
 				if (!isPeakSearchRange)
 				{
 
 					// ピークの位置を設定する
-					if (peak_info.PeakWL <= start && peak_info.PeakWL >= end)
+					if (peakInfo.PeakWL <= start && peakInfo.PeakWL >= end)
 					{
 
 						if (firstPeak)
@@ -3238,27 +3236,27 @@ namespace Calvetix.XB.Epma.Data
 							// The insert position is found once, from the first in-range peak.
 							// Later in-range peaks are inserted right after it in turn, which
 							// keeps the list ordered by falling wavelength.
-							cnt = GetPeakInsertIndex(peak_info.PeakWL, session);
+							insertIndex = GetPeakInsertIndex(peakInfo.PeakWL, session);
 						}
 
 						// A -1 result means no existing peak lies at or below this wavelength, so
 						// the new peaks go to the end.
-						if (cnt == -1 || cnt >= session.PeakInfo.Count)
+						if (insertIndex == -1 || insertIndex >= session.PeakInfo.Count)
 						{
 							// 範囲外で -1の場合は単純に末尾に追加
-							session.PeakInfo.Add(peak_info);
+							session.PeakInfo.Add(peakInfo);
 						}
 						else
 						{
 							// それ以外は挿入モード
-							session.PeakInfo.Insert(cnt, peak_info);
-							cnt++;
+							session.PeakInfo.Insert(insertIndex, peakInfo);
+							insertIndex++;
 						}
 					}
 				}
 				else
 				{
-					session.PeakInfo.Add(peak_info);
+					session.PeakInfo.Add(peakInfo);
 				}
 			}
 
@@ -3282,7 +3280,7 @@ namespace Calvetix.XB.Epma.Data
 			double start = session.SpectrumDisp.StrtWL;
 			double end = session.SpectrumDisp.EndWL;
 			bool firstPeak = true;
-			int cnt = -1;
+			int insertIndex = -1;
 
 			if (!isPeakSearchRange)
 			{
@@ -3296,74 +3294,74 @@ namespace Calvetix.XB.Epma.Data
 				session.PeakInfo.Clear();
 			}
 
-			foreach (MeasureSimulate.PeakListProp tmpPeakList in MeasureSimulate.TypicalPeakList)
+			foreach (MeasureSimulate.PeakListProp typicalPeak in MeasureSimulate.TypicalPeakList)
 			{
-				STProps.PeakInfoProp peak_info = new STProps.PeakInfoProp();
-				peak_info.Element = tmpPeakList.Element;
-				peak_info.XRayType = tmpPeakList.XRayType;
-				if (tmpPeakList.Element != Element.Null)
+				STProps.PeakInfoProp peakInfo = new STProps.PeakInfoProp();
+				peakInfo.Element = typicalPeak.Element;
+				peakInfo.XRayType = typicalPeak.XRayType;
+				if (typicalPeak.Element != Element.Null)
 				{
-					peak_info.PeakName = tmpPeakList.Element.ToString() + " " + tmpPeakList.XRayName;
+					peakInfo.PeakName = typicalPeak.Element.ToString() + " " + typicalPeak.XRayName;
 				}
 				else
 				{
-					peak_info.PeakName = string.Empty;
+					peakInfo.PeakName = string.Empty;
 				}
 				
-				peak_info.PeakPos = this.GetWaveIndex(tmpPeakList.PeakWL);
-				peak_info.PeakWL = tmpPeakList.PeakWL;
-				peak_info.LeftHalfMargin = tmpPeakList.LeftHalfMargin;
-				peak_info.RtHalfMargin = tmpPeakList.RtHalfMargin;
-				peak_info.HalfMargin = tmpPeakList.HalfMargin;
+				peakInfo.PeakPos = this.GetWaveIndex(typicalPeak.PeakWL);
+				peakInfo.PeakWL = typicalPeak.PeakWL;
+				peakInfo.LeftHalfMargin = typicalPeak.LeftHalfMargin;
+				peakInfo.RtHalfMargin = typicalPeak.RtHalfMargin;
+				peakInfo.HalfMargin = typicalPeak.HalfMargin;
 
-				int bgmPos = this.GetWaveIndex(tmpPeakList.BGMinusWL);
-				int bgpPos = this.GetWaveIndex(tmpPeakList.BGPlusWL);
+				int bgmPos = this.GetWaveIndex(typicalPeak.BGMinusWL);
+				int bgpPos = this.GetWaveIndex(typicalPeak.BGPlusWL);
 				// In simulation the listed net intensity is fixed, and the background is derived
 				// from the smoothed value at the nearest index.
-				peak_info.PkIntensity = this.rawdata.Smoothed[peak_info.PeakPos];
-				peak_info.BGIntensity = peak_info.PkIntensity - tmpPeakList.NetIntensity;
-				peak_info.BGMinusWL = tmpPeakList.BGMinusWL;
-				peak_info.BGPlusWL = tmpPeakList.BGPlusWL;
-				peak_info.NetIntensity = tmpPeakList.NetIntensity;
-				peak_info.AsymmetricIndex = tmpPeakList.AsymmetricIndex;
+				peakInfo.PkIntensity = this.rawdata.Smoothed[peakInfo.PeakPos];
+				peakInfo.BGIntensity = peakInfo.PkIntensity - typicalPeak.NetIntensity;
+				peakInfo.BGMinusWL = typicalPeak.BGMinusWL;
+				peakInfo.BGPlusWL = typicalPeak.BGPlusWL;
+				peakInfo.NetIntensity = typicalPeak.NetIntensity;
+				peakInfo.AsymmetricIndex = typicalPeak.AsymmetricIndex;
 
-				double tmpAreaIntensity = 0;
+				double areaIntensity = 0;
 
 				for (int j = bgpPos; j <= bgmPos; j++)
 				{
-					tmpAreaIntensity += this.rawdata.Smoothed[j];
+					areaIntensity += this.rawdata.Smoothed[j];
 				}
 
-				peak_info.AreaIntensity = tmpAreaIntensity;
+				peakInfo.AreaIntensity = areaIntensity;
 
 				if (!isPeakSearchRange)
 				{
 					// ピークの位置を設定する
-					if (peak_info.PeakWL <= start && peak_info.PeakWL >= end)
+					if (peakInfo.PeakWL <= start && peakInfo.PeakWL >= end)
 					{
 
 						if (firstPeak)
 						{
 							firstPeak = false;
-							cnt = GetPeakInsertIndex(peak_info.PeakWL, session);
+							insertIndex = GetPeakInsertIndex(peakInfo.PeakWL, session);
 						}
 
-						if (cnt == -1 || cnt >= session.PeakInfo.Count)
+						if (insertIndex == -1 || insertIndex >= session.PeakInfo.Count)
 						{
 							// 範囲外で -1の場合は単純に末尾に追加
-							session.PeakInfo.Add(peak_info);
+							session.PeakInfo.Add(peakInfo);
 						}
 						else
 						{
 							// それ以外は挿入モード
-							session.PeakInfo.Insert(cnt, peak_info);
-							cnt++;
+							session.PeakInfo.Insert(insertIndex, peakInfo);
+							insertIndex++;
 						}
 					}
 				}
 				else
 				{
-					session.PeakInfo.Add(peak_info);
+					session.PeakInfo.Add(peakInfo);
 				}
 			}
 
@@ -3371,33 +3369,33 @@ namespace Calvetix.XB.Epma.Data
 		}
 
 		//重複したピークを取り除く
-		private List<WaveformLib.PeakSearchData1600> RemoveDuplicatedPeaks(List<WaveformLib.PeakSearchData1600> peak_list)
+		private List<WaveformLib.PeakSearchData1600> RemoveDuplicatedPeaks(List<WaveformLib.PeakSearchData1600> peakList)
 		{
-			if (peak_list == null)
+			if (peakList == null)
 			{
 				return null;
 			}
 
-			List<WaveformLib.PeakSearchData1600> new_peak_list = new List<WaveformLib.PeakSearchData1600>();
-			int prev_Peakpos = -1;
+			List<WaveformLib.PeakSearchData1600> uniquePeaks = new List<WaveformLib.PeakSearchData1600>();
+			int prevPeakPos = -1;
 
 			//----------------------------------------
 			//検出したピークリストから、
 			//同じピーク位置のものを削除した新しいリストを作成
 			//----------------------------------------
-			foreach (WaveformLib.PeakSearchData1600 peak in peak_list)
+			foreach (WaveformLib.PeakSearchData1600 peak in peakList)
 			{
 				// Only neighbouring entries with the same PeakPos are dropped, so the input must
 				// be ordered by position to remove all duplicates.
-				if (prev_Peakpos != peak.PeakPos)
+				if (prevPeakPos != peak.PeakPos)
 				{
-					new_peak_list.Add(peak);
+					uniquePeaks.Add(peak);
 				}
 
-				prev_Peakpos = peak.PeakPos;
+				prevPeakPos = peak.PeakPos;
 			}
 
-			return new_peak_list;
+			return uniquePeaks;
 		}
 
 		private static void RemovePeaks(double startWL, double endWL, STProps.STProcessProp processProp)
@@ -3448,18 +3446,18 @@ namespace Calvetix.XB.Epma.Data
 			double peakWl = Wavelength.ConvertTo(p.PeakWL, WavelengthUnit.Å, u);
 			if (left)
 			{
-				double temp = Wavelength.ConvertTo(p.PeakWL - p.LeftHalfMargin, WavelengthUnit.Å, u);
-				return Math.Abs(peakWl - temp);
+				double leftWl = Wavelength.ConvertTo(p.PeakWL - p.LeftHalfMargin, WavelengthUnit.Å, u);
+				return Math.Abs(peakWl - leftWl);
 			}
 
-			double temp2 = Wavelength.ConvertTo(p.PeakWL + p.RtHalfMargin, WavelengthUnit.Å, u);
-			return Math.Abs(temp2 - peakWl);
+			double rightWl = Wavelength.ConvertTo(p.PeakWL + p.RtHalfMargin, WavelengthUnit.Å, u);
+			return Math.Abs(rightWl - peakWl);
 		}
 
-		private int GetWaveIndex(double wave_length)
+		private int GetWaveIndex(double wavelength)
 		{
-			int wave_index = -1;
-			double wl_base, wl_cur;
+			int index = -1;
+			double sampleWL, wl_cur;
 
 			// ピーク位置を探す
 			for (int i = 0; i < this.rawdata.Wavelength.Length; i++)
@@ -3467,23 +3465,23 @@ namespace Calvetix.XB.Epma.Data
 				// The sample is rounded to 14 digits before comparison. The first index whose
 				// wavelength is at or below the target is returned, and the last index is used
 				// when none is.
-				wl_base = Math.Round(this.rawdata.Wavelength[i], 14);
-				wl_cur = wave_length;
+				sampleWL = Math.Round(this.rawdata.Wavelength[i], 14);
+				wl_cur = wavelength;
 
-				if (wl_cur >= wl_base)
+				if (wl_cur >= sampleWL)
 				{
-					wave_index = i;
+					index = i;
 					break;
 				}
 			}
 
-			if (wave_index < 0)
+			if (index < 0)
 			{
 				//最大値を取る
-				wave_index = this.rawdata.Wavelength.Length - 1;
+				index = this.rawdata.Wavelength.Length - 1;
 			}
 
-			return wave_index;
+			return index;
 		}
 	}
 }
