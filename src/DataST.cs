@@ -401,7 +401,7 @@ namespace Calvetix.XB.Epma.Data
 			double max = 0;
 			if (this.rawdata.Intensity != null)
 			{
-				double[] intensity = null;
+				double[] intensity;
 				if ( waveType == WaveTypes.Smoothed)
 				{
 					intensity = this.rawdata.Smoothed;
@@ -492,8 +492,7 @@ namespace Calvetix.XB.Epma.Data
 				// The binder lets only Rawdata be read back. Any other type in the stream raises
 				// SerializationException.
 				formatter.Binder = new RawdataBinder();
-				object data = formatter.Deserialize(fs);
-				return (Rawdata)data;
+				return (Rawdata)formatter.Deserialize(fs);
 			}
 		}
 
@@ -880,8 +879,7 @@ namespace Calvetix.XB.Epma.Data
 
 			this.drawData.SetDirection(param.DrawDirection);
 
-			double shiftWL;
-			shiftWL = (this.DataProp as STProps.STDataProcProp).STProcess.SpectrumDisp.ShiftWL;
+			double shiftWL = (this.DataProp as STProps.STDataProcProp).STProcess.SpectrumDisp.ShiftWL;
 			if (param.WLUnit.Equals(WavelengthUnit.Å.ToString()))
 			{
 				this.drawData.SetShiftWavelength(shiftWL);
@@ -1008,9 +1006,8 @@ namespace Calvetix.XB.Epma.Data
 					cflib.SetProfileData(this.GetWavelengthArray().Length, this.GetWavelengthArray(), this.GetIntensityArray(WaveformType.Raw, ""));
 					cflib.SetCondition(this.GetWavelengthArray().Length, this.GetWaveLength(0), this.GetWaveLength(this.GetWavelengthArray().Length - 1));
 
-					CurveFittingLib.Curve[] curve = new CurveFittingLib.Curve[peakCount];
 					// 計算データをCurveFittingLib.Curveへ変換
-					curve = GetSeperationPkCurve((this.DataProp as STProps.STDataProcProp).CurveFitting);
+					CurveFittingLib.Curve[] curve = GetSeperationPkCurve((this.DataProp as STProps.STDataProcProp).CurveFitting);
 					//カーブフィッティング機能の初期化
 					cflib.SetPeakPoints(peakCount, curve);
 
@@ -1144,7 +1141,7 @@ namespace Calvetix.XB.Epma.Data
 				for (int i = 1; i < this._pkprop.SpectrumInfo.Count; i++)
 				{
 					//成分比計算結果格納
-					double coeff = 0;
+					double coeff;
 					double.TryParse(this._pkprop.SpectrumInfo[i].Coeff, out coeff);
 					dComp[j] = coeff;
 					j++;
@@ -1253,9 +1250,8 @@ namespace Calvetix.XB.Epma.Data
 		private void CalcGraphLocation(Graphics graphics, int fontSize, out int graphLocX, out int graphLocY)
 		{
 			String longStr = "99999";
-			SizeF strSize = new SizeF();
-			Font strFont = new Font("Arial", (float)fontSize);
-			strSize = graphics.MeasureString(longStr, strFont);
+			Font strFont = new Font("Arial", fontSize);
+			SizeF strSize = graphics.MeasureString(longStr, strFont);
 			strFont.Dispose();
 			// The margin is at least three font heights, or the width of a five-digit label plus 7
 			// px when that is larger. For example, font 10 gives 30 px.
@@ -1451,18 +1447,13 @@ namespace Calvetix.XB.Epma.Data
 			string element = xrayProp.Element.ToString();
 			string crystal = "(" + xrayProp.CrystalName + "/CH" + xrayProp.Channel.ToString(CultureInfo.InvariantCulture) + ")";
 			string voltage = condSTProp.Beam.AccVoltage.ToString() + condSTProp.Beam.AccVoltage.ToUnitString() + " " + condSTProp.Beam.BeamCurrent.ToString() + condSTProp.Beam.BeamCurrent.ToUnitString() + " ";
-			string label = string.Empty;
+			string label;
 
-			SizeF elementSize = new SizeF();
-			SizeF crystalSize = new SizeF();
-			SizeF voltageSize = new SizeF();
-			SizeF countsSize = new SizeF();
-
-			Font strFont = new Font(param.DefaultFontName, (float)param.FontSize);
-			elementSize = graphics.MeasureString(element, strFont);
-			crystalSize = graphics.MeasureString(crystal, strFont);
-			voltageSize = graphics.MeasureString(voltage, strFont);
-			countsSize = graphics.MeasureString("(counts)", strFont);
+			Font strFont = new Font(param.DefaultFontName, param.FontSize);
+			SizeF elementSize = graphics.MeasureString(element, strFont);
+			SizeF crystalSize = graphics.MeasureString(crystal, strFont);
+			SizeF voltageSize = graphics.MeasureString(voltage, strFont);
+			SizeF countsSize = graphics.MeasureString("(counts)", strFont);
 			strFont.Dispose();
 
 			// The full label is used only when it fits beside the counts label; otherwise only the
@@ -1890,7 +1881,7 @@ namespace Calvetix.XB.Epma.Data
 			//BGプラス側の波長と強度、マイナス側の波長と強度とその間の波長強度
 			List<double> values = new List<double>();
 
-			double[] intensity = null;
+			double[] intensity;
 			if (waveType == WaveTypes.Smoothed)
 			{
 				intensity = this.rawdata.Smoothed;
@@ -1907,11 +1898,11 @@ namespace Calvetix.XB.Epma.Data
 
 			if (waveProcess == false)
 			{
-				double minus = 0;
-				double plus = 0;
+				double minus;
+				double plus;
 				double bgminus = double.MaxValue;
 				double bgplus = double.MaxValue;
-				int pos = 0;
+				int pos;
 
 				pos = this.GetIndex(selectedWL);
 				minus = this.GetIndex(startRange);
@@ -1944,7 +1935,7 @@ namespace Calvetix.XB.Epma.Data
 				values.Add(this.rawdata.Wavelength[(int)plus]);
 				values.Add(intensity[(int)minus]);
 				values.Add(intensity[(int)plus]);
-				values.Add(intensity[(int)pos]);
+				values.Add(intensity[pos]);
 				values.Add(pos);				
 			}				
 			else
@@ -2084,7 +2075,7 @@ namespace Calvetix.XB.Epma.Data
 			int bgMinusPos = 0, bgPlusPos = 0;
 			double bgMinus = 0, bgPlus = 0;
 
-			double[] intensity = null;
+			double[] intensity;
 			if (waveType == WaveTypes.Smoothed)
 			{
 				intensity = this.rawdata.Smoothed;
@@ -2123,9 +2114,6 @@ namespace Calvetix.XB.Epma.Data
 		/// <returns>Returns the wavelength at height specified</returns>
 		public double AnalyticaWL(int pkPosition, int bgpPosition, int bgmPosition, double height, bool isPeakWidth, WavelengthUnit unit)
 		{
-			int bgpPos = bgpPosition;
-			int bgmPos = bgmPosition;
-
 			double[] intensity = new double[this.rawdata.Intensity.Length];
 			this.rawdata.Intensity.CopyTo(intensity, 0);
 			if (this.rawdata.Smoothed != null)
@@ -2137,7 +2125,7 @@ namespace Calvetix.XB.Epma.Data
 
 			double searchLeftPos = 0;
 			double searchRightPos = 0;
-			PeakAnalysis.SearchCharacteristicWL(intensity, 0, intensity.Length - 1, pkPosition, height, bgpPos, bgmPos, ref searchLeftPos, ref searchRightPos);
+			PeakAnalysis.SearchCharacteristicWL(intensity, 0, intensity.Length - 1, pkPosition, height, bgpPosition, bgmPosition, ref searchLeftPos, ref searchRightPos);
 			// Adding 0.5 before truncation rounds a fractional search position to the nearest
 			// sample.
 			double wl1 = Wavelength.ConvertTo(this.rawdata.Wavelength[(int)(searchLeftPos + 0.5)], WavelengthUnit.Å, unit);
@@ -2693,10 +2681,9 @@ namespace Calvetix.XB.Epma.Data
 		/// </summary>
 		private static void GetMeasureSeqProp(ref Element element, ref XRayType xrayType, ref int channel, ref string crystalName, ref CrystalType type, ref string dataName, ref string xrayName, CondSTProp condSTProp)
 		{
-			int xrayIndex = 0;
 			// A value of -1 in the sequence slot means no X-ray for the channel, and the ref
 			// outputs are left unchanged.
-			xrayIndex = (int)condSTProp.Sequences[0][(CondMeasureSeqProp.Item)channel];
+			int xrayIndex = (int)condSTProp.Sequences[0][(CondMeasureSeqProp.Item)channel];
 			if (xrayIndex != -1)
 			{
 				element = condSTProp.XRays[xrayIndex].Element;
@@ -2797,11 +2784,10 @@ namespace Calvetix.XB.Epma.Data
 			(this.DataProp as STProps.STDataProcProp).Spectrum.IntensityBG = this._minIntensity;
 			(this.DataProp as STProps.STDataProcProp).Spectrum.StepValue = this._stepValue;
 
-			List<double> bgvals = new List<double>();
 			// Passing true selects the automatic branch of GetBGvals, so the range arguments are
 			// ignored. The result is the first point and the last point with a nonzero wavelength,
 			// in the order wl, int, wl, int, which the four assignments below rely on.
-			bgvals = this.GetBGvals(0, 0, 0, true);
+			List<double> bgvals = this.GetBGvals(0, 0, 0, true);
 			(this.DataProp as STProps.STDataProcProp).STProcess.WaveFormProcess.WaveLenBGPlus = bgvals[0];
 			(this.DataProp as STProps.STDataProcProp).STProcess.WaveFormProcess.IntensityBGPlus = bgvals[1];
 			(this.DataProp as STProps.STDataProcProp).STProcess.WaveFormProcess.WaveLenBGMinus = bgvals[2];
@@ -2985,7 +2971,7 @@ namespace Calvetix.XB.Epma.Data
 
 				stmeasProp.PeakSearch.PeakSearchRange = true;
 
-				PropsList<STProps.PeakInfoProp> peakList = null;
+				PropsList<STProps.PeakInfoProp> peakList;
 				if (MeasureSimulate.SimulateMode)
 				{
 					// Simulation mode takes peaks from a fixed list instead of searching the
@@ -3457,7 +3443,7 @@ namespace Calvetix.XB.Epma.Data
 		private int GetWaveIndex(double wavelength)
 		{
 			int index = -1;
-			double sampleWL, wl_cur;
+			double sampleWL;
 
 			// ピーク位置を探す
 			for (int i = 0; i < this.rawdata.Wavelength.Length; i++)
@@ -3466,9 +3452,8 @@ namespace Calvetix.XB.Epma.Data
 				// wavelength is at or below the target is returned, and the last index is used
 				// when none is.
 				sampleWL = Math.Round(this.rawdata.Wavelength[i], 14);
-				wl_cur = wavelength;
 
-				if (wl_cur >= sampleWL)
+				if (wavelength >= sampleWL)
 				{
 					index = i;
 					break;
