@@ -180,7 +180,7 @@ namespace Calvetix.XB.Epma.Data
             // instead of one matching data item.
             if (isApplicationMulti())
             {
-                Draw(g, width, height, (PropsBase)MainProps);
+                Draw(g, width, height, MainProps);
             }
             else
             {
@@ -351,10 +351,9 @@ namespace Calvetix.XB.Epma.Data
                 {
                     //スペクトルの描画
                     string sampleText = "00000";
-                    int fontSize = 8;
                     // The font scales with width, one point per 40 pixels, held between 8 and 12;
                     // very wide, short images drop back to 8.
-                    fontSize = width / 40;
+                    int fontSize = width / 40;
                     if (fontSize > 12)
                     {
                         fontSize = 12;
@@ -365,11 +364,9 @@ namespace Calvetix.XB.Epma.Data
                     {
                         fontSize = 8;
                     }
-                    SizeF valueSize = default(SizeF);
-                    SizeF unitSize = default(SizeF);
-                    Font font = new Font("Arial", (float)fontSize);
-                    valueSize = g.MeasureString(sampleText, font);
-                    unitSize = g.MeasureString("(" + ServiceBase<ConfigService>.Provider.SysEnv.Application.WLUnit.ToString() + ")", font);
+                    Font font = new Font("Arial", fontSize);
+                    SizeF valueSize = g.MeasureString(sampleText, font);
+                    SizeF unitSize = g.MeasureString("(" + ServiceBase<ConfigService>.Provider.SysEnv.Application.WLUnit.ToString() + ")", font);
                     font.Dispose();
                     int marginLeft = fontSize * 3;
                     // The margins must fit a five-digit axis value and the unit label, so each
@@ -680,9 +677,7 @@ namespace Calvetix.XB.Epma.Data
             MultiDisplaySettingsProp multiDispSettings = ((STDataListProp)base.DataListProp).MultiDispSettings;
             multiDispSettings.Type = true;
 
-            DataFile _datafile = dataFile;
-
-            int _count = _datafile.DataList.Count;
+            int _count = dataFile.DataList.Count;
             Element _element = Element.NONE;
             XRayType _xrayType = XRayType.NONE;
             int _channel = 0;
@@ -691,17 +686,17 @@ namespace Calvetix.XB.Epma.Data
             CrystalType _type = CrystalType.NONE;
             string _dataName = string.Empty;
             CondSTProp _cond = new CondSTProp();
-            (_datafile.Condition as CondSTProp).CopyTo(_cond);
+            (dataFile.Condition as CondSTProp).CopyTo(_cond);
             // Only data with the same element as the first X-ray of the condition are added.
             Element element = _cond.XRays[0].Element;
 
             for (int cnt = 0; cnt < _count; cnt++)
             {
                 //データプロパティを取得
-                DataST _data = _datafile.DataList[cnt] as DataST;
+                DataST _data = dataFile.DataList[cnt] as DataST;
                 STDataProcProp _dataProp = new STDataProcProp();
                 (_data.DataProp as STDataProcProp).CopyTo(_dataProp);
-                _cond = _datafile.DataList[cnt].DataFile.Condition as CondSTProp;
+                _cond = dataFile.DataList[cnt].DataFile.Condition as CondSTProp;
                 // The channel is made zero-based before it is used as the sequence item index.
                 _channel = _data.Channel - 1;//ここで「-1」
 
@@ -768,11 +763,9 @@ namespace Calvetix.XB.Epma.Data
         /// <param name="condSTProp"></param>
         private static void GetMeasureSeqProp(int seq, ref Element element, ref XRayType xrayType, ref int channel, ref string crystalName, ref CrystalType type, ref string dataName, ref string xrayName, CondSTProp condSTProp)
         {
-            int index = 0;
-
             // The sequence entry for the channel gives the X-ray index; -1 leaves all reference
             // values unchanged.
-            index = (int)condSTProp.Sequences[0][(CondMeasureSeqProp.Item)channel];
+            int index = (int)condSTProp.Sequences[0][(CondMeasureSeqProp.Item)channel];
 
             if (index != -1)
             {
@@ -812,8 +805,7 @@ namespace Calvetix.XB.Epma.Data
                 emf.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
                 Draw(emf.Graphics, width, height, props);
-                var stream = emf.MemoryStream;
-                return stream;
+                return emf.MemoryStream;
             }
         }
 
@@ -1086,8 +1078,7 @@ namespace Calvetix.XB.Epma.Data
                 emf.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
                 Draw(emf.Graphics, width, height, props);
-                var stream = emf.MemoryStream;
-                return stream;
+                return emf.MemoryStream;
             }
         }
 
@@ -1101,7 +1092,7 @@ namespace Calvetix.XB.Epma.Data
         public void Draw(Graphics g, int width, int height, CurveProp props)
         {
             //曲線フィッティングのプロパティを取得
-            props.CopyTo((PropsBase)_curveProp);
+            props.CopyTo(_curveProp);
             //各描画オブジェクトの設定
             DrawGraphST _drawGraphST;
             DrawGraphSTList _drawGraphSTList = new DrawGraphSTList();
@@ -1110,8 +1101,8 @@ namespace Calvetix.XB.Epma.Data
             DrawLabel _drawLabel2nd = new DrawLabel();
             //描画エリアを決定する
             //グラフを描画するエリアの左上座標(X,Y)
-            graphLocX = (int)Math.Round((double)width * 0.08, 1);
-            graphLocY = (int)Math.Round((double)height * 0.12, 1);
+            graphLocX = (int)Math.Round(width * 0.08, 1);
+            graphLocY = (int)Math.Round(height * 0.12, 1);
             //グラフの高さ（微分波形のグラフを差し引いた）
             graphheight = (height - graphLocY * 2) / (dataList.Count + 1);
             //グラフの幅
@@ -1360,8 +1351,7 @@ namespace Calvetix.XB.Epma.Data
 
             labels = new List<string>();
             colors = new List<Color>();
-            string prefix = "(" + ServiceBase<ConfigService>.Provider.SysEnv.Application.WLUnit.ToString() + ")";
-            labels.Add(prefix);
+            labels.Add("(" + ServiceBase<ConfigService>.Provider.SysEnv.Application.WLUnit.ToString() + ")");
             colors.Add(_usrConfigProps.STGraphDisp.AxisColor);
             _drawLabel.SetLabel(labels, colors, Alignment.BottomRight, Direction.Horizontal);
             _drawLabel.Draw(g, width, height);
@@ -1390,7 +1380,7 @@ namespace Calvetix.XB.Epma.Data
         public bool CalcCurveFit(CurveProp props)
         {
             //曲線フィッティングのプロパティを取得
-            props.CopyTo((PropsBase)_curveProp);
+            props.CopyTo(_curveProp);
 
             int size = _curveProp.SeperationPk.Count;
             if (size <= 0) return false;
@@ -1401,10 +1391,8 @@ namespace Calvetix.XB.Epma.Data
             // The fit condition uses the background plus and minus wavelengths from the waveform
             // processing settings.
             cfl.SetCondition((dataList[0] as DataST).GetWavelengthArray().Length, _curveProp.CurvWaveFormProcess.WaveLenBGPlus, _curveProp.CurvWaveFormProcess.WaveLenBGMinus);
-            CurveFittingLib.Curve[] peaks = new CurveFittingLib.Curve[size];
-            // The array allocated above is replaced by the one built from the current SeperationPk
-            // settings.
-            peaks = GetSeperationPkCurve();
+            // The curves are built from the current SeperationPk settings.
+            CurveFittingLib.Curve[] peaks = GetSeperationPkCurve();
             for (int i = 0; i < size; i++)
             {
                 // The Gaussian ratio is reset before fitting: 0 for Gauss and Lorentz, 0.5 as the
@@ -1473,7 +1461,7 @@ namespace Calvetix.XB.Epma.Data
         /// <returns></returns>
         public bool ReCalcCurveFit(CurveProp curveProp)
         {
-            curveProp.CopyTo((PropsBase)_curveProp);
+            curveProp.CopyTo(_curveProp);
 
             int size = _curveProp.SeperationPk.Count;
             if (size <= 0)
@@ -1500,8 +1488,7 @@ namespace Calvetix.XB.Epma.Data
             // The condition spans the full wavelength range of the data, first to last point,
             // rather than the background wavelengths used during fitting.
             cfl.SetCondition((dataList[0] as DataST).GetWavelengthArray().Length, (dataList[0] as DataST).GetWaveLength(0), (dataList[0] as DataST).GetWaveLength((dataList[0] as DataST).GetWavelengthArray().Length - 1));
-            CurveFittingLib.Curve[] peaks = new CurveFittingLib.Curve[size];
-            peaks = GetSeperationPkCurve();
+            CurveFittingLib.Curve[] peaks = GetSeperationPkCurve();
             cfl.SetPeakPoints(size, peaks);
             // The summed fit is rebuilt from zero on every call, matching the raw intensity length
             // so it lines up point for point with the spectrum.
@@ -1568,7 +1555,7 @@ namespace Calvetix.XB.Epma.Data
         /// <returns></returns>
         public bool CalcWaveForm(CurveProp curveProp)
         {
-            curveProp.CopyTo((PropsBase)_curveProp);
+            curveProp.CopyTo(_curveProp);
             // Smoothing settings are clamped to usable values: at least 1 pass and 3 points;
             // Savitzky-Golay degree stays within 3 to 5, and other methods use degree 0.
             if (_curveProp.CurvWaveFormProcess.Smoothing)
@@ -1637,7 +1624,7 @@ namespace Calvetix.XB.Epma.Data
         /// </summary>
         public void SelectDiffCurve()
         {
-            int _points = 19;
+            int _points;
             int _degree;
             CrystalType crystalType = (dataList[0] as DataST).XRay.CrystalType;
             // The derivative window size depends on the analyzing crystal; unknown crystals use 19
@@ -1809,7 +1796,7 @@ namespace Calvetix.XB.Epma.Data
             // Handles are clipped to the upper graph so points outside the visible wavelength
             // range are not drawn over the margins.
             graphics.SetClip(new Rectangle(graphLocX, graphLocY, graphwidth, graphheight));
-            Rectangle _rect = new Rectangle();
+            Rectangle _rect;
             //中心位置取得
             int _nPos = GetPosition(_curveProp.SeperationPk[index].CurveCentre, crvWL);
             SolidBrush brush = new SolidBrush(_curveProp.CurveInfo[index + _nMinus].CurveColor);
@@ -1937,7 +1924,7 @@ namespace Calvetix.XB.Epma.Data
         /// <returns></returns>
         public bool SpectralCalculation(SpectralCalcProp props)
         {
-            int iDetectors = 0;//スペクトル演算で扱えるデータ数
+            int iDetectors;//スペクトル演算で扱えるデータ数
 
             SpectralCalcProp _props = new SpectralCalcProp();
             props.CopyTo(_props);
@@ -2123,8 +2110,7 @@ namespace Calvetix.XB.Epma.Data
                 emf.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
                 Draw(emf.Graphics, width, height, props as SpectralCalcProp);
-                var stream = emf.MemoryStream;
-                return stream;
+                return emf.MemoryStream;
             }
         }
 
@@ -2193,7 +2179,7 @@ namespace Calvetix.XB.Epma.Data
                     if ((_kind[i] != 0) || (calcWavelength != null && calcWavelength.Length != 0 && calcIntensity != null && calcIntensity.Length != 0))
                     {
                         //Wavelengthリストが空でないとき
-                        float _locx = 50;
+                        float _locx = GRAPHBOUNDARYLOCX;
                         // Each shown spectrum takes the next slot; the result graph always takes
                         // the last one, whatever its position in SpectrumData.
                         float _locy = defaultFont.Height * 2 + _graphhight * (_kind[i] == 0 ? _count - 1 : _slot++);
@@ -2204,18 +2190,18 @@ namespace Calvetix.XB.Epma.Data
 
                         _drawGraphST.SetFontSize((int)defaultFont.Size);
 
-                        double[] _wavelength = null;
-                        double[] _intensity = null;
+                        double[] _wavelength;
+                        double[] _intensity;
                         double _intMax;
                         double _intMin;
                         double _yMin;
                         double _yMax;
-                        string _msg = string.Empty;
-                        string _axisX = string.Empty;
-                        string _axisY = string.Empty;
+                        string _msg;
+                        string _axisX;
+                        string _axisY;
                         Color _color;
                         double _aJudge = 1.0;
-                        DataST dataST = null;
+                        DataST dataST;
                         if (_kind[i] != 0)
                         {
                             // Shown spectra are taken from dataList at the same index as their
