@@ -707,10 +707,10 @@ namespace Calvetix.XB.Epma.Data
                     int _lastIndex = _filepath.LastIndexOf("\\");
                     string _fileName = _filepath.Substring(_lastIndex + 1);
                     int _index = _fileName.IndexOf(".");
-                    string _xRayName = _fileName.Substring(0, _index);
+                    string _baseName = _fileName.Substring(0, _index);
                     SpectrumDispProp _multiProp = new SpectrumDispProp();
                     _multiProp.Sequence = _data.Sequence;
-                    _multiProp.DataName = _element + " " + _typeString + " " + _xRayName;
+                    _multiProp.DataName = _element + " " + _typeString + " " + _baseName;
                     _multiProp.Note = _multiProp.DataName;
                     _multiProp.PeakName = _element + " " + _typeString;
                     _multiProp.Channel = _channel;
@@ -818,7 +818,7 @@ namespace Calvetix.XB.Epma.Data
         /// <param name="props">多点表示の描画プロパティ</param>
         public override void Draw(Graphics g, int width, int height, PropsBase props)
         {
-            bool _type = true;
+            bool _drawSinglePane = true;
 
             // The drawing settings are copied so later drawing uses a private copy, and the
             // default font follows the left pane's font.
@@ -834,7 +834,7 @@ namespace Calvetix.XB.Epma.Data
                     graphBounds = DrawTwoPanes(g, width, height, graphBounds);
                     break;
                 case true:
-                    if (_type == true) graphBounds = DrawSinglePane(g, width, height, graphBounds);
+                    if (_drawSinglePane == true) graphBounds = DrawSinglePane(g, width, height, graphBounds);
                     break;
             }
             // The pane's font is released and the default font restored for the other drawings.
@@ -863,16 +863,16 @@ namespace Calvetix.XB.Epma.Data
             graphBounds.Width = width / 2;
 
             //左側元素の描画処理を行います
-            SolidBrush brush1 = new SolidBrush(MainProps.MultiDisplayPropLeft.GraphDisplay.GraphOutBkgColor);
-            g.FillRectangle(brush1, new System.Drawing.Rectangle(0, 0, graphBounds.Width, height));
+            SolidBrush brush = new SolidBrush(MainProps.MultiDisplayPropLeft.GraphDisplay.GraphOutBkgColor);
+            g.FillRectangle(brush, new System.Drawing.Rectangle(0, 0, graphBounds.Width, height));
             DrawTargetPane(g, width, height, graphBounds, MainProps.MultiDisplayPropLeft);
 
             //右側のスペクトルの描画処理を行います
             graphBounds.X += graphBounds.Width;
-            brush1.Color = MainProps.MultiDisplayPropRight.GraphDisplay.GraphOutBkgColor;
-            g.FillRectangle(brush1, new System.Drawing.Rectangle(graphBounds.X, 0, graphBounds.Width, height));
+            brush.Color = MainProps.MultiDisplayPropRight.GraphDisplay.GraphOutBkgColor;
+            g.FillRectangle(brush, new System.Drawing.Rectangle(graphBounds.X, 0, graphBounds.Width, height));
             DrawTargetPane(g, width, height, graphBounds, MainProps.MultiDisplayPropRight);
-            brush1.Dispose();
+            brush.Dispose();
 
             return graphBounds;
         }
@@ -1109,10 +1109,11 @@ namespace Calvetix.XB.Epma.Data
             graphwidth = width - graphLocX * 2;
             List<string> labels = null;
             List<Color> colors = null;
-            // The first _nMinus entries of CurveInfo are fixed curves (the measured spectrum and
-            // the fitted sum); separated peak j is described by CurveInfo[j + _nMinus]. Example: 2
-            // fixed entries and 3 peaks give 5 entries and peak 0 uses CurveInfo[2].
-            int _nMinus = _curveProp.CurveInfo.Count - _curveProp.SeperationPk.Count;
+            // The first _fixedCurveCount entries of CurveInfo are fixed curves (the measured
+            // spectrum and the fitted sum); separated peak j is described by
+            // CurveInfo[j + _fixedCurveCount]. Example: 2 fixed entries and 3 peaks give 5 entries
+            // and peak 0 uses CurveInfo[2].
+            int _fixedCurveCount = _curveProp.CurveInfo.Count - _curveProp.SeperationPk.Count;
             //グラフの描画
             if (dataList.Count > 0)
             {
@@ -1219,7 +1220,7 @@ namespace Calvetix.XB.Epma.Data
                 {
                     // Only shown peaks that have a calculated curve are added; a peak without a
                     // curve at index j is skipped without an error.
-                    if (_curveProp.CurveInfo[j + _nMinus].CurveOpen)
+                    if (_curveProp.CurveInfo[j + _fixedCurveCount].CurveOpen)
                     {
                         _drawGraphST = new DrawGraphST();
                         _drawGraphST.SetOriginWidthHeight(new PointF(graphLocX, graphLocY), graphwidth, graphheight);
@@ -1231,7 +1232,7 @@ namespace Calvetix.XB.Epma.Data
                                 wavelength[_index] = wavelength[_index] / _unitRate;
                             _drawGraphST.SetXValuesXminXmax(wavelength, _minWL, _maxWL);
                             _drawGraphST.SetYValuesYminYmax(dCurveInt[j], _curveProp.CurvSpectrumDisp.MinIntensity, _curveProp.CurvSpectrumDisp.MaxIntensity);
-                            _drawGraphST.SetDataLineColor(_curveProp.CurveInfo[j + _nMinus].CurveColor);
+                            _drawGraphST.SetDataLineColor(_curveProp.CurveInfo[j + _fixedCurveCount].CurveColor);
                             _drawGraphSTList.Add(_drawGraphST);
                         }
                     }
@@ -1275,10 +1276,10 @@ namespace Calvetix.XB.Epma.Data
 
                 _drawGraphST.SetBackgrounColor(_usrConfigProps.STGraphDisp.GraphInBkgColor);
                 _drawGraphST.SetBorderColor(_usrConfigProps.STGraphDisp.AxisColor);
-                SolidBrush brush2 = new SolidBrush(_usrConfigProps.STGraphDisp.GraphOutBkgColor);
+                SolidBrush outerBrush = new SolidBrush(_usrConfigProps.STGraphDisp.GraphOutBkgColor);
                 // The whole image is filled again after the first graph has been set up but before
                 // any graph is drawn, so nothing drawn earlier is lost.
-                g.FillRectangle(brush2, 0, 0, width, height);
+                g.FillRectangle(outerBrush, 0, 0, width, height);
                 _drawGraphST.SetYGridColor(_usrConfigProps.STGraphDisp.GridColor);
                 _drawGraphST.SetAxisColor(_usrConfigProps.STGraphDisp.AxisColor);
                 _drawGraphST.SetXGridColor(_usrConfigProps.STGraphDisp.GridColor);
@@ -1316,7 +1317,7 @@ namespace Calvetix.XB.Epma.Data
             handleRHM.Clear();
             for (int j = 0; j < _curveProp.SeperationPk.Count; j++)
             {
-                if (_curveProp.CurveInfo[j + _nMinus].CurveOpen)
+                if (_curveProp.CurveInfo[j + _fixedCurveCount].CurveOpen)
                 {
                     // dCurveWL and dCurveInt must have an entry for every shown peak here, since
                     // they are indexed without a bounds check.
@@ -1495,10 +1496,10 @@ namespace Calvetix.XB.Epma.Data
             dFeedingInt = new double[(dataList[0] as DataST).GetIntensityArray(WaveformType.RawData, "").Length];
             for (int _index = 0; _index < (dataList[0] as DataST).GetIntensityArray(WaveformType.RawData, "").Length; _index++)
                 dFeedingInt[_index] = 0;
-            double all = 0;
+            double totalArea = 0;
             // Same offset as in Draw: CurveInfo holds the fixed curves first, so separated peak i
-            // maps to CurveInfo[i + _nMinus].
-            int _nMinus = _curveProp.CurveInfo.Count - _curveProp.SeperationPk.Count;
+            // maps to CurveInfo[i + _fixedCurveCount].
+            int _fixedCurveCount = _curveProp.CurveInfo.Count - _curveProp.SeperationPk.Count;
             dCurveWL.Clear();
             dCurveInt.Clear();
             for (int i = 0; i < size; ++i)//線形分解用波形分割
@@ -1516,28 +1517,28 @@ namespace Calvetix.XB.Epma.Data
                 // Only peaks whose curve is shown contribute to the summed fit and to the area
                 // total; hidden peaks still get a curve in dCurveWL/dCurveInt so indexes stay
                 // aligned with SeperationPk.
-                if (_curveProp.CurveInfo[i + _nMinus].CurveOpen)
+                if (_curveProp.CurveInfo[i + _fixedCurveCount].CurveOpen)
                 {
                     for (int _index = 0; _index < (dataList[0] as DataST).GetIntensityArray(WaveformType.RawData, "").Length; _index++)
                     {
                         dFeedingInt[_index] += dCurveInt[i][_index];
                         _curveProp.SeperationPk[i].CurveAreaInt += dCurveInt[i][_index];
                     }
-                    all += _curveProp.SeperationPk[i].CurveAreaInt;
+                    totalArea += _curveProp.SeperationPk[i].CurveAreaInt;
                 }
             }
             // Converts each shown peak's summed intensity into its percentage of all shown peaks.
             // Example: areas 300 and 100 give 75 and 25.
             for (int i = 0; i < size; ++i)
             {
-                if (_curveProp.CurveInfo[i + _nMinus].CurveOpen)
+                if (_curveProp.CurveInfo[i + _fixedCurveCount].CurveOpen)
                 {
                     // When the shown peaks sum to zero the percentage is set to 0 instead of
                     // dividing by zero.
-                    if (all == 0)
+                    if (totalArea == 0)
                         _curveProp.SeperationPk[i].CurveAreaInt = 0;
                     else
-                        _curveProp.SeperationPk[i].CurveAreaInt /= all;
+                        _curveProp.SeperationPk[i].CurveAreaInt /= totalArea;
                     _curveProp.SeperationPk[i].CurveAreaInt *= 100;
                 }
             }
@@ -1792,18 +1793,18 @@ namespace Calvetix.XB.Epma.Data
         private void DrawHandle(Graphics graphics, double[] crvWL, double[] crvIntensity, int index)
         {
             if (graphics == null) return;
-            int _nMinus = _curveProp.CurveInfo.Count - _curveProp.SeperationPk.Count;
+            int _fixedCurveCount = _curveProp.CurveInfo.Count - _curveProp.SeperationPk.Count;
             // Handles are clipped to the upper graph so points outside the visible wavelength
             // range are not drawn over the margins.
             graphics.SetClip(new Rectangle(graphLocX, graphLocY, graphwidth, graphheight));
             Rectangle _rect;
             //中心位置取得
             int _nPos = GetPosition(_curveProp.SeperationPk[index].CurveCentre, crvWL);
-            SolidBrush brush = new SolidBrush(_curveProp.CurveInfo[index + _nMinus].CurveColor);
-            Point _tmpPoint = ConvertToPoint((float)crvWL[_nPos], (float)crvIntensity[_nPos]);
-            _rect = new Rectangle(_tmpPoint.X - 2, _tmpPoint.Y - 2, 4, 4);
+            SolidBrush brush = new SolidBrush(_curveProp.CurveInfo[index + _fixedCurveCount].CurveColor);
+            Point _handlePoint = ConvertToPoint((float)crvWL[_nPos], (float)crvIntensity[_nPos]);
+            _rect = new Rectangle(_handlePoint.X - 2, _handlePoint.Y - 2, 4, 4);
             this.handleCentre.Add(_rect);
-            graphics.FillRectangle(brush, _tmpPoint.X - 2, _tmpPoint.Y - 2, 4, 4);
+            graphics.FillRectangle(brush, _handlePoint.X - 2, _handlePoint.Y - 2, 4, 4);
             if (_curveProp.SeperationPk[index].CurveTypeName == CurveFittingLib.Curve.Type.Gauss.ToString()
                 || _curveProp.SeperationPk[index].CurveTypeName == CurveFittingLib.Curve.Type.Lorentz.ToString())
             {
@@ -1815,10 +1816,10 @@ namespace Calvetix.XB.Epma.Data
             {
                 _nPos = GetPosition(_curveProp.SeperationPk[index].CurveCentre + _curveProp.SeperationPk[index].CurveRHM, crvWL);
             }
-            _tmpPoint = ConvertToPoint((float)crvWL[_nPos], (float)crvIntensity[_nPos]);
-            _rect = new Rectangle(_tmpPoint.X - 2, _tmpPoint.Y - 2, 4, 4);
+            _handlePoint = ConvertToPoint((float)crvWL[_nPos], (float)crvIntensity[_nPos]);
+            _rect = new Rectangle(_handlePoint.X - 2, _handlePoint.Y - 2, 4, 4);
             this.handleRHM.Add(_rect);
-            graphics.FillRectangle(brush, _tmpPoint.X - 2, _tmpPoint.Y - 2, 4, 4);
+            graphics.FillRectangle(brush, _handlePoint.X - 2, _handlePoint.Y - 2, 4, 4);
             if (_curveProp.SeperationPk[index].CurveTypeName == CurveFittingLib.Curve.Type.Gauss.ToString()
                 || _curveProp.SeperationPk[index].CurveTypeName == CurveFittingLib.Curve.Type.Lorentz.ToString())
             {
@@ -1828,10 +1829,10 @@ namespace Calvetix.XB.Epma.Data
             {
                 _nPos = GetPosition(_curveProp.SeperationPk[index].CurveCentre - _curveProp.SeperationPk[index].CurveLHM, crvWL);
             }
-            _tmpPoint = ConvertToPoint((float)crvWL[_nPos], (float)crvIntensity[_nPos]);
-            _rect = new Rectangle(_tmpPoint.X - 2, _tmpPoint.Y - 2, 4, 4);
+            _handlePoint = ConvertToPoint((float)crvWL[_nPos], (float)crvIntensity[_nPos]);
+            _rect = new Rectangle(_handlePoint.X - 2, _handlePoint.Y - 2, 4, 4);
             this.handleLHM.Add(_rect);
-            graphics.FillRectangle(brush, _tmpPoint.X - 2, _tmpPoint.Y - 2, 4, 4);
+            graphics.FillRectangle(brush, _handlePoint.X - 2, _handlePoint.Y - 2, 4, 4);
             graphics.ResetClip();
         }
 
@@ -1885,15 +1886,15 @@ namespace Calvetix.XB.Epma.Data
         {
             // Two copies of the distances are kept: one sorted to find the smallest, one unsorted
             // to find its index. Ties return the first index. valList must not be empty.
-            List<double> difList = new List<double>();
-            List<double> diffList = new List<double>();
+            List<double> distances = new List<double>();
+            List<double> sortedDistances = new List<double>();
             for (int i = 0; i < valList.Length; ++i)
             {
-                difList.Add(System.Math.Abs(val - valList[i]));
-                diffList.Add(System.Math.Abs(val - valList[i]));
+                distances.Add(System.Math.Abs(val - valList[i]));
+                sortedDistances.Add(System.Math.Abs(val - valList[i]));
             }
-            diffList.Sort();
-            return difList.IndexOf(diffList[0]);
+            sortedDistances.Sort();
+            return distances.IndexOf(sortedDistances[0]);
         }
         #endregion
 
@@ -1924,7 +1925,7 @@ namespace Calvetix.XB.Epma.Data
         /// <returns></returns>
         public bool SpectralCalculation(SpectralCalcProp props)
         {
-            int iDetectors;//スペクトル演算で扱えるデータ数
+            int operandSlots;//スペクトル演算で扱えるデータ数
 
             SpectralCalcProp _props = new SpectralCalcProp();
             props.CopyTo(_props);
@@ -1932,8 +1933,8 @@ namespace Calvetix.XB.Epma.Data
             DataCalcLib dataCalcLib = new DataCalcLib(DataCalcLib.DataType.Spectrum);
             // The calculation library is set up for five operand slots, matching the P1..P5 names
             // accepted below.
-            iDetectors = 5;
-            dataCalcLib.SetDataNumber(iDetectors);
+            operandSlots = 5;
+            dataCalcLib.SetDataNumber(operandSlots);
             // A default base of P1 is set here and replaced by the first usable operand in the
             // loop below.
             dataCalcLib.SetBaseData(1);
@@ -2007,32 +2008,32 @@ namespace Calvetix.XB.Epma.Data
                 ResMan.ShowMsgBox(Resource.MessageErrorWrongExpression);
                 return false;
             }
-            bool _exist = false;
-            int _repetM = 0;
+            bool _baseFound = false;
+            int _pointCount = 0;
             for (int _index = 0; _index < _sdProp.Count; _index++)
             {
-                int _tmpInt = 0;
+                int _operandNo = 0;
                 if (_sdProp[_index].CalculationItem == "P1")
-                    _tmpInt = 1;
+                    _operandNo = 1;
                 else if (_sdProp[_index].CalculationItem == "P2")
-                    _tmpInt = 2;
+                    _operandNo = 2;
                 else if (_sdProp[_index].CalculationItem == "P3")
-                    _tmpInt = 3;
+                    _operandNo = 3;
                 else if (_sdProp[_index].CalculationItem == "P4")
-                    _tmpInt = 4;
+                    _operandNo = 4;
                 else if (_sdProp[_index].CalculationItem == "P5")
-                    _tmpInt = 5;
+                    _operandNo = 5;
                 // Only items P1 to P5 reach the calculation library; any other CalculationItem
-                // leaves _tmpInt at 0 and that spectrum is skipped.
-                if (_tmpInt >= 1 && iDetectors >= _tmpInt)//P1以上が入っていると判定
+                // leaves _operandNo at 0 and that spectrum is skipped.
+                if (_operandNo >= 1 && operandSlots >= _operandNo)//P1以上が入っていると判定
                 {
                     // The first usable operand becomes the base data and fixes the sampling time
                     // used later to turn cps back into counts, so the result takes the dwell time
                     // of that first spectrum only.
-                    if (!_exist)
+                    if (!_baseFound)
                     {
-                        dataCalcLib.SetBaseData(_tmpInt);
-                        _exist = true;
+                        dataCalcLib.SetBaseData(_operandNo);
+                        _baseFound = true;
                         //サンプリングタイムの確定
                         calcSamplingTiem = (_profs[_index] as DataST).DwellTime();
                         // A dwell time below 1E-07 is treated as missing and replaced by 1, so the
@@ -2041,9 +2042,9 @@ namespace Calvetix.XB.Epma.Data
                         if (calcSamplingTiem < 1E-07)
                             calcSamplingTiem = 1;
                     }
-                    _repetM = (_profs[_index] as DataST).GetWavelengthArray().Length;
+                    _pointCount = (_profs[_index] as DataST).GetWavelengthArray().Length;
                     double[] _wavelength = new double[(_profs[_index] as DataST).GetWavelengthArray().Length];
-                    double[] _intensity = new double[_repetM];
+                    double[] _intensity = new double[_pointCount];
                     (_profs[_index] as DataST).GetWavelengthArray().CopyTo(_wavelength, 0);
                     (_profs[_index] as DataST).GetIntensityArray(WaveformType.RawData, "").CopyTo(_intensity, 0);
                     double _rate = 1;
@@ -2055,7 +2056,7 @@ namespace Calvetix.XB.Epma.Data
 
                     List<double> _tmpWavelength = new List<double>();
                     List<double> _tmpIntensity = new List<double>();
-                    for (int i = 0; i < _repetM; i++)
+                    for (int i = 0; i < _pointCount; i++)
                     {
                         // Points are taken only up to the first wavelength that is zero or
                         // negative; everything after that point is dropped, so trailing unused
@@ -2065,12 +2066,12 @@ namespace Calvetix.XB.Epma.Data
                         _intensity[i] /= _rate;
                         _tmpIntensity.Add(_intensity[i]);
                     }
-                    dataCalcLib.SetData(_tmpInt, _tmpWavelength.Count, _tmpWavelength.ToArray(), _tmpIntensity.ToArray());
+                    dataCalcLib.SetData(_operandNo, _tmpWavelength.Count, _tmpWavelength.ToArray(), _tmpIntensity.ToArray());
                 }
             }
             // Without at least one P1..P5 operand there is no base data or sampling time, so no
             // calculation is attempted.
-            if (!_exist) return false;//P1以上が入っていると判定
+            if (!_baseFound) return false;//P1以上が入っていると判定
             dataCalcLib.StartCalculation();
             // GetResultData returning true is handled as a division-by-zero failure, so true here
             // means the result could not be used, not success.
@@ -2183,10 +2184,10 @@ namespace Calvetix.XB.Epma.Data
                         // Each shown spectrum takes the next slot; the result graph always takes
                         // the last one, whatever its position in SpectrumData.
                         float _locy = defaultFont.Height * 2 + _graphhight * (_kind[i] == 0 ? _count - 1 : _slot++);
-                        int _graphx = _graphwidth;
-                        int _graphy = _graphhight - defaultFont.Height * 3;
+                        int _plotWidth = _graphwidth;
+                        int _plotHeight = _graphhight - defaultFont.Height * 3;
                         _drawGraphST = new DrawGraphST();
-                        _drawGraphST.SetOriginWidthHeight(new PointF(_locx, _locy), _graphx, _graphy);
+                        _drawGraphST.SetOriginWidthHeight(new PointF(_locx, _locy), _plotWidth, _plotHeight);
 
                         _drawGraphST.SetFontSize((int)defaultFont.Size);
 
@@ -2200,7 +2201,7 @@ namespace Calvetix.XB.Epma.Data
                         string _axisX;
                         string _axisY;
                         Color _color;
-                        double _aJudge = 1.0;
+                        double _intensityDivisor = 1.0;
                         DataST dataST;
                         if (_kind[i] != 0)
                         {
@@ -2217,7 +2218,7 @@ namespace Calvetix.XB.Epma.Data
                             // In cps mode the intensity and peak heights are divided by the dwell
                             // time for display only.
                             if (props.AxisUnit == "cps" && dataST.DwellTime() > 1E-07)
-                                _aJudge = dataST.DwellTime();
+                                _intensityDivisor = dataST.DwellTime();
 
                             _msg = props.SpectrumData[i].CalculationItem + ": " + props.SpectrumData[i].Crstal + "/CH" + props.SpectrumData[i].Channel + " " + props.SpectrumData[i].CalculationData;
                             _axisY = "(counts)";
@@ -2238,7 +2239,7 @@ namespace Calvetix.XB.Epma.Data
                             calcIntensity.CopyTo(_intensity, 0);
 
                             if (props.AxisUnit == "cps")
-                                _aJudge = calcSamplingTiem;
+                                _intensityDivisor = calcSamplingTiem;
 
                             _msg = props.SpectrumData[i].CalculationItem + ": " + props.SpectrumData[i].CalculationData;
                             _axisY = "(" + props.AxisUnit + ")";
@@ -2256,10 +2257,10 @@ namespace Calvetix.XB.Epma.Data
                         for (int _index = 0; _index < _wavelength.Length; _index++)
                             _wavelength[_index] /= _changeWave;
                         _drawGraphST.SetXValuesXminXmax(_wavelength, _dataMaxWaveLength, _dataMinWaveLength);
-                        _yMax = _yMax / _aJudge;
+                        _yMax = _yMax / _intensityDivisor;
 
                         for (int _index = 0; _index < _intensity.Length; _index++)
-                            _intensity[_index] /= _aJudge;
+                            _intensity[_index] /= _intensityDivisor;
                         _drawGraphST.SetYValuesYminYmax(_intensity, _yMin, _yMax);
                         _drawGraphST.SetBackgrounColor(_usrConfigProps.STGraphDisp.GraphInBkgColor);
                         _drawGraphST.SetBorderColor(_usrConfigProps.STGraphDisp.AxisColor);
@@ -2287,7 +2288,7 @@ namespace Calvetix.XB.Epma.Data
                         _drawGraphST.SetLabel(labels, colors, Alignment.TopLeft, Direction.Horizontal);
 
                         DrawLabel _drawLabel = new DrawLabel();
-                        _drawLabel.SetOrigin(new PointF(_locx, _locy), _graphx, _graphy);
+                        _drawLabel.SetOrigin(new PointF(_locx, _locy), _plotWidth, _plotHeight);
                         labels = new List<string>();
                         colors = new List<Color>();
                         labels.Add(_axisY);
@@ -2295,7 +2296,7 @@ namespace Calvetix.XB.Epma.Data
                         _drawLabel.SetLabel(labels, colors, Alignment.MiddleLeft, Direction.Horizontal);
 
                         DrawLabel _drawLabel2 = new DrawLabel();
-                        _drawLabel2.SetOrigin(new PointF(_locx, _locy), _graphx, _graphy);
+                        _drawLabel2.SetOrigin(new PointF(_locx, _locy), _plotWidth, _plotHeight);
                         labels = new List<string>();
                         colors = new List<Color>();
                         labels.Add(_axisX);
@@ -2318,7 +2319,7 @@ namespace Calvetix.XB.Epma.Data
                                 _px[j] = (dataST.DataProp as STDataProcProp).STProcess.PeakInfo[j].PeakWL;
                                 _px[j] /= _changeWave;
                                 _py[j] = (dataST.DataProp as STDataProcProp).STProcess.PeakInfo[j].PkIntensity;
-                                _py[j] /= _aJudge;
+                                _py[j] /= _intensityDivisor;
                             }
                             _drawGraphST.SetPeaks(_peakLabel, _px, _py, Direction.Horizontal, System.Drawing.Color.Black);
                         }
@@ -2329,7 +2330,7 @@ namespace Calvetix.XB.Epma.Data
                                 // In cps mode the maximum was divided by the sampling time for
                                 // display; it is multiplied back so the stored full scale is in
                                 // counts.
-                                _yMax *= _aJudge;
+                                _yMax *= _intensityDivisor;
                                 DrawUtility.ModifyStepValue(ref _yMax);//0.0006を0.0005にする
                             }
                             // The calculated range is kept here for ApplyChanges, which writes it
@@ -2341,9 +2342,9 @@ namespace Calvetix.XB.Epma.Data
                             calcMinWavelength = _dataMaxWaveLength;
                             calcMaxWavelength = _dataMinWaveLength;
                         }
-                        _drawGraphST.Draw(g, _graphx, _graphy);
-                        _drawLabel.Draw(g, _graphx, _graphy);
-                        _drawLabel2.Draw(g, _graphx, _graphy);
+                        _drawGraphST.Draw(g, _plotWidth, _plotHeight);
+                        _drawLabel.Draw(g, _plotWidth, _plotHeight);
+                        _drawLabel2.Draw(g, _plotWidth, _plotHeight);
                     }
                 }
             }
