@@ -55,11 +55,11 @@ namespace Calvetix.XB.Epma.Data
 		private void CondOptionInfo(Graphics graphics, int width, int height)
 		{
 			SolidBrush brush = new SolidBrush(multiProps.GraphDisplay.AxisColor);
-			int num = 20;
-			int num2 = 20;
-			int num3 = 215;
-			string text = string.Empty;
-			string text2 = string.Empty;
+			int rowPitch = 20;
+			int nameY = 20;
+			int crystalY = 215;
+			string label;
+			string value;
 			// When Cond is off, nothing is drawn at all.
 			if (multiProps.MultiDisplay.Cond)
 			{
@@ -67,68 +67,68 @@ namespace Calvetix.XB.Epma.Data
 				// Each tier shows more lines when height holds OptionDisplayN.LineCount rows of 20
 				// px. The tiers are nested, so a larger block only appears inside a smaller one
 				// that fits.
-				if (height >= multiProps.OptionDisplay3.LineCount * 20)
+				if (height >= multiProps.OptionDisplay3.LineCount * rowPitch)
 				{
 					// Moves the sample name down one row to make room for the group line at row
 					// 20.
-					num2 += num2;
+					nameY += nameY;
 					// The text is split after the first colon so the values line up in one column.
 					// A string with no colon gives an empty label, and the whole string becomes
 					// the value.
-					text = multiProps.OptionDisplay1.Group.Substring(0, multiProps.OptionDisplay1.Group.IndexOf(":") + 1);
-					text2 = multiProps.OptionDisplay1.Group.Substring(multiProps.OptionDisplay1.Group.IndexOf(":") + 1);
-					graphics.DrawString(text, defaultFont, brush, new PointF(origin.X, origin.Y + (float)num));
-					graphics.DrawString(text2, defaultFont, brush, new PointF(origin.X + (float)alignmentLength, origin.Y + (float)num));
-					text = multiProps.OptionDisplay1.AccVoltage.Substring(0, multiProps.OptionDisplay1.AccVoltage.IndexOf(":") + 1);
-					text2 = multiProps.OptionDisplay1.AccVoltage.Substring(multiProps.OptionDisplay1.AccVoltage.IndexOf(":") + 1);
-					graphics.DrawString(text, defaultFont, brush, new PointF(origin.X, origin.Y + (float)(num * 4)));
-					graphics.DrawString(text2, defaultFont, brush, new PointF(origin.X + (float)alignmentLength, origin.Y + (float)(num * 4)));
-					text = multiProps.OptionDisplay1.BeamCurrent.Substring(0, multiProps.OptionDisplay1.BeamCurrent.IndexOf(":") + 1);
-					text2 = multiProps.OptionDisplay1.BeamCurrent.Substring(multiProps.OptionDisplay1.BeamCurrent.IndexOf(":") + 1);
-					graphics.DrawString(text, defaultFont, brush, new PointF(origin.X, origin.Y + (float)(num * 5)));
-					graphics.DrawString(text2, defaultFont, brush, new PointF(origin.X + (float)alignmentLength, origin.Y + (float)(num * 5)));
+					label = multiProps.OptionDisplay1.Group.Substring(0, multiProps.OptionDisplay1.Group.IndexOf(":") + 1);
+					value = multiProps.OptionDisplay1.Group.Substring(multiProps.OptionDisplay1.Group.IndexOf(":") + 1);
+					graphics.DrawString(label, defaultFont, brush, new PointF(origin.X, origin.Y + rowPitch));
+					graphics.DrawString(value, defaultFont, brush, new PointF(origin.X + alignmentLength, origin.Y + rowPitch));
+					label = multiProps.OptionDisplay1.AccVoltage.Substring(0, multiProps.OptionDisplay1.AccVoltage.IndexOf(":") + 1);
+					value = multiProps.OptionDisplay1.AccVoltage.Substring(multiProps.OptionDisplay1.AccVoltage.IndexOf(":") + 1);
+					graphics.DrawString(label, defaultFont, brush, new PointF(origin.X, origin.Y + rowPitch * 4));
+					graphics.DrawString(value, defaultFont, brush, new PointF(origin.X + alignmentLength, origin.Y + rowPitch * 4));
+					label = multiProps.OptionDisplay1.BeamCurrent.Substring(0, multiProps.OptionDisplay1.BeamCurrent.IndexOf(":") + 1);
+					value = multiProps.OptionDisplay1.BeamCurrent.Substring(multiProps.OptionDisplay1.BeamCurrent.IndexOf(":") + 1);
+					graphics.DrawString(label, defaultFont, brush, new PointF(origin.X, origin.Y + rowPitch * 5));
+					graphics.DrawString(value, defaultFont, brush, new PointF(origin.X + alignmentLength, origin.Y + rowPitch * 5));
 					// Beam size takes row 6, or row 7 when the sample current line is shown above
 					// it.
-					int num4 = 6 * num;
-					if (height >= multiProps.OptionDisplay2.LineCount * 20)
+					int beamSizeY = 6 * rowPitch;
+					if (height >= multiProps.OptionDisplay2.LineCount * rowPitch)
 					{
-						num4 += num;
-						text = multiProps.OptionDisplay1.SampleCurrent.Substring(0, multiProps.OptionDisplay1.SampleCurrent.IndexOf(":") + 1);
-						text2 = multiProps.OptionDisplay1.SampleCurrent.Substring(multiProps.OptionDisplay1.SampleCurrent.IndexOf(":") + 1);
-						graphics.DrawString(text, defaultFont, brush, new PointF(origin.X, origin.Y + (float)(num * 6)));
-						graphics.DrawString(text2, defaultFont, brush, new PointF(origin.X + (float)alignmentLength, origin.Y + (float)(num * 6)));
+						beamSizeY += rowPitch;
+						label = multiProps.OptionDisplay1.SampleCurrent.Substring(0, multiProps.OptionDisplay1.SampleCurrent.IndexOf(":") + 1);
+						value = multiProps.OptionDisplay1.SampleCurrent.Substring(multiProps.OptionDisplay1.SampleCurrent.IndexOf(":") + 1);
+						graphics.DrawString(label, defaultFont, brush, new PointF(origin.X, origin.Y + rowPitch * 6));
+						graphics.DrawString(value, defaultFont, brush, new PointF(origin.X + alignmentLength, origin.Y + rowPitch * 6));
 					}
-					text = multiProps.OptionDisplay1.BeamSize.Substring(0, multiProps.OptionDisplay1.BeamSize.IndexOf(":") + 1);
-					text2 = multiProps.OptionDisplay1.BeamSize.Substring(multiProps.OptionDisplay1.BeamSize.IndexOf(":") + 1);
-					graphics.DrawString(text, defaultFont, brush, new PointF(origin.X, origin.Y + (float)num4));
-					graphics.DrawString(text2, defaultFont, brush, new PointF(origin.X + (float)alignmentLength, origin.Y + (float)num4));
-					if (height >= multiProps.OptionDisplay1.LineCount * 20)
+					label = multiProps.OptionDisplay1.BeamSize.Substring(0, multiProps.OptionDisplay1.BeamSize.IndexOf(":") + 1);
+					value = multiProps.OptionDisplay1.BeamSize.Substring(multiProps.OptionDisplay1.BeamSize.IndexOf(":") + 1);
+					graphics.DrawString(label, defaultFont, brush, new PointF(origin.X, origin.Y + beamSizeY));
+					graphics.DrawString(value, defaultFont, brush, new PointF(origin.X + alignmentLength, origin.Y + beamSizeY));
+					if (height >= multiProps.OptionDisplay1.LineCount * rowPitch)
 					{
-						text = multiProps.OptionDisplay1.IntegralTime.Substring(0, multiProps.OptionDisplay1.IntegralTime.IndexOf(":") + 1);
-						text2 = multiProps.OptionDisplay1.IntegralTime.Substring(multiProps.OptionDisplay1.IntegralTime.IndexOf(":") + 1);
-						graphics.DrawString(text, defaultFont, brush, new PointF(origin.X, origin.Y + (float)(num * 8)));
-						graphics.DrawString(text2, defaultFont, brush, new PointF(origin.X + (float)alignmentLength, origin.Y + (float)(num * 8)));
-						for (int num5 = 0; num5 < multiProps.OptionDisplay1.crystals.Count; num5++)
+						label = multiProps.OptionDisplay1.IntegralTime.Substring(0, multiProps.OptionDisplay1.IntegralTime.IndexOf(":") + 1);
+						value = multiProps.OptionDisplay1.IntegralTime.Substring(multiProps.OptionDisplay1.IntegralTime.IndexOf(":") + 1);
+						graphics.DrawString(label, defaultFont, brush, new PointF(origin.X, origin.Y + rowPitch * 8));
+						graphics.DrawString(value, defaultFont, brush, new PointF(origin.X + alignmentLength, origin.Y + rowPitch * 8));
+						for (int i = 0; i < multiProps.OptionDisplay1.crystals.Count; i++)
 						{
-							graphics.DrawString(multiProps.OptionDisplay1.crystals[num5].crystalName, defaultFont, brush, new PointF(origin.X, origin.Y + (float)num3));
-							num3 += num;
+							graphics.DrawString(multiProps.OptionDisplay1.crystals[i].crystalName, defaultFont, brush, new PointF(origin.X, origin.Y + crystalY));
+							crystalY += rowPitch;
 							// The leading spaces indent each crystal's pitch line under its name.
-							graphics.DrawString("         " + multiProps.OptionDisplay1.crystals[num5].PitchWL, defaultFont, brush, new PointF(origin.X, origin.Y + (float)num3));
-							num3 += num;
+							graphics.DrawString("         " + multiProps.OptionDisplay1.crystals[i].PitchWL, defaultFont, brush, new PointF(origin.X, origin.Y + crystalY));
+							crystalY += rowPitch;
 						}
 					}
 				}
 				// Sample name and file name are drawn whenever Cond is set, regardless of the
 				// available height.
-				text = multiProps.OptionDisplay1.SampleName.Substring(0, multiProps.OptionDisplay1.SampleName.IndexOf(":") + 1);
-				text2 = multiProps.OptionDisplay1.SampleName.Substring(multiProps.OptionDisplay1.SampleName.IndexOf(":") + 1);
-				graphics.DrawString(text, defaultFont, brush, new PointF(origin.X, origin.Y + (float)num2));
-				graphics.DrawString(text2, defaultFont, brush, new PointF(origin.X + (float)alignmentLength, origin.Y + (float)num2));
-				num2 += num;
-				text = multiProps.OptionDisplay1.FileName.Substring(0, multiProps.OptionDisplay1.FileName.IndexOf(":") + 1);
-				text2 = multiProps.OptionDisplay1.FileName.Substring(multiProps.OptionDisplay1.FileName.IndexOf(":") + 1);
-				graphics.DrawString(text, defaultFont, brush, new PointF(origin.X, origin.Y + (float)num2));
-				graphics.DrawString(text2, defaultFont, brush, new PointF(origin.X + (float)alignmentLength, origin.Y + (float)num2));
+				label = multiProps.OptionDisplay1.SampleName.Substring(0, multiProps.OptionDisplay1.SampleName.IndexOf(":") + 1);
+				value = multiProps.OptionDisplay1.SampleName.Substring(multiProps.OptionDisplay1.SampleName.IndexOf(":") + 1);
+				graphics.DrawString(label, defaultFont, brush, new PointF(origin.X, origin.Y + nameY));
+				graphics.DrawString(value, defaultFont, brush, new PointF(origin.X + alignmentLength, origin.Y + nameY));
+				nameY += rowPitch;
+				label = multiProps.OptionDisplay1.FileName.Substring(0, multiProps.OptionDisplay1.FileName.IndexOf(":") + 1);
+				value = multiProps.OptionDisplay1.FileName.Substring(multiProps.OptionDisplay1.FileName.IndexOf(":") + 1);
+				graphics.DrawString(label, defaultFont, brush, new PointF(origin.X, origin.Y + nameY));
+				graphics.DrawString(value, defaultFont, brush, new PointF(origin.X + alignmentLength, origin.Y + nameY));
 			}
 			brush.Dispose();
 		}
@@ -139,78 +139,61 @@ namespace Calvetix.XB.Epma.Data
 		/// </summary>
 		private int GetAlignmentLength(Graphics graphics)
 		{
-			int num = -1;
-			string empty = string.Empty;
-			string empty2 = string.Empty;
-			string empty3 = string.Empty;
-			string empty4 = string.Empty;
-			string empty5 = string.Empty;
-			string empty6 = string.Empty;
-			string empty7 = string.Empty;
-			string empty9 = string.Empty;
-			SizeF sizeF = default(SizeF);
-			List<int> list = new List<int>();
-			num = multiProps.OptionDisplay1.Group.IndexOf(":");
-			if (num != -1)
+			SizeF labelSize;
+			List<int> labelWidths = new List<int>();
+			int colonIndex = multiProps.OptionDisplay1.Group.IndexOf(":");
+			if (colonIndex != -1)
 			{
-				empty = multiProps.OptionDisplay1.Group.Substring(0, num + 1);
-				sizeF = graphics.MeasureString(empty, defaultFont);
-				list.Add((int)sizeF.Width);
+				labelSize = graphics.MeasureString(multiProps.OptionDisplay1.Group.Substring(0, colonIndex + 1), defaultFont);
+				labelWidths.Add((int)labelSize.Width);
 			}
-			num = multiProps.OptionDisplay1.SampleName.IndexOf(":");
-			if (num != -1)
+			colonIndex = multiProps.OptionDisplay1.SampleName.IndexOf(":");
+			if (colonIndex != -1)
 			{
-				empty2 = multiProps.OptionDisplay1.SampleName.Substring(0, num + 1);
-				sizeF = graphics.MeasureString(empty2, defaultFont);
-				list.Add((int)sizeF.Width);
+				labelSize = graphics.MeasureString(multiProps.OptionDisplay1.SampleName.Substring(0, colonIndex + 1), defaultFont);
+				labelWidths.Add((int)labelSize.Width);
 			}
-			num = multiProps.OptionDisplay1.FileName.IndexOf(":");
-			if (num != -1)
+			colonIndex = multiProps.OptionDisplay1.FileName.IndexOf(":");
+			if (colonIndex != -1)
 			{
-				empty3 = multiProps.OptionDisplay1.FileName.Substring(0, num + 1);
-				sizeF = graphics.MeasureString(empty3, defaultFont);
-				list.Add((int)sizeF.Width);
+				labelSize = graphics.MeasureString(multiProps.OptionDisplay1.FileName.Substring(0, colonIndex + 1), defaultFont);
+				labelWidths.Add((int)labelSize.Width);
 			}
-			num = multiProps.OptionDisplay1.AccVoltage.IndexOf(":");
-			if (num != -1)
+			colonIndex = multiProps.OptionDisplay1.AccVoltage.IndexOf(":");
+			if (colonIndex != -1)
 			{
-				empty4 = multiProps.OptionDisplay1.AccVoltage.Substring(0, num + 1);
-				sizeF = graphics.MeasureString(empty4, defaultFont);
-				list.Add((int)sizeF.Width);
+				labelSize = graphics.MeasureString(multiProps.OptionDisplay1.AccVoltage.Substring(0, colonIndex + 1), defaultFont);
+				labelWidths.Add((int)labelSize.Width);
 			}
-			num = multiProps.OptionDisplay1.BeamCurrent.IndexOf(":");
-			if (num != -1)
+			colonIndex = multiProps.OptionDisplay1.BeamCurrent.IndexOf(":");
+			if (colonIndex != -1)
 			{
-				empty5 = multiProps.OptionDisplay1.BeamCurrent.Substring(0, num + 1);
-				sizeF = graphics.MeasureString(empty5, defaultFont);
-				list.Add((int)sizeF.Width);
+				labelSize = graphics.MeasureString(multiProps.OptionDisplay1.BeamCurrent.Substring(0, colonIndex + 1), defaultFont);
+				labelWidths.Add((int)labelSize.Width);
 			}
-			num = multiProps.OptionDisplay1.SampleCurrent.IndexOf(":");
-			if (num != -1)
+			colonIndex = multiProps.OptionDisplay1.SampleCurrent.IndexOf(":");
+			if (colonIndex != -1)
 			{
-				empty6 = multiProps.OptionDisplay1.SampleCurrent.Substring(0, num + 1);
-				sizeF = graphics.MeasureString(empty6, defaultFont);
-				list.Add((int)sizeF.Width);
+				labelSize = graphics.MeasureString(multiProps.OptionDisplay1.SampleCurrent.Substring(0, colonIndex + 1), defaultFont);
+				labelWidths.Add((int)labelSize.Width);
 			}
-			num = multiProps.OptionDisplay1.BeamSize.IndexOf(":");
-			if (num != -1)
+			colonIndex = multiProps.OptionDisplay1.BeamSize.IndexOf(":");
+			if (colonIndex != -1)
 			{
-				empty7 = multiProps.OptionDisplay1.BeamSize.Substring(0, num + 1);
-				sizeF = graphics.MeasureString(empty7, defaultFont);
-				list.Add((int)sizeF.Width);
+				labelSize = graphics.MeasureString(multiProps.OptionDisplay1.BeamSize.Substring(0, colonIndex + 1), defaultFont);
+				labelWidths.Add((int)labelSize.Width);
 			}
-			num = multiProps.OptionDisplay1.IntegralTime.IndexOf(":");
-			if (num != -1)
+			colonIndex = multiProps.OptionDisplay1.IntegralTime.IndexOf(":");
+			if (colonIndex != -1)
 			{
-				empty9 = multiProps.OptionDisplay1.IntegralTime.Substring(0, num + 1);
-				sizeF = graphics.MeasureString(empty9, defaultFont);
-				list.Add((int)sizeF.Width);
+				labelSize = graphics.MeasureString(multiProps.OptionDisplay1.IntegralTime.Substring(0, colonIndex + 1), defaultFont);
+				labelWidths.Add((int)labelSize.Width);
 			}
-			if (list.Count > 0)
+			if (labelWidths.Count > 0)
 			{
 				// After an ascending sort, the last entry is the maximum.
-				list.Sort();
-				return list[list.Count - 1];
+				labelWidths.Sort();
+				return labelWidths[labelWidths.Count - 1];
 			}
 			return -1;
 		}
