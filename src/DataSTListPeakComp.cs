@@ -80,7 +80,7 @@ namespace Calvetix.XB.Epma.Data
                 // 波長
                 double[] dWavelength = new double[((dataList[0] as DataST).GetWavelengthArray()).Length];
                 (dataList[0] as DataST).GetWavelengthArray().CopyTo(dWavelength, 0);
-                int i = 0;
+                int i;
                 double dMinWL = props.PkSpectrumDisp.StrtWL;
                 double dMaxWL = props.PkSpectrumDisp.EndWL;
                 // The display range in the props is divided by 10 when the unit is nm, in the same
@@ -175,21 +175,21 @@ namespace Calvetix.XB.Epma.Data
                         pDrawST.SetOriginWidthHeight(new PointF(originx, originy), gwidth, gheight);
 
                         // カウント配列を動的に作成
-                        double[] Intensity = new double[((dataList[index] as DataST).GetIntensityArray(WaveformType.PeakLocationDefocus, "")).Length];
-                        (dataList[index] as DataST).GetIntensityArray(WaveformType.PeakLocationDefocus, "").CopyTo(Intensity, 0);
+                        double[] intensity = new double[((dataList[index] as DataST).GetIntensityArray(WaveformType.PeakLocationDefocus, "")).Length];
+                        (dataList[index] as DataST).GetIntensityArray(WaveformType.PeakLocationDefocus, "").CopyTo(intensity, 0);
                         // 波長配列を動的に作成
-                        double[] Wavelength = new double[((dataList[index] as DataST).GetWavelengthArray()).Length];
-                        (dataList[index] as DataST).GetWavelengthArray().CopyTo(Wavelength, 0);
+                        double[] wavelength = new double[((dataList[index] as DataST).GetWavelengthArray()).Length];
+                        (dataList[index] as DataST).GetWavelengthArray().CopyTo(wavelength, 0);
                         if (ConfigService.Provider.SysEnv.Application.WLUnit == WavelengthUnit.nm)
                         {
-                            for (int count = 0; count < Wavelength.Length; count++)
+                            for (int count = 0; count < wavelength.Length; count++)
                             {
-                                Wavelength[count] /= 10;
+                                wavelength[count] /= 10;
                             }
                         }
                         // 軸スケール指定カウント取得
-                        pDrawST.SetXValuesXminXmax(Wavelength, dMaxWL, dMinWL);
-                        pDrawST.SetYValuesYminYmax(Intensity, dIminWL, dImaxWL);
+                        pDrawST.SetXValuesXminXmax(wavelength, dMaxWL, dMinWL);
+                        pDrawST.SetYValuesYminYmax(intensity, dIminWL, dImaxWL);
                         // 線の色
                         pDrawST.SetDataLineColor(props.SpectrumInfo[index + indexspectrum].GraphColor);
 
@@ -296,7 +296,7 @@ namespace Calvetix.XB.Epma.Data
             int i, iPeakCount = ((dataList[index] as DataST).DataProp as STDataProcProp).STProcess.PeakInfo.Count;
             string[] szLabel = new string[iPeakCount];
             double[] dPeakWL = new double[iPeakCount];
-            double[] d = new double[iPeakCount];
+            double[] dPeakInt = new double[iPeakCount];
 
             for (i = 0; i < ((dataList[index] as DataST).DataProp as STDataProcProp).STProcess.PeakInfo.Count; i++)
             {
@@ -324,15 +324,15 @@ namespace Calvetix.XB.Epma.Data
                     // spectra, so the markers line up with the curves.
                     dPeakWL[i] /= 10;
                 }
-                d[i] = ((dataList[index] as DataST).DataProp as STDataProcProp).STProcess.PeakInfo[i].PkIntensity;
+                dPeakInt[i] = ((dataList[index] as DataST).DataProp as STDataProcProp).STProcess.PeakInfo[i].PkIntensity;
             }
             if (!props.PkVertical) // 横
             {
-                drawST.SetPeaks(szLabel, dPeakWL, d, Direction.HORIZONTAL, props.SpectrumInfo[index].GraphColor);
+                drawST.SetPeaks(szLabel, dPeakWL, dPeakInt, Direction.HORIZONTAL, props.SpectrumInfo[index].GraphColor);
             }
             else // 縦
             {
-                drawST.SetPeaks(szLabel, dPeakWL, d, Direction.VERTICAL, props.SpectrumInfo[index].GraphColor);
+                drawST.SetPeaks(szLabel, dPeakWL, dPeakInt, Direction.VERTICAL, props.SpectrumInfo[index].GraphColor);
             }
         }
         #endregion
@@ -412,17 +412,17 @@ namespace Calvetix.XB.Epma.Data
         /// <summary>合成プロファイルを描画用に作成する</summary>
         public void PeakGouseiMake(STProps.PeakCompProp pkProps)
         {
-            STProps.PeakCompProp Props = new STProps.PeakCompProp();
+            STProps.PeakCompProp props = new STProps.PeakCompProp();
             // The props are copied so that the caller's object is not changed here.
-            pkProps.CopyTo(Props);
+            pkProps.CopyTo(props);
 
-            int count = Props.SpectrumInfo.Count;
+            int count = props.SpectrumInfo.Count;
             string[] dataFile = new string[count];
             // Slot 0 (the measured spectrum) is left null in dataFile; only slots from 1 onward
             // are opened.
             for (int i = 1; i < count; i++)
             {
-                dataFile[i] = Props.SpectrumInfo[i].FilePath;
+                dataFile[i] = props.SpectrumInfo[i].FilePath;
             }
             _calculationDataList = DataST.OpenDataFiles(DataST.GetDataFiles(dataFile));
 
@@ -437,7 +437,7 @@ namespace Calvetix.XB.Epma.Data
             {
                 // Slots with an empty path are skipped, such as the synthesised slot. This relies
                 // on the opened files being returned in the same order as the non-empty paths.
-                if (!string.IsNullOrEmpty(Props.SpectrumInfo[i].FilePath))
+                if (!string.IsNullOrEmpty(props.SpectrumInfo[i].FilePath))
                 {
                     DataST prof = _calculationDataList[index];
                     dataList.Add(prof);
@@ -446,7 +446,7 @@ namespace Calvetix.XB.Epma.Data
             }
             if (1 < count)
             {
-                if (IsExistCompProfile(Props))
+                if (IsExistCompProfile(props))
                 {
                     // This takes index + 1 coefficients starting from SpectrumInfo[1]. The
                     // synthesised slot's value becomes the offset term and each following slot
@@ -455,7 +455,7 @@ namespace Calvetix.XB.Epma.Data
                     for (int i = 0; i < index + 1; i++)
                     {
                         double bufCoef = 0;
-                        double.TryParse(Props.SpectrumInfo[i + 1].Coeff, out bufCoef);
+                        double.TryParse(props.SpectrumInfo[i + 1].Coeff, out bufCoef);
                         dCoef[i] = bufCoef;
                     }
                     SetResultProfile(dCoef);
