@@ -32,7 +32,7 @@ namespace Calvetix.XB.Epma.Data
         {
             // Keeps its own copy of the plot rectangle for label placement, then passes the
             // parameters to the base class.
-            this.origin = new PointF((float)param.Coord.X, (float)param.Coord.Y);
+            this.origin = new PointF(param.Coord.X, param.Coord.Y);
             this.width = param.Coord.Width;
             this.height = param.Coord.Height;
             base.SetDrawParams(param);
@@ -97,7 +97,7 @@ namespace Calvetix.XB.Epma.Data
             string hv = this.cond.Beam.AccVoltage.InternalString + " ";
             string pc = this.cond.Beam.BeamCurrent.InternalString + " ";
 
-            string result = string.Empty;
+            string result;
             SizeF measureLenHv ; 
             SizeF measureLenPc ;
             SizeF measureLenXRay ;
@@ -108,7 +108,7 @@ namespace Calvetix.XB.Epma.Data
             int fontSize = 9;
 
             // An empty family name lets GDI+ substitute its default family.
-            Font tmpFont = new Font("", (float)fontSize);
+            Font tmpFont = new Font("", fontSize);
 
             int layoutWidth = 200;
 
