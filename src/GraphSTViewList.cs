@@ -112,12 +112,12 @@ namespace Calvetix.XB.Epma.Data
             string nA = this.cond.Beam.BeamCurrent.InternalString + " ";
 
             // 電圧<電流<結晶(2D)の幅　表示
-            string strLabel = "";
+            string strLabel;
 
-            System.Drawing.SizeF kvWidth = new SizeF();
-            System.Drawing.SizeF nAWidth = new SizeF();
-            System.Drawing.SizeF crystalWidth = new SizeF();
-            System.Drawing.SizeF bracketWidth = new SizeF();
+            System.Drawing.SizeF kvWidth;
+            System.Drawing.SizeF nAWidth;
+            System.Drawing.SizeF crystalWidth;
+            System.Drawing.SizeF bracketWidth;
             float fontSize = 9;
             // All parts are measured at a fixed 9 pt font with a 200 px wrap width, whatever font
             // size is used for the real drawing.

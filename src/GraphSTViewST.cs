@@ -117,7 +117,7 @@ namespace Calvetix.XB.Epma.Data
             //結晶(2D)
             string crystal = this.xrayProp.CrystalName + "/" + ch;
 
-            string strLabel = "";
+            string strLabel;
 
             // The measured size is discarded here, so the caption is always the crystal text
             // whatever its width.
@@ -210,7 +210,7 @@ namespace Calvetix.XB.Epma.Data
                     double[] y = new double[11];
 
                     //BGの波長の平均値
-                    x[0] = (((double)controlProp.BGPlusWL / rate + (double)controlProp.BGMinusWL / rate) / 2);
+                    x[0] = ((controlProp.BGPlusWL / rate + controlProp.BGMinusWL / rate) / 2);
                     //BGの強度
                     y[0] = controlProp.BGIntensity;
                     //BG,PEAK間を10分割
@@ -219,7 +219,7 @@ namespace Calvetix.XB.Epma.Data
                         //波長
                         x[j] = AnalyticalWL(controlProp.PeakPos, controlProp.BGIntensity, 0.1 * j);
                         //強度
-                        y[j] = ((double)(controlProp.PkIntensity - controlProp.BGIntensity) * (0.1 * j)) + controlProp.BGIntensity;
+                        y[j] = ((controlProp.PkIntensity - controlProp.BGIntensity) * (0.1 * j)) + controlProp.BGIntensity;
                     }
                     //PEAK WL
                     x[10] = controlProp.PeakWL / rate;
