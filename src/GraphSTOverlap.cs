@@ -118,8 +118,7 @@ namespace Calvetix.XB.Epma.Data {
             // one free line below it.
             this.graphTitleSpace = this.defaultFont.Height * 2;
             // The title starts a third of the way across the total width, not centred on its text.
-            PointF tempPoint = new PointF((float)(origin.X + width / 3d), origin.Y + this.defaultFont.Height);
-            graphTitleLayout = tempPoint;
+            graphTitleLayout = new PointF((float)(origin.X + width / 3d), origin.Y + this.defaultFont.Height);
 
         }
 
@@ -140,7 +139,7 @@ namespace Calvetix.XB.Epma.Data {
                 defaultFont = new Font(drawParams.DefaultFontName, 9);
                 return;
             }
-            defaultFont = new Font(drawParams.DefaultFontName, (float)size);
+            defaultFont = new Font(drawParams.DefaultFontName, size);
         }
 
         /// <summary>
@@ -177,7 +176,7 @@ namespace Calvetix.XB.Epma.Data {
                                 graphBoundryPoints[3].X - graphBoundryPoints[0].X,
                                 graphBottomspace - 20);
             format.Alignment = StringAlignment.Center;
-            g.DrawString(wavelenLable, defaultFont, myBrush, (RectangleF)wvLayout, format);
+            g.DrawString(wavelenLable, defaultFont, myBrush, wvLayout, format);
             format.Dispose();
         }
 
@@ -189,7 +188,7 @@ namespace Calvetix.XB.Epma.Data {
             g.RotateTransform(270, MatrixOrder.Append);
             // Vertical centre spans the graph height plus the shifts of every extra overlapped
             // spectrum.
-            g.TranslateTransform((origin.X + marginLeft / 5f), origin.Y + graphTitleSpace + (float)((nHeight + (multiProp.SpectrumDisp.Count - 1) * shiftHeight)) / 2f, MatrixOrder.Append);
+            g.TranslateTransform((origin.X + marginLeft / 5f), origin.Y + graphTitleSpace + (nHeight + (multiProp.SpectrumDisp.Count - 1) * shiftHeight) / 2f, MatrixOrder.Append);
             // Offsetting by half the measured width centres the rotated text on that point.
             g.DrawString(intensityLable, defaultFont, myBrush, -(size.Width / 2), 0);
             g.Restore(state);
