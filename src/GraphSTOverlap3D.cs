@@ -55,14 +55,13 @@ namespace Calvetix.XB.Epma.Data {
 				drawParams.LineColor = multiProp.SpectrumDisp[k].SpectrumLineColor;
 				drawParams.LineStyle = multiProp.SpectrumDisp[k].SpectrumLineStyle;
 				drawParams.PeakColor = multiProp.SpectrumDisp[k].PeakLabelColor;
-				drawParams.PeakFontSize = (float)multiProp.SpectrumDisp[k].PeakLabelFontSize;
+				drawParams.PeakFontSize = multiProp.SpectrumDisp[k].PeakLabelFontSize;
 				drawParams.Xray = multiProp.CommonSetting.PeakName;
 				drawParams.PeakVertical = multiProp.CommonSetting.Vertical;
 
 				//tick fond set
 				SetDefaultFont(multiProp.DefaultFontHeight);
-				int i = multiProp.SpectrumDisp[k].dataIndex;
-				DataST data = dataList[i] as DataST;
+				DataST data = dataList[multiProp.SpectrumDisp[k].dataIndex] as DataST;
 				double shift = 0.0;
 				if (null != data) {
 					shift = (data.DataProp as STDataProcProp).STProcess.SpectrumDisp.ShiftWL;
@@ -142,10 +141,10 @@ namespace Calvetix.XB.Epma.Data {
 		}
 
 		void DrawNote(Graphics g, int width, int height) {
-			PointF o = new PointF();
-			o.X = origin.X + this.width - (marginRight + nWidth);
-			o.Y = origin.Y + graphTitleSpace + defaultFont.Height;
-			drawLabel.SetOrigin(o, nWidth, nHeight);
+			PointF noteOrigin = new PointF();
+			noteOrigin.X = origin.X + this.width - (marginRight + nWidth);
+			noteOrigin.Y = origin.Y + graphTitleSpace + defaultFont.Height;
+			drawLabel.SetOrigin(noteOrigin, nWidth, nHeight);
 
 			drawLabel.SetLabel(
 				dictLabel, dictLabelColor,
@@ -318,27 +317,27 @@ namespace Calvetix.XB.Epma.Data {
 		/// over becomes each trace's size.
 		/// </summary>
 		protected virtual void CalcGraphSize() {
-			int temph = height - graphTitleSpace - graphBottomspace;
-			int tempw = width - (marginLeft + marginRight);
-			int tempShiftW = shiftWidth * (multiProp.SpectrumDisp.Count - 1);
-			// Example: shiftWidth 40 and 6 traces give a stagger of 200. With tempw 300 the limit
-			// is 150, so the excess is 50 and shiftWidth becomes 40 - 50/5 = 30. The stagger is
-			// then 150 and nWidth is 150.
-			int tempDeltaW = tempShiftW - (tempw / 2);
-			if (0 < tempDeltaW) {
-				shiftWidth = shiftWidth - tempDeltaW / (multiProp.SpectrumDisp.Count - 1);
-				tempShiftW = shiftWidth * (multiProp.SpectrumDisp.Count - 1);
-				tempShiftW = Math.Max(tempShiftW, 0);
+			int graphHeight = height - graphTitleSpace - graphBottomspace;
+			int graphWidth = width - (marginLeft + marginRight);
+			int totalShiftW = shiftWidth * (multiProp.SpectrumDisp.Count - 1);
+			// Example: shiftWidth 40 and 6 traces give a stagger of 200. With graphWidth 300 the
+			// limit is 150, so the excess is 50 and shiftWidth becomes 40 - 50/5 = 30. The stagger
+			// is then 150 and nWidth is 150.
+			int excessW = totalShiftW - (graphWidth / 2);
+			if (0 < excessW) {
+				shiftWidth = shiftWidth - excessW / (multiProp.SpectrumDisp.Count - 1);
+				totalShiftW = shiftWidth * (multiProp.SpectrumDisp.Count - 1);
+				totalShiftW = Math.Max(totalShiftW, 0);
 			}
-			int tempShiftH = shiftHeight * (multiProp.SpectrumDisp.Count - 1);
-			int tempDeltaH = tempShiftH - (temph / 2);
-			if (0 < tempDeltaH) {
-				shiftHeight = shiftHeight - tempDeltaH / (multiProp.SpectrumDisp.Count - 1);
-				tempShiftH = shiftHeight * (multiProp.SpectrumDisp.Count - 1);
-				tempShiftH = Math.Max(tempShiftH, 0);
+			int totalShiftH = shiftHeight * (multiProp.SpectrumDisp.Count - 1);
+			int excessH = totalShiftH - (graphHeight / 2);
+			if (0 < excessH) {
+				shiftHeight = shiftHeight - excessH / (multiProp.SpectrumDisp.Count - 1);
+				totalShiftH = shiftHeight * (multiProp.SpectrumDisp.Count - 1);
+				totalShiftH = Math.Max(totalShiftH, 0);
 			}
-			nWidth = tempw - tempShiftW;
-			nHeight = temph - tempShiftH;
+			nWidth = graphWidth - totalShiftW;
+			nHeight = graphHeight - totalShiftH;
 		}
 
 		/// <summary>
