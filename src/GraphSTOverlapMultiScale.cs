@@ -75,7 +75,7 @@ namespace Calvetix.XB.Epma.Data
 				drawParams.LineColor = multiProp.SpectrumDisp[i].SpectrumLineColor;
 				drawParams.LineStyle = multiProp.SpectrumDisp[i].SpectrumLineStyle;
 				drawParams.PeakColor = multiProp.SpectrumDisp[i].PeakLabelColor;
-				drawParams.PeakFontSize = (float)multiProp.SpectrumDisp[i].PeakLabelFontSize;
+				drawParams.PeakFontSize = multiProp.SpectrumDisp[i].PeakLabelFontSize;
 				drawParams.Xray = multiProp.CommonSetting.PeakName;
 				drawParams.PeakVertical = multiProp.CommonSetting.Vertical;
 
@@ -169,10 +169,10 @@ namespace Calvetix.XB.Epma.Data
 		/// <param name="param"></param>
 		private void DrawNote(Graphics g, int width, int height, DrawParams param)
 		{
-			PointF origin = new PointF();
-			origin.X = (this.origin.X + marginLeft);
-			origin.Y = (this.origin.Y + graphTitleSpace + defaultFont.Height);
-			drawLabel.SetOrigin(origin, nWidth - (int)defaultFont.Size, nHeight);
+			PointF noteOrigin = new PointF();
+			noteOrigin.X = (this.origin.X + marginLeft);
+			noteOrigin.Y = (this.origin.Y + graphTitleSpace + defaultFont.Height);
+			drawLabel.SetOrigin(noteOrigin, nWidth - (int)defaultFont.Size, nHeight);
 			drawLabel.SetLabel(dictLabel, dictLabelColor, Alignment.LowerLeft, Direction.Vertical);
 			drawLabel.SetLineRequest(Required.No);
 			drawLabel.SetBorderRequest(Required.No);
@@ -192,16 +192,16 @@ namespace Calvetix.XB.Epma.Data
 			}
 
 			// メモラベル位置の復元
-			float tox = origin.X;
-			float toy = origin.Y;
+			float tox = noteOrigin.X;
+			float toy = noteOrigin.Y;
 			for (int i = multiProp.SpectrumDisp.Count - 1; i >= 0; i--)
 			{
-				origin.X = tox + (int)Math.Round(((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.RPSx * ((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.Width);
-				origin.Y = toy + (int)Math.Round(((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.RPSy * ((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.Height);
+				noteOrigin.X = tox + (int)Math.Round(((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.RPSx * ((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.Width);
+				noteOrigin.Y = toy + (int)Math.Round(((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.RPSy * ((STDataProcProp)((DataST)dataList[multiProp.SpectrumDisp[i].dataIndex]).DataProp).STProcess.DrawNoteLablePos.Height);
 			}
 
 			// スペクトルのメモ表示
-			drawLabel.SetOrigin(origin, nWidth - (int)defaultFont.Size, nHeight);
+			drawLabel.SetOrigin(noteOrigin, nWidth - (int)defaultFont.Size, nHeight);
 			drawLabel.SetLabel(dictLabel, dictLabelColor, Alignment.LowerLeft, Direction.Vertical);
 			drawLabel.SetLineRequest(Required.No);
 			drawLabel.SetBorderRequest(Required.No);
@@ -336,10 +336,10 @@ namespace Calvetix.XB.Epma.Data
 		protected new virtual void FillGraphInsideColor(Graphics g)
 		{
 			myBrush.Color = multiProp.GraphDisplay.GraphInBkgColor;
-			Rectangle insideFill = new Rectangle((int)origin.X + (int)marginLeft,
-				(int)origin.Y + (int)graphTitleSpace,
+			Rectangle insideFill = new Rectangle((int)origin.X + marginLeft,
+				(int)origin.Y + graphTitleSpace,
 				nWidth,
-				(nHeight + (int)((multiProp.SpectrumDisp.Count - 1) * shiftHeight) + 1));
+				(nHeight + (multiProp.SpectrumDisp.Count - 1) * shiftHeight + 1));
 			g.FillRectangle(myBrush, insideFill);
 		}
 
@@ -352,18 +352,18 @@ namespace Calvetix.XB.Epma.Data
 			myPen.Color = multiProp.GraphDisplay.AxisColor;
 			// Bottom-left corner of the frame, using the same height as the fill so the outline
 			// matches the filled area.
-			Point porigin = new Point((int)(origin.X + marginLeft), (int)(origin.Y + graphTitleSpace + (nHeight + (int)((multiProp.SpectrumDisp.Count - 1) * shiftHeight)) + 1f));
-			Point dorigin = new Point((int)(origin.X + marginLeft), (int)(origin.Y + graphTitleSpace));
-			Point worigin = new Point((int)(origin.X + marginLeft + nWidth), (int)(origin.Y + graphTitleSpace));
-			Point worigin3 = new Point((int)(origin.X + marginLeft + nWidth), (int)(origin.Y + graphTitleSpace + (nHeight + (int)((multiProp.SpectrumDisp.Count - 1) * shiftHeight)) + 1f));
-			SmoothingMode oldLineType = g.SmoothingMode;
+			Point leftBottom = new Point((int)(origin.X + marginLeft), (int)(origin.Y + graphTitleSpace + (nHeight + (multiProp.SpectrumDisp.Count - 1) * shiftHeight) + 1f));
+			Point leftTop = new Point((int)(origin.X + marginLeft), (int)(origin.Y + graphTitleSpace));
+			Point rightTop = new Point((int)(origin.X + marginLeft + nWidth), (int)(origin.Y + graphTitleSpace));
+			Point rightBottom = new Point((int)(origin.X + marginLeft + nWidth), (int)(origin.Y + graphTitleSpace + (nHeight + (multiProp.SpectrumDisp.Count - 1) * shiftHeight) + 1f));
+			SmoothingMode oldSmoothingMode = g.SmoothingMode;
 			// Antialiasing is off so the one-pixel frame lines stay sharp. The caller's mode is
 			// restored afterwards.
 			g.SmoothingMode = SmoothingMode.None;
-			g.DrawLine(myPen, porigin, dorigin);
-			g.DrawLine(myPen, dorigin, worigin);
-			g.DrawLine(myPen, worigin, worigin3);
-			g.SmoothingMode = oldLineType;
+			g.DrawLine(myPen, leftBottom, leftTop);
+			g.DrawLine(myPen, leftTop, rightTop);
+			g.DrawLine(myPen, rightTop, rightBottom);
+			g.SmoothingMode = oldSmoothingMode;
 		}
 
 		public virtual void SetDrawprops(DrawParams param, MultiDisplaySettingsProp drawProp)
@@ -406,7 +406,7 @@ namespace Calvetix.XB.Epma.Data
 			int iCompletedOverlapCount = 0; // 完全重なり度＝完全に重なる段数
 			// Total vertical offset between the first and last spectrum. With N spectra there are
 			// N-1 gaps, so with shiftHeight 30 and 5 spectra this is 120 px.
-			int shiftValuesum = (int)(shiftHeight * (multiProp.SpectrumDisp.Count - 1)); // 見出し文字分（フォント高さの２倍）で全段の高さ＝合計でスペクトル段数は－１で見出し文字分が足りなく、重なりから２倍する
+			int shiftValuesum = shiftHeight * (multiProp.SpectrumDisp.Count - 1); // 見出し文字分（フォント高さの２倍）で全段の高さ＝合計でスペクトル段数は－１で見出し文字分が足りなく、重なりから２倍する
 			// Positive when the stacked offsets would take more than half the plot height. With
 			// graphHeight 400 and shiftValuesum 260 this is 60.
 			int iCompletedOverlapHeight = shiftValuesum - graphHeight / 2; // オリジナルのソフトの棒グラフ本体の高さ
@@ -419,7 +419,7 @@ namespace Calvetix.XB.Epma.Data
 				// the plot height. With 60 px over 4 gaps, each shift shrinks by 15. The division
 				// is integer, so a remainder under N-1 pixels is dropped.
 				shiftHeight = shiftHeight - iCompletedOverlapHeight / (multiProp.SpectrumDisp.Count - 1); // ２倍したので１／２の重なりとする（そうしたらスペクトル本体の高さを変えない）
-				shiftValuesum = (int)(shiftHeight * (multiProp.SpectrumDisp.Count - 1));
+				shiftValuesum = shiftHeight * (multiProp.SpectrumDisp.Count - 1);
 				shiftValuesum = Math.Max(shiftValuesum, 0);
 			}
 
