@@ -76,7 +76,7 @@ namespace Calvetix.XB.Epma.Data
 
                 // Common setting
                 drawParams.PeakColor = multiProp.SpectrumDisp[ m ].PeakLabelColor;
-                drawParams.PeakFontSize = ( float )multiProp.SpectrumDisp[ m ].PeakLabelFontSize;
+                drawParams.PeakFontSize = multiProp.SpectrumDisp[ m ].PeakLabelFontSize;
                 drawParams.Xray = multiProp.CommonSetting.PeakName;
                 drawParams.PeakVertical = multiProp.CommonSetting.Vertical;
 
@@ -108,7 +108,7 @@ namespace Calvetix.XB.Epma.Data
                 data = ( DataST )this.dataList[ multiProp.SpectrumDisp[ m ].dataIndex ];
 
                 // Draw 
-                GraphicsUtility.DrawData( g , width , height , ( Calvetix.XB.Epma.Data.Data )data , ( Calvetix.XB.Epma.Base.PropsBase )drawParams );
+                GraphicsUtility.DrawData( g , width , height , data , drawParams );
 
                 if( multiProp.AnalysisParamProp.AnalysisPoint == true )
                 {
@@ -168,11 +168,11 @@ namespace Calvetix.XB.Epma.Data
             Calvetix.XB.Epma.Data.STProps.STDataProcProp dataProp;
             PointF org = new PointF( );
             org.X = origin.X + marginLeft;
-            org.Y = origin.Y + graphTitleSpace + ( int )defaultFont.Height;
+            org.Y = origin.Y + graphTitleSpace + defaultFont.Height;
 
             DataST data;
 
-            drawLabel.SetOrigin( org , ( int )nWidth - ( int )defaultFont.Size , ( int )nHeight );
+            drawLabel.SetOrigin( org , nWidth - ( int )defaultFont.Size , nHeight );
 
             drawLabel.SetLabel( dictLabel , dictLabelColor , Alignment.NorthEast , DrawLib.Direction.HORIZONTAL );
             drawLabel.SetLineRequest( Required.NO );
@@ -180,10 +180,10 @@ namespace Calvetix.XB.Epma.Data
 
 
             float locX = 0 , locY = 0;
-            int w = 0;
-            int h = 0;
+            int labelWidth = 0;
+            int labelHeight = 0;
 
-            drawLabel.GetLoc( g , ref locX , ref locY , ref w , ref h );
+            drawLabel.GetLoc( g , ref locX , ref locY , ref labelWidth , ref labelHeight );
 
             // Indexes dataList directly with the display index, unlike DrawMultiGraph, which goes
             // through dataIndex. This assumes dataList holds at least SpectrumDisp.Count items.
@@ -197,8 +197,8 @@ namespace Calvetix.XB.Epma.Data
                 // must be nonzero.
                 dataProp.STProcess.DrawNoteLablePos.RPx = ( locX - 2 ) / param.Coord.Width;
                 dataProp.STProcess.DrawNoteLablePos.RPy = ( locY - 2 ) / param.Coord.Height;
-                dataProp.STProcess.DrawNoteLablePos.LabelWidth = w;
-                dataProp.STProcess.DrawNoteLablePos.LabelHeight = h;
+                dataProp.STProcess.DrawNoteLablePos.LabelWidth = labelWidth;
+                dataProp.STProcess.DrawNoteLablePos.LabelHeight = labelHeight;
             }
 
             float tmpX = org.X;
@@ -215,7 +215,7 @@ namespace Calvetix.XB.Epma.Data
                 org.Y = tmpY + ( int )( System.Math.Round( dataProp.STProcess.DrawNoteLablePos.RPSy * dataProp.STProcess.DrawNoteLablePos.Height ) );
             }
 
-            drawLabel.SetOrigin( org , ( int )nWidth - ( int )defaultFont.Size , ( int )nHeight );
+            drawLabel.SetOrigin( org , nWidth - ( int )defaultFont.Size , nHeight );
             drawLabel.SetLabel( dictLabel , dictLabelColor , Alignment.NorthEast , DrawLib.Direction.HORIZONTAL );
             drawLabel.SetLineRequest( Required.NO );
             drawLabel.SetBorderRequest( Required.NO );
@@ -325,17 +325,17 @@ namespace Calvetix.XB.Epma.Data
 
             // Only the top and right edges are drawn here. The left and bottom edges come from the
             // scales.
-            Point pnt2 = new Point( ( int )(origin.X + marginLeft ), ( int )(origin.Y + graphTitleSpace));
-            Point pnt3 = new Point( ( int )(origin.X + marginLeft + nWidth), ( int )(origin.Y + graphTitleSpace));
-            Point pnt4 = new Point( ( int )(origin.X + marginLeft + nWidth), ( int )(origin.Y + graphTitleSpace + nHeight));
+            Point leftTop = new Point( ( int )(origin.X + marginLeft ), ( int )(origin.Y + graphTitleSpace));
+            Point rightTop = new Point( ( int )(origin.X + marginLeft + nWidth), ( int )(origin.Y + graphTitleSpace));
+            Point rightBottom = new Point( ( int )(origin.X + marginLeft + nWidth), ( int )(origin.Y + graphTitleSpace + nHeight));
 
             // Turn off anti-aliasing so the border lines stay one pixel sharp, then restore the
             // caller's mode.
             System.Drawing.Drawing2D.SmoothingMode savedMode = g.SmoothingMode;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
 
-            g.DrawLine(myPen, pnt2, pnt3);
-            g.DrawLine(myPen, pnt3, pnt4);
+            g.DrawLine(myPen, leftTop, rightTop);
+            g.DrawLine(myPen, rightTop, rightBottom);
 
             g.SmoothingMode = savedMode;
         }
@@ -351,7 +351,7 @@ namespace Calvetix.XB.Epma.Data
             g.RotateTransform( 270f , System.Drawing.Drawing2D.MatrixOrder.Append );
             
 
-            g.TranslateTransform( ( ( float )origin.X + marginLeft / 5f ), ( ( float )origin.Y + graphTitleSpace + ( float )nHeight / 2f ),
+            g.TranslateTransform( ( origin.X + marginLeft / 5f ), ( origin.Y + graphTitleSpace + nHeight / 2f ),
                 System.Drawing.Drawing2D.MatrixOrder.Append );
             g.DrawString( this.intensityLable , this.defaultFont , myBrush , -( sz.Width / 2 ) , 0 );
             g.Restore( gstate );
@@ -382,13 +382,13 @@ namespace Calvetix.XB.Epma.Data
         {
             // For example, a width of 800 with marginLeft 60 and marginRight 20 leaves a plot 720
             // wide.
-            int tmpHeight = height - graphTitleSpace;
-            int tmpWidth = width - marginLeft - marginRight;
-            int tmpW = shiftWidth * ( multiProp.SpectrumDisp.Count - 1 );
-            int tmpH = shiftHeight * ( multiProp.SpectrumDisp.Count - 1 );
+            int heightBelowTitle = height - graphTitleSpace;
+            int widthInsideMargins = width - marginLeft - marginRight;
+            int totalShiftW = shiftWidth * ( multiProp.SpectrumDisp.Count - 1 );
+            int totalShiftH = shiftHeight * ( multiProp.SpectrumDisp.Count - 1 );
 
-            nWidth = tmpWidth - tmpW;
-            nHeight = tmpHeight - tmpH - graphBottomspace;
+            nWidth = widthInsideMargins - totalShiftW;
+            nHeight = heightBelowTitle - totalShiftH - graphBottomspace;
         }
     }
 }
