@@ -77,7 +77,7 @@ namespace Calvetix.XB.Epma.Data
                 drawParams.LineColor = multiProp.SpectrumDisp[i].SpectrumLineColor;
                 drawParams.LineStyle = multiProp.SpectrumDisp[i].SpectrumLineStyle;
                 drawParams.PeakColor = multiProp.SpectrumDisp[i].PeakLabelColor;
-                drawParams.PeakFontSize = (float)multiProp.SpectrumDisp[i].PeakLabelFontSize;
+                drawParams.PeakFontSize = multiProp.SpectrumDisp[i].PeakLabelFontSize;
                 drawParams.Xray = multiProp.CommonSetting.PeakName;
                 drawParams.PeakVertical = multiProp.CommonSetting.Vertical;
                 SetDefaultFont(multiProp.DefaultFontHeight);
@@ -116,17 +116,17 @@ namespace Calvetix.XB.Epma.Data
                     GraphSTViewST sView = new GraphSTViewST();
                     drawParams.TotalDwellTime = ds.DwellTime();
                     sView.SetDrawParams(drawParams);
-                    double[] x = ds.GetWavelengthArray(drawParams); 
-                    sView.SetXValues(x); // set x Values
-                    double[] y = ds.GetIntensityArray(multiProp.CommonSetting.WaveformType, string.Empty);
+                    double[] xValues = ds.GetWavelengthArray(drawParams); 
+                    sView.SetXValues(xValues); // set x Values
+                    double[] yValues = ds.GetIntensityArray(multiProp.CommonSetting.WaveformType, string.Empty);
                     // This second call replaces the array from the line above, so only the
                     // DrawParams-based intensities reach the analysis-line drawing.
-                    y = ds.GetIntensityArray(drawParams);
-                    sView.SetYValues(y); // set y Values
+                    yValues = ds.GetIntensityArray(drawParams);
+                    sView.SetYValues(yValues); // set y Values
                     // Clipping keeps the analysis lines inside the graph area; it is reset right
                     // after so later scale and note drawing is not clipped.
                     SetClips(g);
-                    sView.DrawAnaliticalLine(g, width, height, ((ds.DataProp as STDataProcProp).STProcess).PeakInfo, y);
+                    sView.DrawAnaliticalLine(g, width, height, ((ds.DataProp as STDataProcProp).STProcess).PeakInfo, yValues);
                     g.ResetClip();
                 }
                 // Scales take the X range from spectrum 0's parameters only; other spectra are
@@ -162,7 +162,7 @@ namespace Calvetix.XB.Epma.Data
 
             // With factor3d at zero this is always 1, so the vertical scale runs from 0 to 1
             // regardless of how many spectra are shown.
-            double totalSpectrumFactor = 1 + (factor3d * ((double)totalGraph - 1));
+            double totalSpectrumFactor = 1 + (factor3d * (totalGraph - 1));
             intensityMin = factorOffset;
             intensityMax = totalSpectrumFactor;
 
@@ -183,18 +183,18 @@ namespace Calvetix.XB.Epma.Data
             this.drawLabel.SetLabel(dictLabel, dictLabelColor, Alignment.INNER_TOP_RIGHT, Direction.HORIZONTAL);
             this.drawLabel.SetLineRequest(Required.OFF);
             this.drawLabel.SetBorderRequest(Required.OFF);
-            float xx = 0;
-            float yy = 0;
-            int width1 = 0;
-            int height1 = 0;
-            this.drawLabel.GetLoc(g, ref xx, ref yy, ref width1, ref height1);
+            float labelX = 0;
+            float labelY = 0;
+            int labelWidth = 0;
+            int labelHeight = 0;
+            this.drawLabel.GetLoc(g, ref labelX, ref labelY, ref labelWidth, ref labelHeight);
             // Each display entry's position is kept on the spectrum its dataIndex names.
             for (int i = multiProp.SpectrumDisp.Count - 1; i >= 0; i--)
             {
-                ((((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp)) as STDataProcProp).STProcess.DrawNoteLablePos.RPx = (xx - 2) / param.Coord.Width;
-                (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.RPy = (yy - 2) / param.Coord.Height;
-                (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.LabelWidth = width1;
-                (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.LabelHeight = height1;
+                ((((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp)) as STDataProcProp).STProcess.DrawNoteLablePos.RPx = (labelX - 2) / param.Coord.Width;
+                (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.RPy = (labelY - 2) / param.Coord.Height;
+                (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.LabelWidth = labelWidth;
+                (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.LabelHeight = labelHeight;
             }
 
             float buffX = noteLocation.X;
@@ -223,13 +223,13 @@ namespace Calvetix.XB.Epma.Data
             vScale.SetYSubDiv(Required.ON);
             vScale.SetFontSize(multiProp.DefaultFontHeight);
 
-            float xx = origin.X + marginLeft;
-            float yy = origin.Y + graphTitleSpace;
-            int width1 = this.width - marginLeft - marginRight;
-            int height1 = this.height - graphTitleSpace - graphBottomspace;
-            vScale.SetOriginWidthHeight(new PointF(xx, yy), width1, height1);
-            vScale.SetBottomPoint(new PointF(xx, yy + height1));
-            vScale.SetTopPoint(new PointF(xx, yy));
+            float graphLeft = origin.X + marginLeft;
+            float graphTop = origin.Y + graphTitleSpace;
+            int graphWidth = this.width - marginLeft - marginRight;
+            int graphHeight = this.height - graphTitleSpace - graphBottomspace;
+            vScale.SetOriginWidthHeight(new PointF(graphLeft, graphTop), graphWidth, graphHeight);
+            vScale.SetBottomPoint(new PointF(graphLeft, graphTop + graphHeight));
+            vScale.SetTopPoint(new PointF(graphLeft, graphTop));
             vScale.SetBottomValue(intensityMin);
             vScale.SetTopValue(intensityMax);
 
@@ -260,11 +260,11 @@ namespace Calvetix.XB.Epma.Data
             DrawHorizontalScale hScale = new DrawHorizontalScale();
             hScale.SetXValueDisplay(param.XValueDisplay);
             hScale.SetColor(multiProp.GraphDisplay.AxisColor);
-            float xx = origin.X + marginLeft;
-            float yy = origin.Y + graphTitleSpace;
-            int width1 = this.width - marginLeft - marginRight;
-            int height1 = this.height - graphTitleSpace - graphBottomspace;
-            hScale.SetOriginWidthHeight(new PointF(xx, yy), width1, height1);
+            float graphLeft = origin.X + marginLeft;
+            float graphTop = origin.Y + graphTitleSpace;
+            int graphWidth = this.width - marginLeft - marginRight;
+            int graphHeight = this.height - graphTitleSpace - graphBottomspace;
+            hScale.SetOriginWidthHeight(new PointF(graphLeft, graphTop), graphWidth, graphHeight);
 
             // Energy axes run right to left, so higher energy is drawn toward the left, the
             // reverse of wavelength.
