@@ -57,7 +57,7 @@ namespace Calvetix.XB.Epma.Data
                 drawParams.LineColor = disp.SpectrumLineColor;
                 drawParams.LineStyle = disp.SpectrumLineStyle;
                 drawParams.PeakColor = disp.PeakLabelColor;
-                drawParams.PeakFontSize = ( float )disp.PeakLabelFontSize;
+                drawParams.PeakFontSize = disp.PeakLabelFontSize;
                 drawParams.Xray = multiProp.CommonSetting.PeakName;
                 drawParams.PeakVertical = multiProp.CommonSetting.Vertical;
 
@@ -141,9 +141,9 @@ namespace Calvetix.XB.Epma.Data
             drawLabel.SetBorderRequest( Required.NO );
 
             float locX = 0 , locY = 0;
-            int w = 0;
-            int h = 0;
-            drawLabel.GetLoc( g , ref locX , ref locY , ref w , ref h );
+            int labelWidth = 0;
+            int labelHeight = 0;
+            drawLabel.GetLoc( g , ref locX , ref locY , ref labelWidth , ref labelHeight );
 
             // Stored as the overlap views store it, but per row.
             pos.GraphLocX = param.Coord.X;
@@ -152,8 +152,8 @@ namespace Calvetix.XB.Epma.Data
             pos.Height = param.Coord.Height;
             pos.RPx = ( locX - 2 ) / param.Coord.Width;
             pos.RPy = ( locY - 2 ) / param.Coord.Height;
-            pos.LabelWidth = w;
-            pos.LabelHeight = h;
+            pos.LabelWidth = labelWidth;
+            pos.LabelHeight = labelHeight;
 
             org.X += ( int )Math.Round( pos.RPSx * pos.Width );
             org.Y += ( int )Math.Round( pos.RPSy * pos.Height );
