@@ -44,8 +44,8 @@ namespace Calvetix.XB.Epma.Data {
         protected Font defaultFont;
 
         internal DrawLabel drawLabel;
-        internal List<string> dictLabel;
-        internal List<System.Drawing.Color> dictLabelColor;
+        internal List<string> legendLabels;
+        internal List<System.Drawing.Color> legendColors;
         internal PointF[] _originPoints;
         internal GraphicsPath grhPath = new GraphicsPath();
 

@@ -22,8 +22,8 @@ namespace Calvetix.XB.Epma.Data {
 			// using them, so trace k sits k steps back, right and up, and trace 0 has no offset.
 			double xshift = shiftWidth * multiProp.SpectrumDisp.Count;
 			double yshift = shiftHeight * multiProp.SpectrumDisp.Count;
-			dictLabel.Clear();
-			dictLabelColor.Clear();
+			legendLabels.Clear();
+			legendColors.Clear();
 
 			// create closed path
 			PointF[] tempPoints = new PointF[graphBoundryPoints.Length + 1];
@@ -105,8 +105,8 @@ namespace Calvetix.XB.Epma.Data {
 				DrawHorizontalScale(g, width, height, drawParams);
 
 				// Legend entries are added in loop order, so the back trace is listed first.
-				dictLabel.Add(multiProp.SpectrumDisp[k].Note);
-				dictLabelColor.Add(multiProp.SpectrumDisp[k].SpectrumLineColor);
+				legendLabels.Add(multiProp.SpectrumDisp[k].Note);
+				legendColors.Add(multiProp.SpectrumDisp[k].SpectrumLineColor);
 
 				DrawVerticleScale(g, width, height, drawParams);
 
@@ -126,8 +126,8 @@ namespace Calvetix.XB.Epma.Data {
 
 		public GraphSTOverlap3D() {
 			drawLabel = new DrawLabel();
-			dictLabel = new List<string>();
-			dictLabelColor = new List<Color>();
+			legendLabels = new List<string>();
+			legendColors = new List<Color>();
 			multiProp = new MultiDisplaySettingsProp();
 			myPen = new Pen(Color.Black);
 			myBrush = new SolidBrush(Color.Black);
@@ -147,7 +147,7 @@ namespace Calvetix.XB.Epma.Data {
 			drawLabel.SetOrigin(noteOrigin, nWidth, nHeight);
 
 			drawLabel.SetLabel(
-				dictLabel, dictLabelColor,
+				legendLabels, legendColors,
 				Calvetix.XB.Epma.DrawLib.Alignment.RIGHT_TOP, Direction.VERTICAL);
 			drawLabel.SetLineRequest(Required.TRUE);
 			drawLabel.SetBorderRequest(Required.TRUE);

@@ -24,8 +24,8 @@ namespace Calvetix.XB.Epma.Data
 			: base()
 		{
 			drawLabel = new DrawLabel();
-			dictLabel = new System.Collections.Generic.List<string>();
-			dictLabelColor = new System.Collections.Generic.List<Color>();
+			legendLabels = new System.Collections.Generic.List<string>();
+			legendColors = new System.Collections.Generic.List<Color>();
 
 			multiProp = new MultiDisplaySettingsProp();
 			myPen = new Pen(Color.Black);
@@ -45,8 +45,8 @@ namespace Calvetix.XB.Epma.Data
 			// Starts at the full stack height. It is decremented before use, so the last spectrum,
 			// drawn first, sits highest, and index 0 ends at offset 0 just above the bottom space.
 			double shiftsum = shiftHeight * multiProp.SpectrumDisp.Count;
-			dictLabel.Clear();
-			dictLabelColor.Clear();
+			legendLabels.Clear();
+			legendColors.Clear();
 			// path prepare
 			PointF[] points = new PointF[graphBoundryPoints.Length + 1];
 			for (int i = 0; i < graphBoundryPoints.Length; i++)
@@ -58,7 +58,7 @@ namespace Calvetix.XB.Epma.Data
 			grhPath.AddPolygon(points);
 
 			// Drawn back to front so lower spectra, which have smaller indices, paint over the
-			// ones stacked above them. dictLabel therefore fills in reverse index order.
+			// ones stacked above them. legendLabels therefore fills in reverse index order.
 			for (int i = multiProp.SpectrumDisp.Count - 1; i >= 0; i--)
 			{
 				drawParams = new DrawParams();
@@ -131,8 +131,8 @@ namespace Calvetix.XB.Epma.Data
 
 
 				DrawVerticleScale(g, width, height, drawParams);
-				dictLabel.Add(multiProp.SpectrumDisp[i].Note);
-				dictLabelColor.Add(multiProp.SpectrumDisp[i].SpectrumLineColor);
+				legendLabels.Add(multiProp.SpectrumDisp[i].Note);
+				legendColors.Add(multiProp.SpectrumDisp[i].SpectrumLineColor);
 
 				((STDataProcProp)data.DataProp).STProcess.DrawNoteLablePos.GraphLocX = drawParams.Coord.X;
 				((STDataProcProp)data.DataProp).STProcess.DrawNoteLablePos.GraphLocY = (int)(origin.Y + graphTitleSpace);
@@ -173,7 +173,7 @@ namespace Calvetix.XB.Epma.Data
 			noteOrigin.X = (this.origin.X + marginLeft);
 			noteOrigin.Y = (this.origin.Y + graphTitleSpace + defaultFont.Height);
 			drawLabel.SetOrigin(noteOrigin, nWidth - (int)defaultFont.Size, nHeight);
-			drawLabel.SetLabel(dictLabel, dictLabelColor, Alignment.LowerLeft, Direction.Vertical);
+			drawLabel.SetLabel(legendLabels, legendColors, Alignment.LowerLeft, Direction.Vertical);
 			drawLabel.SetLineRequest(Required.No);
 			drawLabel.SetBorderRequest(Required.No);
 
@@ -202,7 +202,7 @@ namespace Calvetix.XB.Epma.Data
 
 			// スペクトルのメモ表示
 			drawLabel.SetOrigin(noteOrigin, nWidth - (int)defaultFont.Size, nHeight);
-			drawLabel.SetLabel(dictLabel, dictLabelColor, Alignment.LowerLeft, Direction.Vertical);
+			drawLabel.SetLabel(legendLabels, legendColors, Alignment.LowerLeft, Direction.Vertical);
 			drawLabel.SetLineRequest(Required.No);
 			drawLabel.SetBorderRequest(Required.No);
 			drawLabel.Draw(g, width, height);

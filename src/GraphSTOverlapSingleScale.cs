@@ -14,8 +14,8 @@ namespace Calvetix.XB.Epma.Data
         public GraphSTOverlapSingleScale() : base()
         {
             drawLabel = new DrawLabel( );
-            dictLabel = new System.Collections.Generic.List<string>();
-            dictLabelColor = new System.Collections.Generic.List<Color>();
+            legendLabels = new System.Collections.Generic.List<string>();
+            legendColors = new System.Collections.Generic.List<Color>();
 
             multiProp = new MultiDisplaySettingsProp( );
             myPen = new Pen( Color.Black );
@@ -33,8 +33,8 @@ namespace Calvetix.XB.Epma.Data
                 return;
 
             Calvetix.XB.Epma.Data.STProps.STDataProcProp dataProp;
-            dictLabel.Clear();
-            dictLabelColor.Clear();
+            legendLabels.Clear();
+            legendColors.Clear();
             DataST data;
 
             // Repeat the first boundary point at the end so the polygon is closed. Six boundary
@@ -50,8 +50,8 @@ namespace Calvetix.XB.Epma.Data
 
 
             // Walk the display list from last to first so entry 0 is drawn last and ends up on
-            // top. The axis scales are drawn only on that final pass (m == 0). dictLabel and
-            // dictLabelColor are filled in reverse display order.
+            // top. The axis scales are drawn only on that final pass (m == 0). legendLabels and
+            // legendColors are filled in reverse display order.
             for( int m = multiProp.SpectrumDisp.Count - 1 ; m >= 0 ; m-- )
             {
                 drawParams = new DrawParams( );
@@ -144,8 +144,8 @@ namespace Calvetix.XB.Epma.Data
                 dataProp.STProcess.DrawNoteLablePos.Width = drawParams.Coord.Width;
                 dataProp.STProcess.DrawNoteLablePos.Height = drawParams.Coord.Height;
 
-                dictLabel.Add( multiProp.SpectrumDisp[ m ].Note );
-                dictLabelColor.Add( multiProp.SpectrumDisp[ m ].SpectrumLineColor );
+                legendLabels.Add( multiProp.SpectrumDisp[ m ].Note );
+                legendColors.Add( multiProp.SpectrumDisp[ m ].SpectrumLineColor );
             }
 
             // Uses drawParams left over from the last pass, which is entry 0, so the legend shares
@@ -174,7 +174,7 @@ namespace Calvetix.XB.Epma.Data
 
             drawLabel.SetOrigin( org , nWidth - ( int )defaultFont.Size , nHeight );
 
-            drawLabel.SetLabel( dictLabel , dictLabelColor , Alignment.NorthEast , DrawLib.Direction.HORIZONTAL );
+            drawLabel.SetLabel( legendLabels , legendColors , Alignment.NorthEast , DrawLib.Direction.HORIZONTAL );
             drawLabel.SetLineRequest( Required.NO );
             drawLabel.SetBorderRequest( Required.NO );
 
@@ -216,7 +216,7 @@ namespace Calvetix.XB.Epma.Data
             }
 
             drawLabel.SetOrigin( org , nWidth - ( int )defaultFont.Size , nHeight );
-            drawLabel.SetLabel( dictLabel , dictLabelColor , Alignment.NorthEast , DrawLib.Direction.HORIZONTAL );
+            drawLabel.SetLabel( legendLabels , legendColors , Alignment.NorthEast , DrawLib.Direction.HORIZONTAL );
             drawLabel.SetLineRequest( Required.NO );
             drawLabel.SetBorderRequest( Required.NO );
             drawLabel.Draw( g , width , height );

@@ -18,8 +18,8 @@ namespace Calvetix.XB.Epma.Data
         public GraphSTOverlapStandardScale()
         {
             this.drawLabel = new DrawLabel();
-            this.dictLabel = new List<string>();
-            this.dictLabelColor = new List<Color>();
+            this.legendLabels = new List<string>();
+            this.legendColors = new List<Color>();
 
             this.multiProp = new MultiDisplaySettingsProp();
 
@@ -39,8 +39,8 @@ namespace Calvetix.XB.Epma.Data
             // on the top spectrum's offset.
             double yTop3d = shiftHeight * multiProp.SpectrumDisp.Count;
 
-            dictLabel.Clear();
-            dictLabelColor.Clear();
+            legendLabels.Clear();
+            legendColors.Clear();
 
             PointF[] pt3d = new PointF[graphBoundryPoints.Length + 1];
             for (int k = 0; k < graphBoundryPoints.Length; k++)
@@ -138,8 +138,8 @@ namespace Calvetix.XB.Epma.Data
                 }
                 // Notes are appended in reverse spectrum order, so the legend lists the last
                 // spectrum first.
-                dictLabel.Add(multiProp.SpectrumDisp[i].Note);
-                dictLabelColor.Add(multiProp.SpectrumDisp[i].SpectrumLineColor);
+                legendLabels.Add(multiProp.SpectrumDisp[i].Note);
+                legendColors.Add(multiProp.SpectrumDisp[i].SpectrumLineColor);
                 (ds.DataProp as STDataProcProp).STProcess.DrawNoteLablePos.GraphLocX = drawParams.Coord.X;
                 (ds.DataProp as STDataProcProp).STProcess.DrawNoteLablePos.GraphLocY = drawParams.Coord.Y;
                 (ds.DataProp as STDataProcProp).STProcess.DrawNoteLablePos.Width = drawParams.Coord.Width;
@@ -180,7 +180,7 @@ namespace Calvetix.XB.Epma.Data
             // This first placement only measures where the legend would go; the measured position
             // is stored relative to the graph size before the real draw.
             this.drawLabel.SetOrigin(noteLocation, this.nWidth - (int)defaultFont.Size, this.nHeight);
-            this.drawLabel.SetLabel(dictLabel, dictLabelColor, Alignment.INNER_TOP_RIGHT, Direction.HORIZONTAL);
+            this.drawLabel.SetLabel(legendLabels, legendColors, Alignment.INNER_TOP_RIGHT, Direction.HORIZONTAL);
             this.drawLabel.SetLineRequest(Required.OFF);
             this.drawLabel.SetBorderRequest(Required.OFF);
             float labelX = 0;
@@ -209,7 +209,7 @@ namespace Calvetix.XB.Epma.Data
                 noteLocation.Y = buffY + (int)(Math.Round((((((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.RPSy) * (((dataList[multiProp.SpectrumDisp[i].dataIndex] as DataST).DataProp) as STDataProcProp).STProcess.DrawNoteLablePos.Height)));
             }
             this.drawLabel.SetOrigin(noteLocation, this.nWidth - (int)defaultFont.Size, this.nHeight);
-            this.drawLabel.SetLabel(dictLabel, dictLabelColor, Alignment.INNER_TOP_RIGHT, Direction.HORIZONTAL);
+            this.drawLabel.SetLabel(legendLabels, legendColors, Alignment.INNER_TOP_RIGHT, Direction.HORIZONTAL);
             this.drawLabel.SetLineRequest(Required.OFF);
             this.drawLabel.SetBorderRequest(Required.OFF);
             this.drawLabel.Draw(g, width, height);

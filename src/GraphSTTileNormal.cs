@@ -21,8 +21,8 @@ namespace Calvetix.XB.Epma.Data
         public GraphSTTileNormal( ) : base( )
         {
             drawLabel = new DrawLabel( );
-            dictLabel = new List<string>( );
-            dictLabelColor = new List<Color>( );
+            legendLabels = new List<string>( );
+            legendColors = new List<Color>( );
         }
 
         /// <summary>
@@ -129,14 +129,14 @@ namespace Calvetix.XB.Epma.Data
         /// </summary>
         private void DrawNote( Graphics g , int width , int height , SpectrumDispProp disp , PeakPosProp pos , DrawParams param )
         {
-            dictLabel.Clear( );
-            dictLabelColor.Clear( );
-            dictLabel.Add( string.IsNullOrEmpty( disp.Note ) ? disp.DataName : disp.Note );
-            dictLabelColor.Add( disp.SpectrumLineColor );
+            legendLabels.Clear( );
+            legendColors.Clear( );
+            legendLabels.Add( string.IsNullOrEmpty( disp.Note ) ? disp.DataName : disp.Note );
+            legendColors.Add( disp.SpectrumLineColor );
 
             PointF org = new PointF( param.Coord.X , param.Coord.Y );
             drawLabel.SetOrigin( org , param.Coord.Width - ( int )defaultFont.Size , param.Coord.Height );
-            drawLabel.SetLabel( dictLabel , dictLabelColor , Alignment.NorthEast , DrawLib.Direction.HORIZONTAL );
+            drawLabel.SetLabel( legendLabels , legendColors , Alignment.NorthEast , DrawLib.Direction.HORIZONTAL );
             drawLabel.SetLineRequest( Required.NO );
             drawLabel.SetBorderRequest( Required.NO );
 
