@@ -24,9 +24,6 @@ namespace Calvetix.XB.Epma.Data.STProps
             [PropItem(typeof(System.Drawing.Color))] ROIBkgColor,
             [PropItem(typeof(System.Drawing.Color))] GraphOutBkgColor,
             [PropItem(typeof(System.Drawing.Color))] AxisColor,
-            /// <summary>
-            /// The trailing comma is legal in a C# enum and adds no member.
-            /// </summary>
             [PropItem(typeof(double))] WLShift,
         }
 
