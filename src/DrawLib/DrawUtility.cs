@@ -112,8 +112,8 @@ namespace Calvetix.XB.Epma.DrawLib
 		internal static List<double> Ticks(double low, double high, double step)
 		{
 			List<double> ticks = new List<double>();
-			double first = Math.Ceiling(low / step - 1e-9);
-			double last = Math.Floor(high / step + 1e-9);
+			double first = Math.Ceiling(low / step - Tolerance);
+			double last = Math.Floor(high / step + Tolerance);
 			for (double k = first; k <= last && ticks.Count < 1000; k++)
 			{
 				// k times the step (not a running sum) keeps 0.1 * 3 from drifting.
