@@ -302,18 +302,18 @@ namespace Calvetix.XB.Epma.DrawLib
 
 					// A peak above the full scale gets its name at the top of the plot.
 					py = Math.Max(this.origin.Y, Math.Min(this.origin.Y + this.height, py));
-					double ax = px;
-					double ay = py;
+					double anchorX = px;
+					double anchorY = py;
 					bool moved = this.movement == Required.On && this.offsetX != null && this.offsetY != null
 						&& i < this.offsetX.Length && i < this.offsetY.Length && (this.offsetX[i] != 0 || this.offsetY[i] != 0);
 					if (moved)
 					{
-						ax = this.MapX(x + this.offsetX[i]);
-						ay = DrawUtility.MapY(this.LogFloor(y + this.offsetY[i]), this.yMin, this.yMax, this.origin.Y, this.height);
-						if (double.IsNaN(ax) || double.IsNaN(ay))
+						anchorX = this.MapX(x + this.offsetX[i]);
+						anchorY = DrawUtility.MapY(this.LogFloor(y + this.offsetY[i]), this.yMin, this.yMax, this.origin.Y, this.height);
+						if (double.IsNaN(anchorX) || double.IsNaN(anchorY))
 						{
-							ax = px;
-							ay = py;
+							anchorX = px;
+							anchorY = py;
 							moved = false;
 						}
 					}
@@ -322,8 +322,8 @@ namespace Calvetix.XB.Epma.DrawLib
 					bool vertical = this.direction == Direction.Vertical;
 					float boxWidth = vertical ? text.Height : text.Width;
 					float boxHeight = vertical ? text.Width : text.Height;
-					float left = (float)ax - boxWidth / 2;
-					float top = (float)ay - Gap - boxHeight;
+					float left = (float)anchorX - boxWidth / 2;
+					float top = (float)anchorY - Gap - boxHeight;
 					left = Math.Max(area.Left, Math.Min(left, area.Right - boxWidth));
 					top = Math.Max(area.Top, Math.Min(top, area.Bottom - boxHeight));
 
