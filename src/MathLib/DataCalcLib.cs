@@ -103,10 +103,10 @@ namespace Calvetix.XB.Epma.MathLib
 					double here = baseWavelength[j];
 					double before = (j > 0) ? baseWavelength[j - 1] : ((last > 0) ? (2 * here) - baseWavelength[1] : double.NegativeInfinity);
 					double after = (j < last) ? baseWavelength[j + 1] : ((last > 0) ? (2 * here) - baseWavelength[last - 1] : double.PositiveInfinity);
-					double a = (here + before) / 2;
-					double b = (here + after) / 2;
-					int lo = DataCalcLib.LowerBound(xs, Math.Min(a, b));
-					int hi = DataCalcLib.LowerBound(xs, Math.Max(a, b));
+					double halfwayBefore = (here + before) / 2;
+					double halfwayAfter = (here + after) / 2;
+					int lo = DataCalcLib.LowerBound(xs, Math.Min(halfwayBefore, halfwayAfter));
+					int hi = DataCalcLib.LowerBound(xs, Math.Max(halfwayBefore, halfwayAfter));
 					result[j] = (hi > lo) ? (prefix[hi] - prefix[lo]) / (hi - lo) : DataCalcLib.Interpolate(xs, ys, here);
 				}
 			}
