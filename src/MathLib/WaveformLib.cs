@@ -342,13 +342,13 @@ namespace Calvetix.XB.Epma.MathLib
 		/// Finds the background and half-height positions of the peak at <paramref name="peak"/>, or
 		/// null when the peak does not stand above its background line.
 		/// </summary>
-		private static PeakSearchData1600 DescribePeak(double[] s, int peak, int range)
+		private static PeakSearchData1600 DescribePeak(double[] data, int peak, int range)
 		{
-			int n = s.Length;
-			int bgPlus = WaveformLib.LowestToward(s, peak, Math.Max(0, peak - range));
-			int bgMinus = WaveformLib.LowestToward(s, peak, Math.Min(n - 1, peak + range));
-			double bgAtPeak = WaveformLib.Line(s, bgPlus, bgMinus, peak);
-			double half = (s[peak] - bgAtPeak) / 2;
+			int n = data.Length;
+			int bgPlus = WaveformLib.LowestToward(data, peak, Math.Max(0, peak - range));
+			int bgMinus = WaveformLib.LowestToward(data, peak, Math.Min(n - 1, peak + range));
+			double bgAtPeak = WaveformLib.Line(data, bgPlus, bgMinus, peak);
+			double half = (data[peak] - bgAtPeak) / 2;
 			if (half <= 0)
 			{
 				return null;
@@ -359,8 +359,8 @@ namespace Calvetix.XB.Epma.MathLib
 			result.BGPlusPos = bgPlus;
 			result.BGMinusPos = bgMinus;
 			result.dBgInt = bgAtPeak;
-			result.HWLPos = WaveformLib.HalfPosition(s, peak, bgPlus, -1, bgPlus, bgMinus, half);
-			result.HWRPos = WaveformLib.HalfPosition(s, peak, bgMinus, 1, bgPlus, bgMinus, half);
+			result.HWLPos = WaveformLib.HalfPosition(data, peak, bgPlus, -1, bgPlus, bgMinus, half);
+			result.HWRPos = WaveformLib.HalfPosition(data, peak, bgMinus, 1, bgPlus, bgMinus, half);
 			return result;
 		}
 
@@ -368,13 +368,13 @@ namespace Calvetix.XB.Epma.MathLib
 		/// Gives the index of the lowest value from <paramref name="from"/> toward <paramref name="to"/>
 		/// (both included), the nearest to <paramref name="from"/> on a tie.
 		/// </summary>
-		internal static int LowestToward(double[] s, int from, int to)
+		internal static int LowestToward(double[] data, int from, int to)
 		{
 			int step = (to >= from) ? 1 : -1;
 			int best = from;
 			for (int i = from; i != to + step; i += step)
 			{
-				if (s[i] < s[best])
+				if (data[i] < data[best])
 				{
 					best = i;
 				}
@@ -386,14 +386,14 @@ namespace Calvetix.XB.Epma.MathLib
 		/// <summary>
 		/// Gives the value at <paramref name="x"/> of the line through the points at indexes a and b.
 		/// </summary>
-		internal static double Line(double[] s, int a, int b, int x)
+		internal static double Line(double[] data, int a, int b, int x)
 		{
 			if (a == b)
 			{
-				return s[a];
+				return data[a];
 			}
 
-			return s[a] + ((s[b] - s[a]) * (x - a) / (b - a));
+			return data[a] + ((data[b] - data[a]) * (x - a) / (b - a));
 		}
 
 		/// <summary>
@@ -401,12 +401,12 @@ namespace Calvetix.XB.Epma.MathLib
 		/// line falls to <paramref name="half"/>, and returns the index nearest to that crossing (the
 		/// limit when there is none).
 		/// </summary>
-		private static int HalfPosition(double[] s, int peak, int limit, int step, int bgPlus, int bgMinus, double half)
+		private static int HalfPosition(double[] data, int peak, int limit, int step, int bgPlus, int bgMinus, double half)
 		{
-			double previous = s[peak] - WaveformLib.Line(s, bgPlus, bgMinus, peak);
+			double previous = data[peak] - WaveformLib.Line(data, bgPlus, bgMinus, peak);
 			for (int i = peak + step; (step < 0) ? i >= limit : i <= limit; i += step)
 			{
-				double net = s[i] - WaveformLib.Line(s, bgPlus, bgMinus, i);
+				double net = data[i] - WaveformLib.Line(data, bgPlus, bgMinus, i);
 				if (net <= half)
 				{
 					double fraction = (previous - half) / (previous - net);
