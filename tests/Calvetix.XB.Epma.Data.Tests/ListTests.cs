@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Calvetix.XB.Epma.Data.Tests
 {
-    /// <summary>The list jobs: multi-display, list settings, curve fitting, spectrum calculation, reports, peak composition.</summary>
+    /// <summary>The data lists: multi-display, list settings, curve fitting, spectrum calculation, reports, peak composition.</summary>
     [Collection(Spectra.SharedState)]
     public class ListTests
     {

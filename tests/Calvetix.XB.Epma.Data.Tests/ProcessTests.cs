@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Calvetix.XB.Epma.Data.Tests
 {
-    /// <summary>Waveform processing (J5), peak search (J6) and peak figures (J7) on the made spectrum.</summary>
+    /// <summary>Waveform processing, peak search and peak figures on the made spectrum.</summary>
     public class ProcessTests
     {
         private const double Step = 0.7 / 399;
