@@ -14,9 +14,9 @@ namespace Calvetix.XB.Epma.Service
 		/// <param name="location">Where the data file lies.</param>
 		/// <param name="type">The kind of data file.</param>
 		/// <param name="path">The folder of the data file.</param>
-		/// <param name="flag">Whether the data file is to be read as it is on disk.</param>
+		/// <param name="asOnDisk">Whether the data file is to be read as it is on disk.</param>
 		/// <returns>The data file.</returns>
-		public DataFile Create(FileLocation location, FileType type, string path, bool flag)
+		public DataFile Create(FileLocation location, FileType type, string path, bool asOnDisk)
 		{
 			return new DataFile(path);
 		}
