@@ -69,7 +69,7 @@ namespace Calvetix.XB.Epma.Service
 
 			CondMeasureSeqProp sequence = cond.Sequences.Count > 0 ? cond.Sequences[0] : null;
 			int slot = 0;
-			while (sequence != null && slot < 4 && (int)sequence[(CondMeasureSeqProp.Item)slot] < 0)
+			while (sequence != null && slot < (int)CondMeasureSeqProp.Item.Ch5 && (int)sequence[(CondMeasureSeqProp.Item)slot] < 0)
 			{
 				slot++;
 			}
