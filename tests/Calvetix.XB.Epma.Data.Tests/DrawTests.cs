@@ -40,15 +40,15 @@ namespace Calvetix.XB.Epma.Data.Tests
 
             using (Bitmap b = Drawn(st))
             {
-                Rectangle f = Frame(b);
-                Assert.True(f.Top > 10 && f.Left > 10, "frame with its top edge");
-                Values(b, f);
-                int x = Col(f, FeKa, 1.5, 2.2), kb = Col(f, 1.6592, 1.5, 2.2);
-                At(x, Row(f, Top), First(b, Red, f));
-                Assert.True(Count(b, Blue, x - 3, x + 3, Row(f, 1500), Row(f, 500)) > 50, "analytical line");
-                Assert.True(Count(b, Is(Color.Lime), x - 3, x + 3, Row(f, 1203), Row(f, 1197)) > 0, "fitted curve");
-                Assert.True(Count(b, Is(Color.Magenta), x - 3, x + 3, Row(f, 53 + 1.5 * std[150]), Row(f, 47 + 1.5 * std[150])) > 0, "composite");
-                Assert.True(Count(b, Dark, kb - 12, kb + 12, Row(f, 1000) - 20, Row(f, 1000)) > 5, "name above Fe Kb");
+                Rectangle frame = Frame(b);
+                Assert.True(frame.Top > 10 && frame.Left > 10, "frame with its top edge");
+                Values(b, frame);
+                int x = Col(frame, FeKa, 1.5, 2.2), kb = Col(frame, 1.6592, 1.5, 2.2);
+                At(x, Row(frame, Top), First(b, Red, frame));
+                Assert.True(Count(b, Blue, x - 3, x + 3, Row(frame, 1500), Row(frame, 500)) > 50, "analytical line");
+                Assert.True(Count(b, Is(Color.Lime), x - 3, x + 3, Row(frame, 1203), Row(frame, 1197)) > 0, "fitted curve");
+                Assert.True(Count(b, Is(Color.Magenta), x - 3, x + 3, Row(frame, 53 + 1.5 * std[150]), Row(frame, 47 + 1.5 * std[150])) > 0, "composite");
+                Assert.True(Count(b, Dark, kb - 12, kb + 12, Row(frame, 1000) - 20, Row(frame, 1000)) > 5, "name above Fe Kb");
             }
         }
 
@@ -79,8 +79,8 @@ namespace Calvetix.XB.Epma.Data.Tests
             try
             {
                 Bitmap b = Drawn(st);
-                Rectangle f = Frame(b);
-                At(Col(f, FeKa, 1.5, 2.2), Row(f, Top), First(b, Red, f));
+                Rectangle frame = Frame(b);
+                At(Col(frame, FeKa, 1.5, 2.2), Row(frame, Top), First(b, Red, frame));
                 Lines(Image(st, p => { }, ViewType.GraphSTViewST));
             }
             finally
@@ -140,33 +140,33 @@ namespace Calvetix.XB.Epma.Data.Tests
         private static DataST Analysed(string root)
         {
             DataST st = Spectra.Open(root);
-            STProcessProp pr = new STProcessProp();
-            WaveFormTypeProcessProp w = pr.WaveFormProcess;
-            w.Smoothing = true;
-            w.Mode = SmoothingMethod.Moving;
-            w.Points = 5;
-            w.Counts = 1;
-            pr.PeakSearch.PeakSearchRange = true;
-            pr.PeakSearch.PeakSearchSensitivity = 80;
-            st.ProcessWaveform(pr);
+            STProcessProp process = new STProcessProp();
+            WaveFormTypeProcessProp waveform = process.WaveFormProcess;
+            waveform.Smoothing = true;
+            waveform.Mode = SmoothingMethod.Moving;
+            waveform.Points = 5;
+            waveform.Counts = 1;
+            process.PeakSearch.PeakSearchRange = true;
+            process.PeakSearch.PeakSearchSensitivity = 80;
+            st.ProcessWaveform(process);
             string[] names = { "Mn Ka", "Fe Ka", "Fe Kb" };
-            foreach (PeakInfoProp peak in st.PeakSearch(pr))
+            foreach (PeakInfoProp peak in st.PeakSearch(process))
             {
-                peak.PeakName = names[pr.PeakInfo.Count];
-                pr.PeakInfo.Add(peak);
-                pr.Peakpos.Add(new PeakPosProp());
+                peak.PeakName = names[process.PeakInfo.Count];
+                process.PeakInfo.Add(peak);
+                process.Peakpos.Add(new PeakPosProp());
             }
 
-            pr.Baseline = w.RemoveBckGrnd = pr.PeakInfoCalc.AnalyticalLine = true;
-            w.WaveLenBGPlus = 2.2;
-            w.IntensityBGPlus = 500;
-            w.WaveLenBGMinus = 1.5;
-            w.IntensityBGMinus = 300;
-            pr.SpectrumDisp.StrtWL = st.StartWL = 2.2;
-            pr.SpectrumDisp.EndWL = st.EndWL = 1.5;
-            pr.SpectrumDisp.MaxIntensity = st.MaxIntensity = Full;
-            pr.WaveformType = WaveTypes.Smoothed;
-            st.SetSTProcessProp(pr);
+            process.Baseline = waveform.RemoveBckGrnd = process.PeakInfoCalc.AnalyticalLine = true;
+            waveform.WaveLenBGPlus = 2.2;
+            waveform.IntensityBGPlus = 500;
+            waveform.WaveLenBGMinus = 1.5;
+            waveform.IntensityBGMinus = 300;
+            process.SpectrumDisp.StrtWL = st.StartWL = 2.2;
+            process.SpectrumDisp.EndWL = st.EndWL = 1.5;
+            process.SpectrumDisp.MaxIntensity = st.MaxIntensity = Full;
+            process.WaveformType = WaveTypes.Smoothed;
+            st.SetSTProcessProp(process);
             ((STDataProcProp)st.DataProp).Spectrum.SpectrumLineColor = Color.Red;
             return st;
         }
@@ -179,7 +179,7 @@ namespace Calvetix.XB.Epma.Data.Tests
             Assert.True(Count(b, Blue, fe - 3, fe + 3, Row(Plot, 1500), Row(Plot, 500)) > 50, "analytical line");
         }
 
-        private static void Values(Bitmap b, Rectangle f) => Assert.True(Count(b, Dark, 0, f.Left - 6, f.Top, f.Bottom) > 30 && Count(b, Dark, f.Left, f.Right, f.Bottom + 6, f.Bottom + 25) > 30, "axis values");
+        private static void Values(Bitmap b, Rectangle area) => Assert.True(Count(b, Dark, 0, area.Left - 6, area.Top, area.Bottom) > 30 && Count(b, Dark, area.Left, area.Right, area.Bottom + 6, area.Bottom + 25) > 30, "axis values");
 
         private static void Check(DataST st, Action<DrawParams> set, int x, int y) => At(x, y, First(Image(st, set), Red, Plot));
 
@@ -218,10 +218,10 @@ namespace Calvetix.XB.Epma.Data.Tests
         // Draw(g, w, h) centres its plot: the black frame left of and above the centre fixes it.
         private static Rectangle Frame(Bitmap b)
         {
-            int l = b.Width / 2, t = b.Height / 2;
-            while (l > 0 && !Is(Color.Black)(b.GetPixel(l, b.Height / 2))) l--;
-            while (t > 0 && !Is(Color.Black)(b.GetPixel(b.Width / 2, t))) t--;
-            return Rectangle.FromLTRB(l, t, b.Width - l, b.Height - t);
+            int left = b.Width / 2, top = b.Height / 2;
+            while (left > 0 && !Is(Color.Black)(b.GetPixel(left, b.Height / 2))) left--;
+            while (top > 0 && !Is(Color.Black)(b.GetPixel(b.Width / 2, top))) top--;
+            return Rectangle.FromLTRB(left, top, b.Width - left, b.Height - top);
         }
 
         private static Point First(Bitmap b, Func<Color, bool> match, Rectangle area)
@@ -241,9 +241,9 @@ namespace Calvetix.XB.Epma.Data.Tests
             return n;
         }
 
-        private static int Col(Rectangle f, double v, double left, double right) => (int)Math.Round(f.X + (v - left) / (right - left) * f.Width);
+        private static int Col(Rectangle area, double v, double left, double right) => (int)Math.Round(area.X + (v - left) / (right - left) * area.Width);
 
-        private static int Row(Rectangle f, double v) => (int)Math.Round(f.Bottom - v / Full * f.Height);
+        private static int Row(Rectangle area, double v) => (int)Math.Round(area.Bottom - v / Full * area.Height);
 
         private static Func<Color, bool> Is(Color want) => c => c.ToArgb() == want.ToArgb();
 
