@@ -76,11 +76,11 @@ namespace Calvetix.XB.Epma.Data.Tests
             Assert.Single(((STDataListProp)st.DataFile.DataList.DataListProp).MultiDispSettings.SpectrumDisp);
 
             st.DataFile.Close();
-            DataST re = DataST.OpenDataFiles(DataST.GetDataFiles(new[] { st.DataFile.FilePath }))[0];
-            Assert.Equal(Raw(st), Raw(re));
-            Assert.Equal(3, re.PeakList.Count);
-            Assert.Equal(1.0, re.DwellTime());
-            Assert.Equal(st.GetMaxIntensity(WaveTypes.Smoothed, 2.2, 1.5), re.GetMaxIntensity(WaveTypes.Smoothed, 2.2, 1.5));
+            DataST reopened = DataST.OpenDataFiles(DataST.GetDataFiles(new[] { st.DataFile.FilePath }))[0];
+            Assert.Equal(Raw(st), Raw(reopened));
+            Assert.Equal(3, reopened.PeakList.Count);
+            Assert.Equal(1.0, reopened.DwellTime());
+            Assert.Equal(st.GetMaxIntensity(WaveTypes.Smoothed, 2.2, 1.5), reopened.GetMaxIntensity(WaveTypes.Smoothed, 2.2, 1.5));
         }
 
         [Fact]
