@@ -185,8 +185,8 @@ namespace Calvetix.XB.Epma.Data
 
             drawLabel.GetLoc( g , ref locX , ref locY , ref labelWidth , ref labelHeight );
 
-            // Indexes dataList directly with the display index, unlike DrawMultiGraph, which goes
-            // through dataIndex. This assumes dataList holds at least SpectrumDisp.Count items.
+            // Each display entry's position is kept on the spectrum its dataIndex names, as
+            // DrawMultiGraph draws it.
             for( int i = multiProp.SpectrumDisp.Count - 1 ; i >= 0 ; i-- )
             {
                 data = ( DataST )this.dataList[ multiProp.SpectrumDisp[ i ].dataIndex ];
