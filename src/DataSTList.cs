@@ -1035,7 +1035,7 @@ namespace Calvetix.XB.Epma.Data
             _param = drawProps.AnalysisParamProp;
             if (_param.SinglePane)
             {
-                if (_param.PeakWidth || _param.HalfLeftWidth || _param.HalfRightWidth || _param.NonSymmetricIndex || _param.PeakIntensity || _param.PeakInterval || _param.PeakWidth)
+                if (_param.PeakWidth || _param.HalfLeftWidth || _param.HalfRightWidth || _param.NonSymmetricIndex || _param.PeakIntensity || _param.PeakInterval)
                 {
                     graphSTAnalysisParams.Draw(graphics);
                 }
