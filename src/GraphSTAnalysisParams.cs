@@ -73,21 +73,8 @@ namespace Calvetix.XB.Epma.Data
 			rowHeight = defaultFont.Height + 2;
 			rowHeightTitle = rowHeight * 2;
 			width = 0;
-			if (multiProps.MultiDisplay.Type == WaveDisplayType.Merge)
-			{
-				// In merge mode only one grid's worth of spectra gets rows. For example, a 2x2
-				// grid with 6 spectra gives 4 rows, and 4*16 + 32 + 32 = 128.
-				int rowCount = multiProps.MultiDisplay.Horz * multiProps.MultiDisplay.Vert;
-				if (multiProps.SpectrumDisp.Count < rowCount)
-				{
-					rowCount = multiProps.SpectrumDisp.Count;
-				}
-				height = rowHeight * rowCount;
-			}
-			else
-			{
-				height = rowHeight * multiProps.SpectrumDisp.Count;
-			}
+			// For example, a 2x2 merge grid with 6 spectra gives 4 rows, and 4*16 + 32 + 32 = 128.
+			height = rowHeight * CountRows();
 			height += rowHeightTitle;
 			// Two more rows account for the quarter-row gaps around the dashed rules and the
 			// second header line.
@@ -245,14 +232,9 @@ namespace Calvetix.XB.Epma.Data
 			g.DrawLine(pen, stRect.Left, lineY, stRect.Right, lineY);
 			lineY += rowHeight / 4f;
 			WavelengthUnit unitX = multiProps.CommonSetting.UnitX;
-			// Loops by SpectrumDisp count but reads AnalysisParams, so AnalysisParams must hold at
-			// least as many entries. In merge mode only the rows that SetProps made room for are
-			// drawn.
-			int rows = multiProps.SpectrumDisp.Count;
-			if (multiProps.MultiDisplay.Type == WaveDisplayType.Merge)
-			{
-				rows = Math.Min(rows, multiProps.MultiDisplay.Horz * multiProps.MultiDisplay.Vert);
-			}
+			// Loops over the rows that SetProps made room for but reads AnalysisParams, so
+			// AnalysisParams must hold at least as many entries.
+			int rows = CountRows();
 			for (int row = 0; row < rows; row++)
 			{
 				AnalysisProp analysisProp = multiProps.AnalysisParams[row];
@@ -302,6 +284,19 @@ namespace Calvetix.XB.Epma.Data
 			}
 			pen.Dispose();
 			brush.Dispose();
+		}
+
+		/// <summary>
+		/// One row per displayed spectrum; in merge mode only one grid's worth of spectra gets rows.
+		/// </summary>
+		private int CountRows()
+		{
+			int rows = multiProps.SpectrumDisp.Count;
+			if (multiProps.MultiDisplay.Type == WaveDisplayType.Merge)
+			{
+				rows = Math.Min(rows, multiProps.MultiDisplay.Horz * multiProps.MultiDisplay.Vert);
+			}
+			return rows;
 		}
 
 		private void CalcDisplayItemsCount()
